@@ -1,0 +1,26 @@
+using System;
+
+public class Achieve
+{
+    public int id;
+    public string name;
+    public string desc;
+    public string status;
+    public string bonus;
+    public int tasknum;
+    public int tasknummax;
+    public Achieve(string info)
+    {
+        // Expects at least seven comma-separated fields; a missing field throws
+        // IndexOutOfRangeException and a non-numeric id or count throws FormatException.
+        string[] strs = info.Split(',');
+        id = int.Parse(strs[0]);
+        name = strs[1];
+        desc = strs[2];
+        status = strs[3];
+        bonus = strs[4];
+        tasknum = int.Parse(strs[5]);
+        tasknummax = int.Parse(strs[6]);
+
+    }
+}
