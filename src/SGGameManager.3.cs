@@ -3553,4 +3553,60 @@ public partial class SGGameManager : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// Fills the task list with the tasks below id 200, the ones the task badge counts.
+    /// </summary>
+    public void UpdateShowTask()
+    {
+        taskType.text = "任务";
+        for (int i = taskGrid.transform.childCount - 1; i >= 0; i--)
+        {
+            Destroy(taskGrid.transform.GetChild(i).gameObject);
+        }
+        foreach (Task t in SGManager._instance.tasks)
+        {
+            if (t.id >= 200)
+            {
+                continue;
+            }
+            GameObject g = NGUITools.AddChild(taskGrid, taskPref);
+            g.GetComponent<TaskPrefManager>().Init(t);
+        }
+        taskGrid.GetComponent<UIGrid>().repositionNow = true;
+    }
+
+    /// <summary>
+    /// Fills the task list with the achievements below id 10000; the higher ids belong to the
+    /// hero's journey and the top-up rewards.
+    /// </summary>
+    public void UpdateShowAchieve()
+    {
+        taskType.text = "成就";
+        for (int i = taskGrid.transform.childCount - 1; i >= 0; i--)
+        {
+            Destroy(taskGrid.transform.GetChild(i).gameObject);
+        }
+        foreach (Achieve a in SGManager._instance.achieves)
+        {
+            if (a.id >= 10000)
+            {
+                continue;
+            }
+            GameObject g = NGUITools.AddChild(taskGrid, taskPref);
+            g.GetComponent<TaskPrefManager>().Init(a);
+        }
+        taskGrid.GetComponent<UIGrid>().repositionNow = true;
+    }
+
+    /// <summary>
+    /// Shows the open tier of the hero's journey again, when that screen is open.
+    /// </summary>
+    public void UpdateShowYingxiongqicheng()
+    {
+        if (yingxiongqicheng.activeInHierarchy)
+        {
+            YingxiongqichengManager._instance.UpdateShow(YingxiongqichengManager._instance.currentIndex);
+        }
+    }
 }

@@ -2225,6 +2225,16 @@ public class SGManager : MonoBehaviour
 	{
 		return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds);
 	}
+
+	/// <summary>
+	/// A Java time stamp counts milliseconds since 1970-01-01 UTC; the result is that moment in
+	/// local time as .NET ticks (100 ns), ready for new DateTime(ticks, DateTimeKind.Local).
+	/// </summary>
+	public long JavaTimeStampStr2DotNetTimeStampLong(string javatimestamp)
+	{
+		DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime (1970, 1, 1, 0, 0, 0, 0));
+		return dtStart.Ticks + long.Parse (javatimestamp) * 10000;
+	}
 	
 	public void JianghunZhengli()
 	{
