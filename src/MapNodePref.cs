@@ -157,7 +157,7 @@ public class MapNodePref : MonoBehaviour {
 		if(!ismove&&!isxiaoshi&&!isshow&&!SGGameManager._instance.isSending){
 			ZhandouMapManager._instance.currentmpnp = this;
 			isfight = true;
-			SGManager._instance.currentMap.RoundUp();	
+			SGManager._instance.currentMap.RoundUp(1);	
 			// The offset must be read before zhujue is overwritten; it picks the scroll direction.
 			// Diagonal or farther moves do not scroll.
 			float x = node.x-SGManager._instance.currentMap.zhujue.x;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameRanking;
 
 /// <summary>
 /// Roster tile for one hero. UpdateShow fills it from a Wujiang, and OnClick routes a click by

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 using LitJson;
 
@@ -16,6 +15,19 @@ public partial class SGGameManager : MonoBehaviour {
         ActionParam data = new ActionParam();
         data["testpa"] = "getmywujiangs";
         Net.Instance.Send(2000, TestCallBack, data,true);
+    }
+
+    /// <summary>
+    /// Sends action 2000 with testpa "name,args" to TestCallBack and takes the isSending lock, which
+    /// TestCallBack releases. Callers that must wait check isSending first; the polling actions send
+    /// again while it is held. Returns whether the request went out.
+    /// </summary>
+    public bool SetAction2000(string testpa, string pa) {
+        isSending = true;
+        ActionParam data = new ActionParam();
+        data["testpa"] = testpa + "," + pa;
+        Net.Instance.Send(2000, TestCallBack, data,true);
+        return true;
     }
 
     public void ChuzhengGo(string s) {

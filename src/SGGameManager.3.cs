@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AssemblyCSharp;
-using GameRanking;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2055,10 +2055,10 @@ public class ZhandouManager : MonoBehaviour
                     UpdateInit(a.status, "1_2_3_4_5_6_7_8_9_10_11_12");
                     allui.SetActive(true);
 
-                    ZhandouWujiang zw = GetwujiangByposcode(6);
-                    if (zw != null)
+                    ZhandouWujiang boss = GetwujiangByposcode(6);
+                    if (boss != null)
                     {
-                        if (zw.isboss)
+                        if (boss.isboss)
                         {
                             booshpG.SetActive(true);
                             InitBossSkill();

@@ -150,7 +150,7 @@ public class mapnodenewpref : MonoBehaviour {
 		ZhandouMapManager._instance.currentnp = this;
 		{
 			isfight = true;
-			SGManager._instance.currentMap.RoundUp();	
+			SGManager._instance.currentMap.RoundUp(1);	
 			SGManager._instance.currentMap.zhujue = new Vector2(node.x,node.y);
 			SGManager._instance.currentMap.GetCurrentNode().istansuo = true;
 			ZhandouMapManager._instance.AddMsg("你的军队进入了"+node.name,"w",1,1);
