@@ -156,6 +156,10 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 
+	/// <summary>Nothing is heard: a source keeps its clip and never plays.</summary>
+	public class AudioClip : Object { }
+	public class AudioSource : Behaviour { public AudioClip clip; public bool isPlaying; public void Play() { } }
+
 	public static class Resources
 	{
 		/// <summary>Resources/&lt;path&gt;.txt beside the program as a TextAsset; a missing sprite is a blank placeholder.</summary>
