@@ -1,0 +1,171 @@
+// The start, standing in for the Unity player: it loads the scene that the engine would load (one object for
+// each singleton of the game, the screen managers on their panels), runs the frame loop and passes the user's
+// commands (click, type, tap, show, wait, quit) to the game, printing what the game logs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+public class Session
+{
+	/// <summary>The managers whose OnEnable opens their screen, and the panel field they sit on.</summary>
+	static readonly (string type, string owner, string panel)[] Panels =
+	{
+		("SGGameManager", "SGManager", "sggame"),
+		("ChuzhanzhunbeiManager", "SGManager", "chuzhan"),
+		("ZhandouManager", "SGManager", "zhandou"),
+		("ZhandouMapManager", "SGManager", "zhandoumap"),
+		("GongdazhudiManager", "SGGameManager", "gongdazhudi"),
+		("TeamManager", "SGGameManager", "team"),
+		("ZhaomuManager", "SGGameManager", "zhaomumain"),
+	};
+	const int MaxFrames = 600;
+	static readonly Assembly Game = Assembly.Load("Game");
+
+	public TextWriter Output = Console.Out;
+	/// <summary>Milliseconds between frames: about 60 a second for a person, 0 in tests.</summary>
+	public int FrameDelay = 16;
+
+	public Session() { Engine.LoadScene = Load; }
+
+	static bool IsSingleton(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) &&
+		(t.GetField("_instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) ??
+		 t.GetField("_intance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))?.FieldType == t;
+
+	/// <summary>Loads the scene: the objects, then Awake for all, then OnEnable for the active ones.</summary>
+	public void Load()
+	{
+		Engine.Output = Output;
+		Engine.Clear();
+		Engine.BeginLoad();
+		new GameObject("UI Root").AddComponent<UIRoot>();
+		var singles = Game.GetTypes().Where(IsSingleton).OrderBy(t => t.Name, StringComparer.Ordinal).ToList();
+		var placed = new Dictionary<string, Component>();
+		foreach (var t in singles.Where(t => Panels.All(p => p.type != t.Name)))
+			placed[t.Name] = new GameObject(t.Name).AddComponent(t);
+		for (int round = 0; round < Panels.Length; round++)
+			foreach (var p in Panels.Where(p => !placed.ContainsKey(p.type) && placed.ContainsKey(p.owner)))
+			{
+				var t = Game.GetType(p.type);
+				var owner = placed[p.owner];
+				if (t == null || !(owner.GetType().GetField(p.panel)?.GetValue(owner) is GameObject panel)) continue;
+				placed[p.type] = panel.AddComponent(t);
+			}
+		var net = Net.Instance;
+		Engine.EndLoad();
+	}
+
+	/// <summary>Runs frames until no reply is pending (at least two, at most MaxFrames).</summary>
+	public void Settle()
+	{
+		for (int i = 0; i < MaxFrames && (i < 2 || Net.Pending > 0); i++) Frame();
+	}
+
+	void Frame()
+	{
+		Engine.Tick();
+		if (FrameDelay > 0) Thread.Sleep(FrameDelay);
+	}
+
+	/// <summary>The N-th live instance of the named type ("Type" or "Type#N"), in order of creation.</summary>
+	public static Component Find(string spec)
+	{
+		var parts = spec.Split('#');
+		int n = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+		return Engine.Live.Where(c => c.GetType().Name == parts[0]).Skip(n).FirstOrDefault();
+	}
+
+	/// <summary>Runs one command line; returns false on quit.</summary>
+	public bool Run(string line)
+	{
+		var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		string target = words.Length > 1 ? words[1] : string.Empty;
+		int dot = target.LastIndexOf('.');
+		var c = Find(dot < 0 ? target : target.Substring(0, dot));
+		string member = dot < 0 ? null : target.Substring(dot + 1);
+		switch (words[0])
+		{
+			case "quit":
+				return false;
+			case "wait":
+				for (int i = 0, n = int.Parse(target); i < n; i++) Frame();
+				break;
+			case "tap":
+				Input.Tap();
+				Frame();
+				Frame();
+				break;
+			case "click" when c != null:
+				Engine.Send(c, member, words.Skip(2).Cast<object>().ToArray());
+				break;
+			case "type" when c != null:
+				var value = c.GetType().GetField(member)?.GetValue(c);
+				var input = value as UIInput ?? (value as GameObject)?.GetComponent<UIInput>();
+				if (input != null) input.value = string.Join(" ", words.Skip(2));
+				else Output.WriteLine("no input " + target);
+				break;
+			case "show" when c != null:
+				Show(c);
+				return true;
+			case "click":
+			case "type":
+			case "show":
+				Output.WriteLine("no live " + target);
+				return true;
+			default:
+				Output.WriteLine("commands: click Type.Method [args], type Type.field text, tap, show Type[#N], wait N, quit");
+				return true;
+		}
+		Settle();
+		return true;
+	}
+
+	/// <summary>Prints a component's fields: labels' text, sprites' names, inputs' values, objects' active flags, plain values.</summary>
+	public void Show(Component c)
+	{
+		Output.WriteLine(c.GetType().Name + " (" + c.name + ")");
+		for (var t = c.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
+			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				Output.WriteLine("  " + f.Name + ": " + Describe(f.GetValue(c), 0));
+	}
+
+	static string Describe(object v, int depth)
+	{
+		switch (v)
+		{
+			case null: return "null";
+			case string s: return s;
+			case UILabel l: return "\"" + l.text + "\"";
+			case UISprite s: return "sprite " + s.spriteName;
+			case UIInput i: return "input " + i.value;
+			case UISlider s: return "slider " + s.value;
+			case UIToggle t: return "toggle " + t.value;
+			case GameObject g: return g.activeSelf ? "active" : "inactive";
+			case Component k: return k.GetType().Name + (k.gameObject.activeSelf ? " active" : " inactive");
+			case IDictionary d: return "{" + d.Count + " entries}";
+			case IEnumerable e when depth == 0:
+				var items = e.Cast<object>().ToList();
+				return "[" + string.Join(", ", items.Take(12).Select(x => Describe(x, 1))) + (items.Count > 12 ? ", … " + items.Count : "") + "]";
+			case IEnumerable e: return "[…]";
+		}
+		var type = v.GetType();
+		if (type.IsPrimitive || type.IsEnum || type.Assembly != Game || depth > 0) return v.ToString();
+		var fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public);
+		var text = "{" + string.Join(", ", fields.Select(f => f.Name + "=" + Describe(f.GetValue(v), 1))) + "}";
+		return text.Length > 400 ? text.Substring(0, 400) + "…}" : text;
+	}
+
+	public static void Main(string[] args)
+	{
+		var session = new Session();
+		session.Load();
+		session.Settle();
+		string line;
+		while ((line = Console.ReadLine()) != null && session.Run(line)) { }
+	}
+}
