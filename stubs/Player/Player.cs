@@ -162,6 +162,7 @@ public class Session
 
 	public static void Main(string[] args)
 	{
+		if (args.Length > 0) NetWriter.initurl = args[0];
 		var session = new Session();
 		session.Load();
 		session.Settle();
