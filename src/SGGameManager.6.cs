@@ -700,4 +700,76 @@ public partial class SGGameManager : MonoBehaviour {
 		}
 	}
 	#endregion
+
+	#region 神兽祠 上古之地
+	// The four beast shrines (zhandoutype "juexing") and the four ancient lands (zhandoutype
+	// "jianghun"), each numbered by piannow 1-4 as the deploy screen and GuanqiaDescManager read
+	// them. Opening one shows its panel, its guardian and the floors reached so far; the battle
+	// result calls them again to refresh the panel that is open.
+	public void Qinglong(){
+		OpenJuexingFuben(1, "青龙祠", "青龙", SGManager._instance.userziyuan.qinglongIndex);
+	}
+
+	public void Baihu(){
+		OpenJuexingFuben(2, "白虎祠", "白虎", SGManager._instance.userziyuan.baihuIndex);
+	}
+
+	public void Zhuque(){
+		OpenJuexingFuben(3, "朱雀祠", "朱雀", SGManager._instance.userziyuan.zhuqueIndex);
+	}
+
+	public void Xuanwu(){
+		OpenJuexingFuben(4, "玄武祠", "玄武", SGManager._instance.userziyuan.xuanwuIndex);
+	}
+
+	public void Zhurong(){
+		OpenJianghunFuben(1, "火神殿", "祝融");
+	}
+
+	public void Nvwa(){
+		OpenJianghunFuben(2, "娲皇宫", "女娲");
+	}
+
+	public void Chiyou(){
+		OpenJianghunFuben(3, "蚩尤城", "蚩尤");
+	}
+
+	public void Pangu(){
+		OpenJianghunFuben(4, "盘古庙", "盘古");
+	}
+
+	/// <summary>
+	/// Floors 0..ceng are shown, at most the shrine's ten, as TeamLeiClick.ShowCengs shows them.
+	/// </summary>
+	private void OpenJuexingFuben(int pian, string citang, string shenshou, int ceng){
+		SGManager._instance.zhandoutype = "juexing";
+		SGManager._instance.piannow = pian;
+		chuzhengMain.SetActive(false);
+		jianghun.SetActive(false);
+		juexing.SetActive(true);
+		citangmane.text = citang;
+		jxwjui.Init(new Wujiang(shenshou, false, string.Empty), "onlyidle");
+		for(int i = 0; i < juexings.Count; i++){
+			juexings[i].SetActive(i < 10 && i <= ceng);
+		}
+	}
+
+	/// <summary>
+	/// The floors reached are counted by the item named after the guardian; an ancient land has no
+	/// ten-floor cap.
+	/// </summary>
+	private void OpenJianghunFuben(int pian, string shanggu, string shenshou){
+		SGManager._instance.zhandoutype = "jianghun";
+		SGManager._instance.piannow = pian;
+		chuzhengMain.SetActive(false);
+		juexing.SetActive(false);
+		jianghun.SetActive(true);
+		shangguname.text = shanggu;
+		jhwjui.Init(new Wujiang(shenshou, false, string.Empty), "onlyidle");
+		int ceng = SGManager._instance.GetDaojuNumByName(shenshou);
+		for(int i = 0; i < jianghuns.Count; i++){
+			jianghuns[i].SetActive(i <= ceng);
+		}
+	}
+	#endregion
 }

@@ -1011,6 +1011,17 @@ public class ZhandouManager : MonoBehaviour
         jishitime = dateTimeResult;
     }
 
+    /// <summary>
+    /// Server time minus client time from the server's stamp, as TeamManager.CalChazhi computes
+    /// it. UpdateShengyuTime adds it to DateTime.Now.
+    /// </summary>
+    public void CalChazhi(string bztimechuo)
+    {
+        long nowtimel = SGManager._instance.JavaTimeStampStr2DotNetTimeStampLong(bztimechuo);
+        DateTime bztime = new DateTime(nowtimel, DateTimeKind.Local);
+        chazhi = bztime - DateTime.Now;
+    }
+
     public List<ZhandouAction> zdactionList = new List<ZhandouAction>();
 
     public void WaitExcuting()
