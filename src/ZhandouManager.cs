@@ -1011,6 +1011,17 @@ public class ZhandouManager : MonoBehaviour
         jishitime = dateTimeResult;
     }
 
+    /// <summary>
+    /// Server time minus client time from the server's stamp, as TeamManager.CalChazhi computes
+    /// it. UpdateShengyuTime adds it to DateTime.Now.
+    /// </summary>
+    public void CalChazhi(string bztimechuo)
+    {
+        long nowtimel = SGManager._instance.JavaTimeStampStr2DotNetTimeStampLong(bztimechuo);
+        DateTime bztime = new DateTime(nowtimel, DateTimeKind.Local);
+        chazhi = bztime - DateTime.Now;
+    }
+
     public List<ZhandouAction> zdactionList = new List<ZhandouAction>();
 
     public void WaitExcuting()
@@ -2055,10 +2066,10 @@ public class ZhandouManager : MonoBehaviour
                     UpdateInit(a.status, "1_2_3_4_5_6_7_8_9_10_11_12");
                     allui.SetActive(true);
 
-                    ZhandouWujiang zw = GetwujiangByposcode(6);
-                    if (zw != null)
+                    ZhandouWujiang boss = GetwujiangByposcode(6);
+                    if (boss != null)
                     {
-                        if (zw.isboss)
+                        if (boss.isboss)
                         {
                             booshpG.SetActive(true);
                             InitBossSkill();
