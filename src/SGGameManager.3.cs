@@ -3553,4 +3553,19 @@ public partial class SGGameManager : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// Reply of "entergongdazhudi": info is the weekly reward table of the territory
+    /// (rank_points_place_reward joined by '|', read by OpenZhudiMeizhoujiangli); the territory
+    /// state itself came in this reply's userzhudi. Opens the territory screen on its attack view.
+    /// </summary>
+    public void GongdaZhudiAction(string info)
+    {
+        zhudimeizhoujiangliinfos = info;
+        sgmain.SetActive(false);
+        gongdazhudi.SetActive(true);
+        OnClickZhudigongda();
+        UpdateGLD();
+        UpdateShowGongdaZhudi();
+    }
 }
