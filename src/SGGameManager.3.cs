@@ -3607,4 +3607,19 @@ public partial class SGGameManager : MonoBehaviour
             YingxiongqichengManager._instance.UpdateShow(YingxiongqichengManager._instance.currentIndex);
         }
     }
+
+    /// <summary>
+    /// Reply of "entergongdazhudi": info is the weekly reward table of the territory
+    /// (rank_points_place_reward joined by '|', read by OpenZhudiMeizhoujiangli); the territory
+    /// state itself came in this reply's userzhudi. Opens the territory screen on its attack view.
+    /// </summary>
+    public void GongdaZhudiAction(string info)
+    {
+        zhudimeizhoujiangliinfos = info;
+        sgmain.SetActive(false);
+        gongdazhudi.SetActive(true);
+        OnClickZhudigongda();
+        UpdateGLD();
+        UpdateShowGongdaZhudi();
+    }
 }
