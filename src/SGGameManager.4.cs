@@ -1267,4 +1267,128 @@ public partial class SGGameManager : MonoBehaviour
         lianmengbang.SetActive(false);
     }
     
+    /// <summary>
+    /// Opens the expedition screen (出征) on its menu.
+    /// </summary>
+    public void Chuzheng()
+    {
+        if (FriendsManager._instance.IsFriendInterActive())
+            return;
+        main.SetActive(false);
+        chuzheng.SetActive(true);
+        chuzhengMain.SetActive(true);
+    }
+
+    /// <summary>
+    /// Opens the story (主线) on its list of parts; a part shows once the story has reached it
+    /// (pianIndex). The difficulty starts on normal.
+    /// </summary>
+    public void Zhuxian()
+    {
+        chuzhengMain.SetActive(false);
+        zhuxian.SetActive(true);
+        zhuxianMain.SetActive(true);
+        zhuxiannanduandjiangli.SetActive(false);
+        if (nandu.text == string.Empty)
+        {
+            nandu.text = "普通";
+            SGManager.ChangeColor(nandu, "N", false);
+        }
+        for (int i = 0; i < pians.Count; i++)
+        {
+            pians[i].SetActive(i < SGManager._instance.pianIndex);
+        }
+    }
+
+    /// <summary>
+    /// Opens part one of the story (黄巾篇) with its chapters and the next star reward.
+    /// </summary>
+    public void Huangjin()
+    {
+        zhuxianMain.SetActive(false);
+        huangjinInter.SetActive(true);
+        zhuxiannanduandjiangli.SetActive(true);
+        UpdateZhangjie(1);
+        ZhuxianPian zp = SGManager._instance.GetZhuxianPian(SGManager._instance.piannow, nandu.text);
+        if (zp != null)
+        {
+            starnum.text = zp.starnum + "/" + zp.GetNextJiangliNeedStar();
+            zhuxianjiangli.text = zp.GetNextJiangli();
+        }
+    }
+
+    /// <summary>
+    /// The back button: closes the screen on top and shows the one under it. A story part goes
+    /// back to the list of parts, the story and the other expedition screens to the expedition
+    /// menu, a campaign chapter to the chapter list, a recruit pool to the pool menu, and the
+    /// expedition, campaign and recruit screens to the main screen, which is then refreshed. The
+    /// cards of a draw stay until the click that Update waits for.
+    /// </summary>
+    public void Fanhui()
+    {
+        GameObject[] pianinters = { huangjinInter, dongzhuoInter, qunxiongInter, jingzhouInter, jingnanInter };
+        GameObject[] chuzhengInters = { guoguanzhanjiang, xianshihuodong, juexing, jianghun, gongdazhudi };
+        if (zhuxian.activeInHierarchy)
+        {
+            foreach (GameObject inter in pianinters)
+            {
+                if (inter.activeInHierarchy)
+                {
+                    inter.SetActive(false);
+                    zhuxiannanduandjiangli.SetActive(false);
+                    zhuxianMain.SetActive(true);
+                    return;
+                }
+            }
+            zhuxian.SetActive(false);
+            chuzhengMain.SetActive(true);
+            return;
+        }
+        if (xianshihuodong.activeInHierarchy && jingcai.activeInHierarchy)
+        {
+            jingcai.SetActive(false);
+            xianshihuodongmain.SetActive(true);
+            return;
+        }
+        foreach (GameObject inter in chuzhengInters)
+        {
+            if (inter.activeInHierarchy)
+            {
+                inter.SetActive(false);
+                chuzhengMain.SetActive(true);
+                return;
+            }
+        }
+        if (chuzheng.activeInHierarchy)
+        {
+            chuzheng.SetActive(false);
+        }
+        else if (zhanyi.activeInHierarchy)
+        {
+            if (zhanyiinter.activeInHierarchy)
+            {
+                zhanyiinter.SetActive(false);
+                zhanyimain.SetActive(true);
+                return;
+            }
+            zhanyi.SetActive(false);
+        }
+        else if (zhaomu.activeInHierarchy)
+        {
+            if (zhaomuInter.activeInHierarchy)
+                return;
+            if (!ZhaomuManager._instance.main.activeInHierarchy)
+            {
+                Zhaomu();
+                return;
+            }
+            zhaomu.SetActive(false);
+        }
+        else
+        {
+            return;
+        }
+        main.SetActive(true);
+        Shoucheng();
+    }
 }

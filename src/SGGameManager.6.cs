@@ -699,6 +699,47 @@ public partial class SGGameManager : MonoBehaviour {
 			zhuxianjiangli.text = zp.GetNextJiangli();
 		}
 	}
+	
+	/// <summary>
+	/// Shows the chapters of a story part and sets the battle type to the story; -1 keeps the
+	/// part in piannow. On normal difficulty the chapters open follow the story progress: every
+	/// chapter of a part already passed (below pianIndex) and chapters 1 to zhangjieIndex of the
+	/// current part. On 精锐 and 英雄 the chapters open up to the first one without a star. Each
+	/// chapter object is named after its 1-based number, which ZhangjieClick reads.
+	/// </summary>
+	public void UpdateZhangjie(int pian){
+		if(pian > 0){
+			SGManager._instance.piannow = pian;
+		}
+		SGManager._instance.zhandoutype = "zhuxian";
+		int p = SGManager._instance.piannow;
+		if(p < 1 || p > zhangjies.Count)return;
+		List<GameObject> list = zhangjies[p - 1];
+		int open = 0;
+		if(p < SGManager._instance.pianIndex){
+			open = list.Count;
+		}else if(p == SGManager._instance.pianIndex){
+			open = SGManager._instance.zhangjieIndex;
+		}
+		ZhuxianPian zp = SGManager._instance.GetZhuxianPian(p, nandu.text);
+		if((nandu.text == "精锐" || nandu.text == "英雄") && zp != null){
+			open = zp.GetNowZhangIndex();
+		}
+		for(int i = 0; i < list.Count; i++){
+			list[i].name = (i + 1) + string.Empty;
+			list[i].SetActive(i < open);
+		}
+	}
+	
+	/// <summary>
+	/// Stars (0 to 3) earned on a chapter, given by its 0-based index, of the current part at the
+	/// current difficulty; 0 when the part or the chapter is not in the player's state.
+	/// </summary>
+	public int GetSTarnumByZhangjie(int zhangjie){
+		ZhuxianPian zp = SGManager._instance.GetZhuxianPian(SGManager._instance.piannow, nandu.text);
+		if(zp == null || zhangjie < 0 || zhangjie >= zp.stars.Count)return 0;
+		return zp.stars[zhangjie];
+	}
 	#endregion
 
 	#region 神兽祠 上古之地

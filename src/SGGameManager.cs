@@ -897,4 +897,48 @@ public partial class SGGameManager : MonoBehaviour
 			}
 		}
 	}
+	
+	/// <summary>
+	/// Opens the recruit screen on its menu of pools, with the seal and tally counts.
+	/// </summary>
+	public void Zhaomu(){
+		if(FriendsManager._instance.IsFriendInterActive()){
+			return;
+		}
+		main.SetActive(false);
+		zhaomu.SetActive(true);
+		zhaomumain.SetActive(true);
+		zhaomuInter.SetActive(false);
+		ZhaomuManager zm = ZhaomuManager._instance;
+		zm.jiangyinInter.SetActive(false);
+		zm.bingfuInter.SetActive(false);
+		zm.zhenyingInter.SetActive(false);
+		zm.xuyuanInter.SetActive(false);
+		zm.buyjiangyinInter.SetActive(false);
+		zm.buyjiangyinInter2.SetActive(false);
+		zm.main.SetActive(true);
+		zm.UpdateShow();
+		jiangyin.text = SGManager._instance.userziyuan.jiangyin.ToString();
+		bingfu.text = SGManager._instance.userziyuan.bingfu.ToString();
+	}
+	
+	/// <summary>
+	/// Shows the draw held in SGManager.zhaomulist: one card per general, gliding to its place in
+	/// zhaomuposs. Update turns the cards over once all have arrived and closes the draw on the
+	/// next click.
+	/// </summary>
+	public void Zhaomuing(){
+		zhaomumain.SetActive(false);
+		zhaomuInter.SetActive(true);
+		isUping = false;
+		for(int i = 0; i < SGManager._instance.zhaomulist.Count; i++){
+			GameObject go = NGUITools.AddChild(zhaomuInter, zhaomupref);
+			ZhaomuPrefManager z = go.GetComponent<ZhaomuPrefManager>();
+			z.Init(SGManager._instance.zhaomulist[i]);
+			if(i < zhaomuposs.Count){
+				z.Move(zhaomuposs[i]);
+			}
+			zhaomulist.Add(z);
+		}
+	}
 }
