@@ -111,7 +111,7 @@ public class Net : MonoBehaviour
 		while (replies.TryDequeue(out var r))
 		{
 			try { r.Item1?.Invoke(r.Item2); }
-			catch (Exception e) { Engine.Output.WriteLine($"Exception in {r.Item1?.Method.DeclaringType?.Name}.{r.Item1?.Method.Name}: {e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n').FirstOrDefault()?.Trim()}"); }
+			catch (Exception e) { Engine.Print(r.Item1?.Method.DeclaringType?.Name + "." + r.Item1?.Method.Name, e); }
 			finally { Interlocked.Decrement(ref pending); }
 		}
 	}

@@ -316,11 +316,17 @@ namespace UnityEngine
 			return a;
 		}
 
-		static void Print(Component c, string method, Exception e)
+		static readonly HashSet<string> printed = new HashSet<string>();
+
+		/// <summary>Prints an exception; the same one again from the same place is collapsed, as Unity's console does.</summary>
+		public static void Print(string where, Exception e)
 		{
 			var at = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
-			Output.WriteLine($"Exception in {c.GetType().Name}.{method}: {e.GetType().Name}: {e.Message} {at}");
+			var text = $"Exception in {where}: {e.GetType().Name}: {e.Message} {at}";
+			if (printed.Add(text)) Output.WriteLine(text);
 		}
+
+		static void Print(Component c, string method, Exception e) => Print(c.GetType().Name + "." + method, e);
 
 		/// <summary>One frame: Start before a behaviour's first Update, then Update for every active behaviour.</summary>
 		public static void Tick()
@@ -357,6 +363,7 @@ namespace UnityEngine
 			foreach (var c in live) c.gameObject.destroyed = true;
 			live.Clear();
 			pendingAwake.Clear();
+			printed.Clear();
 		}
 	}
 }
