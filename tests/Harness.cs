@@ -45,5 +45,9 @@ public sealed class Harness : IDisposable
 		return this;
 	}
 
+	/// <summary>From the start screen to the main screen: start, log in as a new player, create, init.</summary>
+	public Harness Start() => Run("click SGStartManager.OnClickStartGame", "click SGStartManager.OnClickLogin",
+		"click SGStartManager.OnClickSuijiName", "click SGStartManager.CreateSure");
+
 	public void Dispose() => server.Dispose();
 }

@@ -185,8 +185,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Gives each null serialized field of a GameObject or component type a blank placeholder, named
-		/// after the field, under the component's object; a field whose type is a live singleton of the game points
-		/// at it, and a field of a type already being filled higher up stays null.</summary>
+		/// after the field, under the component's object, and an empty list of such a type ListPlaceholders of them
+		/// (unless the game fills that list itself); a field whose type is a live singleton of the game points at
+		/// it, and a field of a type already being filled higher up stays null.</summary>
 		static void Fill(Component c)
 		{
 			var type = c.GetType();
@@ -201,7 +202,7 @@ namespace UnityEngine
 						var ft = f.FieldType;
 						if (f.GetValue(c) == null)
 							f.SetValue(c, Placeholder(ft, f.Name, c.transform));
-						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) is IList list && list.Count == 0)
+						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) is IList list && list.Count == 0 && !Grown(f))
 						{
 							var et = ft.GetGenericArguments()[0];
 							if (!Serializable(et)) continue;
@@ -211,6 +212,44 @@ namespace UnityEngine
 					}
 			}
 			finally { filling.Pop(); }
+		}
+
+		static HashSet<FieldInfo> grown;
+
+		/// <summary>Whether the game's own code adds to this list field: such a list is filled at run time, and a
+		/// scene leaves it empty. Found by reading the game's IL for a List Add/Insert/AddRange call shortly after
+		/// a load of the field.</summary>
+		static bool Grown(FieldInfo field)
+		{
+			if (grown != null) return grown.Contains(field);
+			grown = new HashSet<FieldInfo>();
+			var module = field.Module;
+			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			foreach (var type in module.Assembly.GetTypes())
+				foreach (var m in type.GetMethods(all).Cast<MethodBase>().Concat(type.GetConstructors(all)))
+				{
+					var il = m.GetMethodBody()?.GetILAsByteArray();
+					if (il == null) continue;
+					var loaded = new List<(FieldInfo, int)>();
+					for (int i = 0; i + 4 < il.Length; i++)
+					{
+						int token = BitConverter.ToInt32(il, i + 1);
+						try
+						{
+							if (il[i] == 0x7B || il[i] == 0x7E)
+							{
+								var f = module.ResolveField(token);
+								if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) loaded.Add((f, i));
+							}
+							else if ((il[i] == 0x6F || il[i] == 0x28) && loaded.Count > 0 && module.ResolveMethod(token) is MethodBase call
+								&& (call.Name == "Add" || call.Name == "Insert" || call.Name == "AddRange"))
+								foreach (var (f, at) in loaded)
+									if (i - at < 200 && f.FieldType == call.DeclaringType) grown.Add(f);
+						}
+						catch (Exception) { }
+					}
+				}
+			return grown.Contains(field);
 		}
 
 		static bool Serializable(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
