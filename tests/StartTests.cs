@@ -16,4 +16,20 @@ public class StartTests
 		Assert.Equal("500", SGGameManager._instance.ckdia.text);
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
+
+	[Fact]
+	public void PlayerPicksAServerAndLogsInWithAnAccount()
+	{
+		using var h = new Harness();
+		h.Run("click SGStartManager.GetServiceList", "click ServerListPref#1.OnClick");
+		Assert.Equal("二区", SGStartManager._instance.currentserverl.text);
+		h.Run("click SGStartManager.OnClickStartGame", "click SGStartManager.ChangeId",
+			"type SGStartManager.loginidinput 1380000", "type SGStartManager.loginpswinput 123456",
+			"click SGStartManager.ChangeIdLogin");
+		Assert.Equal("帐号长度需要是11位", AllSTipManager._intance.tiplabel.text);
+		Assert.False(SGManager._instance.sggame.activeSelf);
+		h.Run("type SGStartManager.loginidinput 13800000000", "click SGStartManager.ChangeIdLogin");
+		Assert.True(SGManager._instance.sggame.activeSelf);
+		Assert.Equal("13800000000", UnityEngine.PlayerPrefs.GetString("sanguoid"));
+	}
 }
