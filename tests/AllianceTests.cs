@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AllianceTests
+{
+	/// <summary>From the start to the main page of the alliance the player founds.</summary>
+	static Harness Alliance(params string[] replies)
+	{
+		var h = new Harness(replies);
+		h.Start().Run("click SGGameManager.Lianmeng", "type LianmengManager.newlianmengname 蜀汉", "click LianmengManager.NewLianmeng");
+		return h;
+	}
+
+	static LianmengManager Lm => LianmengManager._instance;
+
+	[Fact]
+	public void PlayerFoundsAnAllianceAndChallengesTheBoss()
+	{
+		using var h = new Harness();
+		h.Start().Run("click SGGameManager.Lianmeng");
+		Assert.True(SGGameManager._instance.lianmeng.activeSelf);
+		Assert.True(Lm.nolianmeng.activeSelf);
+		Assert.Equal(new[] { "魏武", "东吴" }, Lm.lianmengGrid.transform.Cast<Transform>().Select(t => t.GetComponent<LianmengPref>().lianmengname.text));
+		h.Run("type LianmengManager.newlianmengname 蜀汉", "click LianmengManager.NewLianmeng");
+		Assert.True(Lm.lianmengmain.activeSelf);
+		Assert.Equal("2/6", Lm.lianmengmembernum.text);
+		Assert.Equal("5000", Lm.lianmengzijin.text);
+		h.Run("click LianmengManager.OnClickLianmengjudian");
+		Assert.Equal("300秒", Lm.fangshoushixian.text);
+		Assert.Equal("lv.10 刘备", Lm.zhushuailvandname.text);
+		Assert.Equal("赵云", Lm.zhushuaizhenrong2.text);
+		h.Run("click LianmengManager.OnClickXuanzhan");
+		Assert.Equal("魏武", Lm.enemylianmengGrid.transform.GetChild(0).GetComponent<ChooseLianmengPref>().lianmengname.text);
+		h.Run("click LianmengManager.YijieBoss");
+		Assert.True(Lm.lianmenggongdajudian.activeSelf);
+		Assert.Equal("董卓", Lm.bossname.text);
+		Assert.Equal("300/1200", Lm.bosshpnow.text);
+		Assert.Equal(0.25f, Lm.bosshpbar.value);
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	/// <summary>The player's own rank in the alliance decides what the member rows and the quit button offer.</summary>
+	[Theory]
+	[InlineData("盟主", "解散联盟", true, true)]
+	[InlineData("副盟主", "退出联盟", false, true)]
+	[InlineData("成员", "退出联盟", false, false)]
+	public void RankDecidesTheMemberButtons(string zhiwu, string quit, bool promote, bool expel)
+	{
+		var other = zhiwu == "盟主" ? "副盟主" : "盟主";
+		var l1 = $"L1_蜀汉_2_5000_3000_120_80_20002,孙权,8,2,normal,{other},孙权,20,100:10001,刘备,10,3,normal,{zhiwu},刘备,50,300:"
+			+ "30003,曹操,12,1,normal,成员,曹操,0,0__2_1_200_100_10_20_30_40";
+		using var h = Alliance("newlianmeng\tactionstatus=1\tpstr=" + l1);
+		Assert.Equal(quit, Lm.quitlianmengL.text);
+		var cao = Lm.memberGrid.transform.GetChild(2).GetComponent<LianmengMemberPref>();
+		Assert.Equal(promote, cao.btn1.activeSelf);
+		Assert.Equal(expel, cao.btn2.activeSelf);
+	}
+
+	/// <summary>The array's nodes sit in the scene at x,y, named so; the stand-in names them after the list.</summary>
+	static void PlaceBaguaNodes()
+	{
+		for (int i = 0; i < Lm.baguanodes.Count; i++) Lm.baguanodes[i].name = i % 4 + "," + i / 4;
+	}
+
+	[Fact]
+	public void PlayerWalksTheBaguaArray()
+	{
+		using var h = Alliance();
+		PlaceBaguaNodes();
+		h.Run("click LianmengManager.Baguazhen");
+		Assert.True(Lm.baguazhen.activeSelf);
+		Assert.Equal("13天0小时0分", Lm.baguashengyutime.text);
+		Assert.Equal("40/100", Lm.baguanodes[0].point.text);
+		Assert.True(Lm.baguanodes[4].wenhao.gameObject.activeSelf);
+		h.Run("click BguaNodeManager#4.OnClick");
+		Assert.Equal("只有攻克相邻关卡才可攻打此关卡", AllSTipManager._intance.tiplabel.text);
+		Assert.False(Lm.baguaguanqiadesc.activeSelf);
+		h.Run("click BguaNodeManager#1.OnClick", "click LianmengManager.OnClickOpenzhandoujilu");
+		Assert.Equal("合战", Lm.guanqiatype.text);
+		Assert.Equal("胜利", Lm.zhandoujilugrid.transform.GetChild(0).GetComponent<Baguazhandoujilupref>().result.text);
+		h.Run("click LianmengManager.CloseGuanqiaDesc", "click LianmengManager.OnClickOpenBaguaGongxian");
+		var first = Lm.baguagongxiangrid.transform.GetChild(0).GetComponent<BaguagongxianPref>();
+		Assert.Equal(("孙权", "1"), (first.lvandname.text, first.rank.text));
+		h.Run("click LianmengManager.CloseBaguaGongxian", "click LianmengManager.OnClickBaguajiangli");
+		Assert.Equal("可选取", Lm.choosestatus.text);
+		Assert.Equal("孙权", Lm.baguabaoxiangGrid.transform.GetChild(0).GetComponent<BaguaBaoxiangPref>().ownername.text);
+		Assert.True(Lm.baguabaoxiangGrid.transform.GetChild(1).GetComponent<BaguaBaoxiangPref>().wenhao.activeSelf);
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	/// <summary>The array's grade follows the days left of its 14-day run; when the run is over the array closes.</summary>
+	[Theory]
+	[InlineData(1440, "SSSS", true)]
+	[InlineData(10080, "A", true)]
+	[InlineData(18800, "D", true)]
+	[InlineData(20160, "", false)]
+	public void BaguaGradeFollowsTheDaysLeft(int minutes, string grade, bool open)
+	{
+		using var h = Alliance("baguazhen\tactionstatus=1\tpstr=" + minutes + "||0,0,100,40,首领,张角,open");
+		h.Run("click LianmengManager.Baguazhen");
+		Assert.Equal(grade, Lm.baguapingji.text);
+		Assert.Equal(open, Lm.baguazhen.activeSelf);
+		Assert.Equal(!open, Lm.lianmengmain.activeSelf);
+	}
+
+	[Fact]
+	public void PlayerMarchesOnTheExpeditionAndShops()
+	{
+		using var h = Alliance();
+		// The scene names the expedition's nodes by their number, which their Awake reads.
+		for (int i = 0; i < Lm.yuanzhengnodes.Count; i++) Lm.yuanzhengnodes[i].name = (i + 1).ToString();
+		h.Run("click LianmengManager.CheckYuanzhengIsFirst");
+		Assert.True(Lm.yuanzhengsure.activeSelf);
+		h.Run("click LianmengManager.Yuanzheng");
+		Assert.True(Lm.yuanzheng.activeSelf);
+		Assert.Equal("6天7小时20分", Lm.yuanzhengshengyushijian.text);
+		Assert.Equal("第一篇 黄巾之乱", Lm.currenzhangjiename.text);
+		Assert.True(Lm.yuanzhengnodes[0].guangdian.gameObject.activeSelf);
+		Assert.Equal(Color.red, Lm.yuanzhengnodes[2].wenhao.color);
+		h.Run("click YuanzhengNodeManager#0.OnClick");
+		Assert.Equal("第一章", Lm.guanqiadescyuanzhengzhang.text);
+		Assert.Equal("800/1000", Lm.yuanzhengenemys[0].hp.text);
+		h.Run("click LianmengManager.CloseYuanzhengGuanqiaDesc", "click LianmengManager.OpenYuanzhengShopsend");
+		var shop = YuanzhengManager._instance;
+		Assert.True(Lm.yuanzhengshop.activeSelf);
+		Assert.Equal(("500", "0/6"), (shop.gold.text, shop.cangkunum.text));
+		h.Run("click YuanzhengShopEquip.Buy");
+		Assert.Equal(("380", "1/6"), (shop.gold.text, shop.cangkunum.text));
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	/// <summary>The campaign map's 12 x 14 tiles as the scene lays them out: column x of them in liesX+1, every other row
+	/// shifted half a tile, inside the left/right/up/down bounds; no tile or small-map place is chosen yet.</summary>
+	static TaofaManager LayOutShangluoMap()
+	{
+		var tf = TaofaManager._instance;
+		tf.nodes.Clear();
+		for (int x = 0; x < 12; x++)
+		{
+			var lie = (List<TaofanodeManager>)typeof(TaofaManager).GetField("lies" + (x + 1)).GetValue(tf);
+			lie.Clear();
+			for (int y = 0; y < 14; y++)
+			{
+				var n = new GameObject(x + "," + y).AddComponent<TaofanodeManager>();
+				(n.nodex, n.nodey) = (x, y);
+				n.transform.position = new Vector3(x + y % 2 * 0.5f, -y, 0);
+				tf.nodes.Add(n);
+				lie.Add(n);
+			}
+		}
+		(tf.left.position, tf.right.position) = (new Vector3(-1, 0, 0), new Vector3(12, 0, 0));
+		(tf.up.position, tf.down.position) = (new Vector3(0, 1, 0), new Vector3(0, -14, 0));
+		(tf.choosenodemanager, tf.choosesmapnode) = (null, null);
+		return tf;
+	}
+
+	[Fact]
+	public void PlayerEntersTheShangluoCampaign()
+	{
+		using var h = Alliance();
+		var tf = LayOutShangluoMap();
+		h.Run("click LianmengManager.CheckShangluoIsFirst", "click LianmengManager.EnterShangluo");
+		Assert.True(Lm.taofa.activeSelf);
+		Assert.Equal("11天22小时", Lm.shangluoshengyushijian.text);
+		Assert.Equal(("100", "+300"), (tf.jin.text, tf.tongchanliang.text));
+		var centre = tf.GetNodeManagerByPos(5, 5);
+		Assert.Equal(("村庄", "3"), (centre.nodetype.text, centre.nodelevel.text));
+		centre.OnClick();
+		Assert.Equal(("村庄(6,7)", "攻占"), (tf.choosezuobiaoandname.text, tf.gongzhanorfangqi.text));
+		h.Run("click TaofaManager.Qingbao");
+		Assert.Equal("村庄 Lv.3", tf.qingbaoNameAndLevel.text);
+		Assert.Equal("黄巾兵", tf.zhujungrid.transform.GetChild(0).GetComponent<TaofaZhujunPref>().names[0].text);
+		h.Run("click TaofaManager.CloseNodeQingbao", "click TaofaManager.EnterDabenying", "click TaofaManager.Tansuo");
+		Assert.Equal(("精铁", "2/5"), (tf.gettiplabel.text, tf.tansuonum.text));
+		Assert.Equal(3, tf.tansuogrid.transform.childCount);
+	}
+
+	[Fact]
+	public void PlayerOpensColdTreasureChests()
+	{
+		using var h = new Harness();
+		h.Start();
+		var hm = HanshibaozangManager._instance;
+		// The scene's board holds 25 chests; the stand-in gives the list 12.
+		while (hm.baozangs.Count < 25)
+		{
+			var b = new GameObject("baozangs" + hm.baozangs.Count).AddComponent<HanshibaoxiangPref>();
+			b.transform.SetParent(hm.transform);
+			hm.baozangs.Add(b);
+		}
+		h.Run("click SGGameManager.OnClickHanshiBaozang");
+		Assert.True(SGGameManager._instance.hanshibaozang.activeSelf);
+		Assert.Equal(("1层", "张角"), (hm.ceng.text, hm.djiang.text));
+		Assert.True(hm.baozangs[24].wenhao.activeSelf);
+		h.Run("click HanshibaoxiangPref#4.OnClick");
+		Assert.True(hm.baozangs[4].neirong.activeSelf);
+		Assert.Equal(("宝石", "50"), (hm.baozangs[4].neirongname.text, hm.baozangs[4].neirongnum.text));
+		h.Run("click HanshibaozangManager.ChangeDajiang");
+		Assert.Equal("管亥", hm.djiang.text);
+		h.Run("click HanshibaozangManager.NextCengbaozang");
+		Assert.Equal("2层", hm.ceng.text);
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	/// <summary>The shipped init with the player's level (field 32 of userziyuan) set.</summary>
+	static string InitAtLevel(int lv)
+	{
+		var init = File.ReadLines(Path.Combine(AppContext.BaseDirectory, "replies.txt")).First(l => l.StartsWith("init\t")).Split('\t');
+		int i = Array.FindIndex(init, f => f.StartsWith("userziyuan="));
+		var ziyuan = init[i].Split('_');
+		ziyuan[32] = lv.ToString();
+		init[i] = string.Join("_", ziyuan);
+		return string.Join("\t", init);
+	}
+
+	[Fact]
+	public void PlayerBetsOnTheBlueTeam()
+	{
+		using var h = new Harness(InitAtLevel(30));
+		h.Start().Run("click SGGameManager.Jingcai");
+		var jc = JingcaiManager._instance;
+		Assert.True(SGGameManager._instance.jingcai.activeSelf);
+		Assert.Equal(("刘备", "张辽"), (jc.names1[0].text, jc.names2[4].text));
+		Assert.Equal(("120000", "5/8", "无"), (jc.goldteam1.text, jc.shengdian.text, jc.yazhuqianchoosevic.text));
+		h.Run("click JingcaiManager.OnClickQingbao2");
+		Assert.Equal(("曹操", "150"), (jc.jingcaiinfolist[0].wjname.text, jc.jingcaiinfolist[0].str.text));
+		h.Run("click JingcaiManager.ChangeChoosevic", "click JingcaiManager.YazhuSure");
+		Assert.True(jc.yazhuhou.activeSelf);
+		Assert.Equal(("蓝", "金币x20000", "未开战"), (jc.yazhuhouchoosevic.text, jc.yazhuhouchoosedangwei.text, jc.yazhuhouresult.text));
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	[Fact]
+	public void BettingNeedsLevel30()
+	{
+		using var h = new Harness(InitAtLevel(29));
+		h.Start().Run("click SGGameManager.Jingcai");
+		Assert.Equal("需要30级才能进入", AllSTipManager._intance.tiplabel.text);
+		Assert.False(SGGameManager._instance.jingcai.activeSelf);
+	}
+}
