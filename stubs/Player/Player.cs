@@ -22,6 +22,7 @@ public class Session
 		("GongdazhudiManager", "SGGameManager", "gongdazhudi"),
 		("TeamManager", "SGGameManager", "team"),
 		("ZhaomuManager", "SGGameManager", "zhaomumain"),
+		("DialogueManager", "SGManager", "dialogueInter"),
 	};
 	const int MaxFrames = 600;
 	static readonly Assembly Game = Assembly.Load("Game");

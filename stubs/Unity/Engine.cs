@@ -102,7 +102,12 @@ namespace UnityEngine
 
 		public Transform parent { get => _parent; set => SetParent(value); }
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
+		/// <summary>A placeholder stands for a prefab's whole tree: a child it lacks is a blank placeholder.</summary>
+		public Transform GetChild(int index)
+		{
+			while (gameObject.placeholder && children.Count <= index) new GameObject("child" + children.Count) { placeholder = true }.transform.SetParent(this);
+			return children[index];
+		}
 		public Vector3 position
 		{
 			get => _parent is null ? localPosition : _parent.position + localPosition;
@@ -200,6 +205,7 @@ namespace UnityEngine
 					{
 						if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 						var ft = f.FieldType;
+						if (f.GetValue(c) == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft));
 						if (f.GetValue(c) == null)
 							f.SetValue(c, Placeholder(ft, f.Name, c.transform));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) is IList list && list.Count == 0 && !Grown(f))
