@@ -24,7 +24,7 @@ public class ChuzhanShow : MonoBehaviour {
 			return;
 		}
 		wjname.text = w.name;
-		SGManager.ChangeColor(wjname, w.ur);
+		SGManager.ChangeColor(wjname, w.ur, false);
 		lv.text = w.level + string.Empty;
 		wjicon.spriteName = w.GetWJIcon();
 	}

@@ -3444,7 +3444,7 @@ public partial class SGGameManager : MonoBehaviour
                     SGZhujiemianManager._instance.EnterChangjing(SGManager._instance.userzhujiemian.posnum);
                 }
             }
-            else if (actionname == "sgtaskfight")
+            else if (actionname == "sgtaskfight" || actionname == "sgtaskfightzx")
             {
                 if (actionstatus == 1)
                 {

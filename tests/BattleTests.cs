@@ -1,8 +1,84 @@
+using System;
+using System.Linq;
+using System.Threading;
 using Xunit;
 
 /// <summary>Deploying and fighting, duels and appointments (jobs 9 and 26), and the battle unit's rules.</summary>
 public class BattleTests
 {
+	// Frames run with real time between them, as the battle's animations count it.
+	static void Until(Harness h, Func<bool> done)
+	{
+		for (int i = 0; i < 400 && !done(); i++)
+		{
+			Thread.Sleep(15);
+			h.Run("wait 1");
+		}
+	}
+
+	// From the start: the elder's talk offers a fight, 刘备 is deployed, and the opening actions play out
+	// until it is his turn.
+	static ZhandouManager ToPlayersTurn(Harness h)
+	{
+		SGManager._instance.currentchangjingbtns.First(b => b.npc != null).OnClick();
+		h.Run("click SGDiaAndChooseManager.OnClickChoose 0");
+		Assert.True(SGManager._instance.chuzhan.activeSelf);
+		ChuzhanzhunbeiManager._instance.GetPrefByWujiangId("w0").OnClick();
+		Assert.Equal("刘备", ChuzhanzhunbeiManager._instance.chuzhanlist[0].GetComponent<ChuzhanShow>().wjname.text);
+		h.Run("click ChuzhanzhunbeiManager.Chuzheng");
+		var zm = ZhandouManager._instance;
+		Until(h, () => zm.nwj.isActioning);
+		return zm;
+	}
+
+	[Fact]
+	public void A_deployed_general_fights_and_the_result_shows()
+	{
+		using var h = new Harness();
+		var zm = ToPlayersTurn(h.Start());
+		Assert.Equal(("刘备", "突击", "2", 480), (zm.wujiangnamelabel.text, zm.skill1.text, zm.cp.text, zm.GetZDWJMByPoscode(1).zdwj.hpnow));
+		zm.GetZDWJMByPoscode(6).OnClickPerson();
+		Until(h, () => SGManager._instance.zhandouresult.activeSelf);
+		var r = ZhandouResultManager._instance;
+		Assert.Equal(("胜利", "A", "dead"), (r.vicordef.text, r.pingjia.text, zm.GetZDWJMByPoscode(6).zdwj.status));
+		Assert.Equal(new[] { "金币3000", "粮草20" }, r.itemgrid.transform.Cast<UnityEngine.Transform>()
+			.Select(t => t.GetComponent<ZhandouResultItem>()).Select(i => i.itemname.text + i.num.text));
+		h.Run("click ZhandouResultManager.Fanhui");
+		Assert.True(SGManager._instance.sggame.activeSelf && !SGManager._instance.zhandou.activeSelf);
+
+		h.Run("click SGGameManager.Shoubeishezhi");
+		Assert.Equal("赵云", ChuzhanzhunbeiManager._instance.chuzhanlist[0].GetComponent<ChuzhanShow>().wjname.text);
+		h.Run("click ChuzhanzhunbeiManager.Shoubei");
+		Assert.True(SGManager._instance.sggame.activeSelf && !SGManager._instance.chuzhan.activeSelf);
+	}
+
+	[Fact]
+	public void Appointments_give_fragments_dispatches_pay_and_a_battle_shows_the_duel_cards()
+	{
+		using var h = new Harness();
+		h.Start().Run("click SGGameManager.Dianjiang", "tap");
+		var g = SGGameManager._instance;
+		Until(h, () => g.dianjiangstatus == "dianjiangover3");
+		Assert.Equal(new[] { "碎片x2", "碎片x6" }, g.dianjiangGrid.transform.Cast<UnityEngine.Transform>()
+			.Select(t => t.GetComponent<DianjiangSuipianPref>().spnum.text));
+		h.Run("tap");
+		Assert.True(g.sgmain.activeSelf && !g.dianjiangInter.activeSelf);
+
+		h.Run("click SGGameManager.Weipai");
+		var row = g.weipaiGrid.transform.GetChild(0).GetComponent<WeipaiPref>();
+		Assert.Equal(("宝石x80", "200", "骑"), (row.bonus.text, row.needlc.text, row.pro));
+		h.Run("click WeipaiPref.WeiPai");
+		Assert.Equal(("委派已完成，获得宝石x80", 0), (AllSTipManager._intance.tiplabel.text, g.weipaiGrid.transform.childCount));
+
+		var zm = ToPlayersTurn(h);
+		Assert.True(zm.selfdantiaocardBtn.activeSelf && zm.enemydantiaocardBtn.activeSelf);
+		Assert.Equal(1, zm.selfyuchenggrid.transform.childCount);
+		h.Run("click ZhandouManager.OpenSelfDantiaoCards");
+		var cards = zm.dantiaocardsgrid.transform.Cast<UnityEngine.Transform>().Select(t => t.GetComponent<DantiaoCardPref>()).ToList();
+		Assert.Equal(new[] { "单挑时先手攻击", "单挑时减免伤害" }, cards.Select(c => c.desc.text));
+		Assert.Equal(("3/5", 32), (cards[0].tasknum.text, cards[0].desc.height));
+	}
+
 	// id,name,poscode,teamcode,hp,hpnow,hpmaxnow,str,def,spd,crt,crtd,hit,resist,pro,cp,atbar,status,isboss,
 	// jianghun,skill1,skill2,skill3,skillsp,buffs
 	static ZhandouWujiang Unit(string buffs = "", int teamcode = 1) => new ZhandouWujiang(
