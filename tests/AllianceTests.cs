@@ -177,6 +177,7 @@ public class AllianceTests
 		h.Run("click TaofaManager.CloseNodeQingbao", "click TaofaManager.EnterDabenying", "click TaofaManager.Tansuo");
 		Assert.Equal(("精铁", "2/5"), (tf.gettiplabel.text, tf.tansuonum.text));
 		Assert.Equal(3, tf.tansuogrid.transform.childCount);
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
 	[Fact]
