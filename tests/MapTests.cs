@@ -19,6 +19,11 @@ public class MapTests
 			N("营寨", 0, 0), N("平原", 1, 0), N("山地", 2, 0), N("平原", 0, 1), N("平原", 1, 1), N("江河", 2, 1),
 			N("平原", 0, 2), N("城池", 1, 2, 0, "7_张宝:来_张宝:败_张宝,张宝1,50"), N("村庄", 2, 2, village, "8_盗:抢_盗:逃_盗,盗1,50"));
 
+	/// <summary>No exception once the player is in, but the one of the map screen's placeholder tiles
+	/// (target, currentnp), which a scene leaves empty and the stand-in fills with a tile without a node.</summary>
+	static void NothingThrownAfterInit(Harness h) => Assert.Empty(h.log.ToString().Split("init,")[1].Split('\n')
+		.Where(l => l.StartsWith("Exception") && !l.StartsWith("Exception in mapnodenewpref.Update")));
+
 	static MapInfo Open(string record)
 	{
 		SGManager._instance.currentMap = new MapInfo(record);
@@ -102,5 +107,78 @@ public class MapTests
 		map.Rest();
 		Assert.True(zm.GetNode(1, 0).OnClick());
 		Assert.Equal(new Vector2(1, 0), map.zhujue);
+	}
+
+	[Fact]
+	public void Recruiting_draws_one_then_ten_with_bought_seals_and_shows_wishes_and_faction_pools()
+	{
+		using var h = new Harness();
+		var g = SGGameManager._instance;
+		var zm = ZhaomuManager._instance;
+		h.Start().Run("click SGGameManager.Zhaomu", "click ZhaomuManager.OnClickJiangyinZhaomu");
+		Assert.Equal(("将印招募", "10"), (zm.jiangyinName.text, g.jiangyin.text));
+		h.Run("click SGGameManager.UseJiangyin", "wait 3");
+		Assert.Equal(("关羽", "碎片x20"), (g.zhaomulist.Single().wujiangname.text, g.zhaomulist[0].sp.text));
+		Assert.Equal(4, SGManager._instance.wujiangs.Count);
+		var shown = System.Diagnostics.Stopwatch.StartNew();
+		while (!g.IsAllZhaomuUpOver() && shown.ElapsedMilliseconds < 3000) h.Run("wait 10");
+		h.Run("tap");
+		Assert.Equal(("9", true), (g.jiangyin.text, zm.jiangyinInter.activeInHierarchy));
+		h.Run("click SGGameManager.UseJiangyin10");
+		Assert.Equal("您的将印不足支持这次招募，是否使用[ff0000]88[-]宝石购买不足的将印？", zm.buyjiangyinTip.text);
+		h.Run("click ZhaomuManager.Buyjiangyinzhaohuan", "wait 3");
+		Assert.Equal(10, g.zhaomulist.Count);
+		Assert.Equal("典韦", g.zhaomulist[0].wujiangname.text);
+		Assert.False(zm.buyjiangyinInter.activeSelf);
+		h.Run("click SGGameManager.Fanhui", "click SGGameManager.Fanhui", "click ZhaomuManager.GetXuyuanzhaomu");
+		Assert.Equal(("诸葛亮", "徐庶"), (zm.xuyuan1.text, zm.xuyuan2.text));
+		h.Run("click ZhaomuManager.ChangeXuyuan1", "click SGGameManager.Fanhui", "click ZhaomuManager.OnClickWei");
+		Assert.Equal("赵云", zm.xuyuan1.text);
+		Assert.Equal(("魏", "将印*魏", "0/90"), (zm.zhenyingName.text, zm.zhenyingjuanname.text, zm.zhenyingbaodinum.text));
+		NothingThrownAfterInit(h);
+	}
+
+	[Fact]
+	public void Story_map_opens_from_a_chapter_and_the_party_rests_moves_digs_comments_and_retreats()
+	{
+		using var h = new Harness();
+		var g = SGGameManager._instance;
+		var zm = ZhandouMapManager._instance;
+		h.Start().Run("click SGGameManager.Chuzheng", "click SGGameManager.Zhuxian", "click SGGameManager.Huangjin");
+		Assert.Equal(("0/3", "金币x1000"), (g.starnum.text, g.zhuxianjiangli.text));
+		var chapter = g.zhangjies1[0];
+		Assert.True(chapter.activeSelf && !g.zhangjies1[1].activeSelf);
+		chapter.AddComponent<ZhangjieClick>();
+		NGUITools.AddChild(chapter);
+		NGUITools.AddChild(chapter).AddComponent<UILabel>().text = "英雄首立功";
+		h.Run("click ZhangjieClick.OnClick");
+		var desc = ZhuxianGuanqiaDescManager._instance;
+		Assert.Equal(("黄巾篇", "第一章", "英雄首立功", "金币x100", "0/1"), (desc.pianL.text, desc.zhangjieIndex.text, desc.zhangjiename.text, desc.chanchus[0].text, desc.baozangnum.text));
+		h.Run("click ZhuxianGuanqiaDescManager.Chuzheng", "click ChuzhanzhunbeiManager.Chuzheng");
+		Assert.True(SGManager._instance.zhandoumap.activeSelf);
+		Assert.Equal(("15/15", "0,0", "刘备", "黄巾贼来犯"), (zm.round.text, zm.zuobiao.text, zm.diaName.text, zm.dialabel.text));
+		h.Run("click ZhandouMapManager.Tiaoguo", "click ZhandouMapManager.Rest");
+		Assert.Equal((14, "刘备的全部士兵恢复了战斗力"), (SGManager._instance.currentMap.round, zm.msgs.Last()));
+		zm.up.transform.position = new Vector3(0, 100, 0);
+		zm.down.transform.position = new Vector3(0, -100, 0);
+		Input.mousePosition = new Vector3(10, -10, 0);
+		h.Run("tap");
+		Assert.Equal(("13/15", "1,0", "你的军队进入了平原"), (zm.round.text, zm.zuobiao.text, zm.msgs.Last()));
+		zm.movdistance = 0;
+		h.Run("wait 2");
+		Assert.Equal("四周静悄悄的，不见黄巾踪影", zm.msgs.Last());
+		Assert.True(zm.GetNode(2, 2).node.istansuo && !zm.GetNode(2, 2).miwu.activeSelf);
+		h.Run("click ZhandouMapManager.OnClickDaoju", "click MapDaojuClick.OnClick", "click ZhandouMapManager.UseDaoju");
+		Assert.Equal(("3/80", "挖到了宝藏：金币x500"), (zm.daojunum.text, zm.msgs.Last()));
+		h.Run("click MapDaojuClick#2.OnClick", "click ZhandouMapManager.DropDaoju", "click ZhandouMapManager.DaojuBack");
+		Assert.Equal(("2/80", "破咒符"), (zm.daojunum.text, zm.currentdaoju.name));
+		var f = FriendsManager._instance;
+		h.Run("click FriendsManager.GetMapliuyan", "type FriendsManager.mapliuyanInput 记得在营寨休息再出发啊", "click FriendsManager.SendMapliuyan", "click MapliuyanPref.Agree");
+		Assert.Equal((3, "4"), (f.mapliuyanGrid.transform.childCount, f.mapliuyanGrid.transform.GetChild(0).GetComponent<MapliuyanPref>().agreenum.text));
+		h.Run("click FriendsManager.MapliuyanFanhui", "click ZhandouMapManager.OnClickChetui", "click ZhandouMapManager.Chetui");
+		Assert.Equal(("失败", true, false), (ZhandouResultManager._instance.vicordef.text, SGManager._instance.zhandouresult.activeSelf, SGManager._instance.zhandoumap.activeSelf));
+		h.Run("click ZhandouResultManager.Fanhui");
+		Assert.True(SGManager._instance.sggame.activeSelf && g.huangjinInter.activeInHierarchy);
+		NothingThrownAfterInit(h);
 	}
 }

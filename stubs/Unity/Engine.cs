@@ -200,6 +200,7 @@ namespace UnityEngine
 					{
 						if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 						var ft = f.FieldType;
+						if (f.GetValue(c) == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft)); // Unity creates a serialized list
 						if (f.GetValue(c) == null)
 							f.SetValue(c, Placeholder(ft, f.Name, c.transform));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) is IList list && list.Count == 0 && !Grown(f))
