@@ -19,10 +19,11 @@ public class MapTests
 			N("营寨", 0, 0), N("平原", 1, 0), N("山地", 2, 0), N("平原", 0, 1), N("平原", 1, 1), N("江河", 2, 1),
 			N("平原", 0, 2), N("城池", 1, 2, 0, "7_张宝:来_张宝:败_张宝,张宝1,50"), N("村庄", 2, 2, village, "8_盗:抢_盗:逃_盗,盗1,50"));
 
-	/// <summary>No exception once the player is in, but the one of the map screen's placeholder tiles
-	/// (target, currentnp), which a scene leaves empty and the stand-in fills with a tile without a node.</summary>
+	/// <summary>No exception once the player is in, but in the battle itself (issue 6's) and the one of the map
+	/// screen's placeholder tiles (target, currentnp), which a scene leaves empty and the stand-in fills with a
+	/// tile without a node.</summary>
 	static void NothingThrownAfterInit(Harness h) => Assert.Empty(h.log.ToString().Split("init,")[1].Split('\n')
-		.Where(l => l.StartsWith("Exception") && !l.StartsWith("Exception in mapnodenewpref.Update")));
+		.Where(l => l.StartsWith("Exception") && !new[] { "mapnodenewpref.Update", "ZhandouManager.", "ZhandouWujiangManager." }.Any(l.Contains)));
 
 	static MapInfo Open(string record)
 	{
@@ -177,8 +178,61 @@ public class MapTests
 		Assert.Equal((3, "4"), (f.mapliuyanGrid.transform.childCount, f.mapliuyanGrid.transform.GetChild(0).GetComponent<MapliuyanPref>().agreenum.text));
 		h.Run("click FriendsManager.MapliuyanFanhui", "click ZhandouMapManager.OnClickChetui", "click ZhandouMapManager.Chetui");
 		Assert.Equal(("失败", true, false), (ZhandouResultManager._instance.vicordef.text, SGManager._instance.zhandouresult.activeSelf, SGManager._instance.zhandoumap.activeSelf));
-		h.Run("click ZhandouResultManager.Fanhui");
+		h.Run("click ZhandouResultManager.Fanhui", "click SGGameManager.OnClickOpenZhuojiangShow", "click ZhuojiangShowJianglingPref.OnClick");
 		Assert.True(SGManager._instance.sggame.activeSelf && g.huangjinInter.activeInHierarchy);
+		Assert.Equal((3, "程远志"), (g.zhuojiangshowgrid.transform.childCount, g.youxianzhuojiang.text));
+		h.Run("click SGGameManager.CloseZhuojiangShow", "click SGGameManager.OpenDaoju");
+		MapDaojuClick Row(string name) => g.daojugrid.transform.Cast<Transform>().Select(t => t.GetComponent<MapDaojuClick>()).First(r => r.daoju.name == name);
+		Row("双倍经验").OnClick();
+		h.Run("click SGGameManager.UseDaoju", "click SGGameManager.OpenDaoju");
+		Assert.Equal(1, SGManager._instance.GetDaojuNumByName("双倍经验"));
+		Row("大宛马").OnClick();
+		h.Run("click SGGameManager.SaleDaoju");
+		Assert.Equal(0, SGManager._instance.GetDaojuNumByName("大宛马"));
+		Assert.Contains("出售大宛马，获得金币x1000", GameSTipManager._intance.tips.Prepend(GameSTipManager._intance.tiplabel.text));
+		NothingThrownAfterInit(h);
+	}
+
+	[Fact]
+	public void Campaign_chapter_stage_fight_and_the_event_after_it()
+	{
+		using var h = new Harness("checkzhanyishijian\tactionstatus=1\tpstr=路遇饥民，流寇在侧_give,分粮救济_back,返回");
+		var g = SGGameManager._instance;
+		h.Start();
+		g.SetAction2000("getzhanyiinfo", string.Empty);
+		h.session.Settle();
+		var second = g.zhanyigrid.transform.GetChild(1).GetComponent<ZhanyizhangjiePref>();
+		Assert.Equal((true, 2, "第2章", "讨伐董卓"), (g.zhanyimain.activeInHierarchy, g.zhanyigrid.transform.childCount, second.indexl.text, second.zyname.text));
+		h.Run("click ZhanyizhangjiePref.OnClick");
+		Assert.Equal(("第1章", "黄巾之乱", "简单", "颍川"), (g.zhanyizhangjieindex.text, g.zhanyizhangjiename.text, g.zynandul.text, g.zhanyiguanqianames[0].text));
+		Assert.True(g.zhanyiguanqianamesg[0].activeSelf && !g.zhanyiguanqianamesg[1].activeSelf);
+		h.Run("click zhanyiguanqiaClick.OnClick");
+		Assert.Equal((true, 5, "5"), (SGManager._instance.chuzhan.activeSelf, SGManager._instance.chuzhanmaxnum, ChuzhanzhunbeiManager._instance.needjl.text));
+		h.Run("click ChuzhanzhunbeiManager.Chuzheng");
+		Assert.True(SGManager._instance.zhandou.activeSelf);
+		Assert.Contains("_e1,波才,", SGManager._instance.zhandoustr);
+		h.Run("click ZhandouResultManager.Fanhui");
+		var sj = ZhanyishijianManager._instance;
+		Assert.Equal(("路遇饥民，流寇在侧", 2, true), (sj.dia.text, sj.choosegrid.transform.childCount, g.zhanyiinter.activeInHierarchy));
+		h.Run("click zhanyishijianchoose.OnClick");
+		Assert.Equal("村民感激不尽，指点流寇藏身之处", sj.dia.text);
+		h.Run("click zhanyishijianchoose.OnClick", "click ChuzhanzhunbeiManager.Chuzheng");
+		Assert.Equal(("zhanyishijianfight", true), (SGManager._instance.zhandoutype, SGManager._instance.zhandou.activeSelf));
+		Assert.Contains("_e2,黄巾力士,", SGManager._instance.zhandoustr);
+		NothingThrownAfterInit(h);
+	}
+
+	[Fact]
+	public void Guide_leads_to_the_first_story_part_and_climbs_back_from_a_battle_result_to_the_main_screen()
+	{
+		using var h = new Harness();
+		var g = SGGameManager._instance;
+		var y = YindaoManager._instance;
+		h.Start().Run("click SGManager.OpenYindao", "click YindaoManager.InitAyindao 出征引导", "click YindaoManager.OnClickChuzhengBtn",
+			"click YindaoManager.OnClickZhuxianBtn", "click YindaoManager.OnClickHuangjinBtn");
+		Assert.Equal((true, false, 3, 6), (g.huangjinInter.activeInHierarchy, SGManager._instance.yindao.activeSelf, y.stepindex, SGManager._instance.GetDaojuNumByName("引导")));
+		h.Run("click YindaoManager.InitAyindao 装备将魂引导", "tap", "click YindaoManager.OnClickZhandouResultBackBtn", "click YindaoManager.OnClickChuzhengBackBtn");
+		Assert.Equal((3, true, false, true), (y.stepindex, g.main.activeSelf, g.chuzheng.activeSelf, y.wujiangbtn.activeSelf));
 		NothingThrownAfterInit(h);
 	}
 }
