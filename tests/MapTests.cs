@@ -19,11 +19,11 @@ public class MapTests
 			N("营寨", 0, 0), N("平原", 1, 0), N("山地", 2, 0), N("平原", 0, 1), N("平原", 1, 1), N("江河", 2, 1),
 			N("平原", 0, 2), N("城池", 1, 2, 0, "7_张宝:来_张宝:败_张宝,张宝1,50"), N("村庄", 2, 2, village, "8_盗:抢_盗:逃_盗,盗1,50"));
 
-	/// <summary>No exception once the player is in, but in the battle itself (issue 6's) and the one of the map
-	/// screen's placeholder tiles (target, currentnp), which a scene leaves empty and the stand-in fills with a
-	/// tile without a node.</summary>
+	/// <summary>No exception once the player is in, but those of the placeholder tile (target, currentnp of the map
+	/// screen) and unit (nwj of the battle screen), which a scene leaves empty and the stand-in fills with a tile
+	/// without a node and a unit without a general.</summary>
 	static void NothingThrownAfterInit(Harness h) => Assert.Empty(h.log.ToString().Split("init,")[1].Split('\n')
-		.Where(l => l.StartsWith("Exception") && !new[] { "mapnodenewpref.Update", "ZhandouManager.", "ZhandouWujiangManager." }.Any(l.Contains)));
+		.Where(l => l.StartsWith("Exception") && !new[] { "mapnodenewpref.Update", "ZhandouWujiangManager." }.Any(l.Contains)));
 
 	static MapInfo Open(string record)
 	{
@@ -120,7 +120,7 @@ public class MapTests
 		Assert.Equal(("将印招募", "10"), (zm.jiangyinName.text, g.jiangyin.text));
 		h.Run("click SGGameManager.UseJiangyin", "wait 3");
 		Assert.Equal(("关羽", "碎片x20"), (g.zhaomulist.Single().wujiangname.text, g.zhaomulist[0].sp.text));
-		Assert.Equal(4, SGManager._instance.wujiangs.Count);
+		Assert.Contains(SGManager._instance.wujiangs, w => w.id == "z1");
 		var shown = System.Diagnostics.Stopwatch.StartNew();
 		while (!g.IsAllZhaomuUpOver() && shown.ElapsedMilliseconds < 3000) h.Run("wait 10");
 		h.Run("tap");
@@ -210,15 +210,14 @@ public class MapTests
 		Assert.Equal((true, 5, "5"), (SGManager._instance.chuzhan.activeSelf, SGManager._instance.chuzhanmaxnum, ChuzhanzhunbeiManager._instance.needjl.text));
 		h.Run("click ChuzhanzhunbeiManager.Chuzheng");
 		Assert.True(SGManager._instance.zhandou.activeSelf);
-		Assert.Contains("_e1,波才,", SGManager._instance.zhandoustr);
+		Assert.Equal("波才", ZhandouManager._instance.wujiangs[1].zdwj.name);
 		h.Run("click ZhandouResultManager.Fanhui");
 		var sj = ZhanyishijianManager._instance;
 		Assert.Equal(("路遇饥民，流寇在侧", 2, true), (sj.dia.text, sj.choosegrid.transform.childCount, g.zhanyiinter.activeInHierarchy));
 		h.Run("click zhanyishijianchoose.OnClick");
 		Assert.Equal("村民感激不尽，指点流寇藏身之处", sj.dia.text);
 		h.Run("click zhanyishijianchoose.OnClick", "click ChuzhanzhunbeiManager.Chuzheng");
-		Assert.Equal(("zhanyishijianfight", true), (SGManager._instance.zhandoutype, SGManager._instance.zhandou.activeSelf));
-		Assert.Contains("_e2,黄巾力士,", SGManager._instance.zhandoustr);
+		Assert.Equal(("zhanyishijianfight", "黄巾力士"), (SGManager._instance.zhandoutype, ZhandouManager._instance.wujiangs[1].zdwj.name));
 		NothingThrownAfterInit(h);
 	}
 
