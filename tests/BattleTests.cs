@@ -27,7 +27,7 @@ public class BattleTests
 		Assert.Equal("刘备", ChuzhanzhunbeiManager._instance.chuzhanlist[0].GetComponent<ChuzhanShow>().wjname.text);
 		h.Run("click ChuzhanzhunbeiManager.Chuzheng");
 		var zm = ZhandouManager._instance;
-		Until(h, () => zm.nwj.isActioning);
+		Until(h, () => zm.nwj != null && zm.nwj.isActioning);
 		return zm;
 	}
 

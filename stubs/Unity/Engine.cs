@@ -139,7 +139,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		/// <summary>Number of placeholders an empty serialized list gets: above the highest index src/ reads.</summary>
-		public const int ListPlaceholders = 12;
+		public const int ListPlaceholders = 25;
 		internal static readonly List<Component> live = new List<Component>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 		static readonly Stack<Type> filling = new Stack<Type>();
@@ -190,8 +190,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Gives each null serialized field of a GameObject or component type a blank placeholder, named
-		/// after the field, under the component's object, and an empty list of such a type ListPlaceholders of them
-		/// (unless the game fills that list itself); a field whose type is a live singleton of the game points at
+		/// after the field, under the component's object (unless the game sets that field itself), and an empty list
+		/// of such a type ListPlaceholders of them, named 1, 2, … (unless the game fills that list itself); a field whose type is a live singleton of the game points at
 		/// it, and a field of a type already being filled higher up stays null.</summary>
 		static void Fill(Component c)
 		{
@@ -206,21 +206,29 @@ namespace UnityEngine
 						if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 						var ft = f.FieldType;
 						if (f.GetValue(c) == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft));
-						if (f.GetValue(c) == null)
+						if (f.GetValue(c) == null && !Assigned(f))
 							f.SetValue(c, Placeholder(ft, f.Name, c.transform));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) is IList list && list.Count == 0 && !Grown(f))
 						{
 							var et = ft.GetGenericArguments()[0];
 							if (!Serializable(et)) continue;
 							for (int i = 0; i < ListPlaceholders; i++)
-								list.Add(Placeholder(et, f.Name + i, c.transform));
+								list.Add(Placeholder(et, (i + 1).ToString(), c.transform));
 						}
 					}
 			}
 			finally { filling.Pop(); }
 		}
 
-		static HashSet<FieldInfo> grown;
+		static HashSet<FieldInfo> grown, assigned;
+
+		/// <summary>Whether the game's own code sets this field of a GameObject or component type: it is set at run
+		/// time, and a scene leaves it empty.</summary>
+		static bool Assigned(FieldInfo field)
+		{
+			Grown(field);
+			return assigned.Contains(field);
+		}
 
 		/// <summary>Whether the game's own code adds to this list field: such a list is filled at run time, and a
 		/// scene leaves it empty. Found by reading the game's IL for a List Add/Insert/AddRange call shortly after
@@ -229,6 +237,7 @@ namespace UnityEngine
 		{
 			if (grown != null) return grown.Contains(field);
 			grown = new HashSet<FieldInfo>();
+			assigned = new HashSet<FieldInfo>();
 			var module = field.Module;
 			const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			foreach (var type in module.Assembly.GetTypes())
@@ -242,7 +251,8 @@ namespace UnityEngine
 						int token = BitConverter.ToInt32(il, i + 1);
 						try
 						{
-							if (il[i] == 0x7B || il[i] == 0x7E)
+							if (il[i] == 0x7D && module.ResolveField(token) is FieldInfo set && Serializable(set.FieldType)) assigned.Add(set);
+							else if (il[i] == 0x7B || il[i] == 0x7E)
 							{
 								var f = module.ResolveField(token);
 								if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) loaded.Add((f, i));
