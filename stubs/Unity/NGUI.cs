@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public float alpha = 1;
+	public float alpha { get => color.a; set => color.a = value; }
 	public Color color = Color.white;
 	public int width, height;
 	public void MakePixelPerfect() { }
