@@ -29,6 +29,9 @@ public class MainScreenTests
 		return "userziyuan=" + string.Join("_", s);
 	}
 
+	/// <summary>The shipped items and one more, held num times.</summary>
+	static string Holding(string item, int num = 1) => "userdaoju=" + Shipped("userdaoju") + "|nomap," + item + "," + num + "," + item + ",0,0,0,0";
+
 	static Harness Start(params string[] replies)
 	{
 		var h = new Harness(replies);
@@ -57,9 +60,7 @@ public class MainScreenTests
 
 		h.Run("click SGGameManager.OnClickQiandao");
 		var q = QiandaoManager._instance;
-		Assert.True(g.qiandao.activeSelf);
-		Assert.Equal("已签到1天", q.qiandaotianshu.text);
-		Assert.Equal(7, q.qiandaogrid.transform.childCount);
+		Assert.Equal((true, "已签到1天", 7), (g.qiandao.activeSelf, q.qiandaotianshu.text, q.qiandaogrid.transform.childCount));
 		Assert.Equal(("金币", 0.5f, 1f), (Row<ZhandouResultItem>(q.qiandaogrid, 0).itemname.text,
 			Row<UISprite>(q.qiandaogrid, 0).alpha, Row<UISprite>(q.qiandaogrid, 1).alpha));
 		h.Run("click QiandaoManager.QiandaoBack", "click SGGameManager.Huodong");
@@ -70,8 +71,7 @@ public class MainScreenTests
 		Assert.Equal("领取", reward.hkjindu.text);
 		reward.OnClickGet();
 		Settle(h);
-		Assert.Equal("已领取", Row<ChongzhihuikuiPref>(g.chongzhihuikuiGrid, 0).hkjindu.text);
-		Assert.Equal(560, SGManager._instance.userziyuan.baoshi);
+		Assert.Equal(("已领取", 560), (Row<ChongzhihuikuiPref>(g.chongzhihuikuiGrid, 0).hkjindu.text, SGManager._instance.userziyuan.baoshi));
 		h.Run("click SGGameManager.HuodongBack");
 
 		var npc = Row<SGChangjingBtnPref>(SGZhujiemianManager._instance.btngrid, 0);
@@ -80,9 +80,7 @@ public class MainScreenTests
 		var d = SGDiaAndChooseManager._instance;
 		Assert.Equal(("老者", "主公请留步", 2), (d.dianame.text, d.diacontent.text, d.choosegrid.transform.childCount));
 		h.Run("click SGDiaAndChooseManager.OnClickChoose 0", "click SGDiaAndChooseManager.OnClickChoose 0");
-		Assert.Equal("主公保重", d.diacontent.text);
-		Assert.Equal("攻下第一关", SGManager._instance.zhuxiandesc.text);
-		Assert.True(SGManager._instance.chuzhengTanhao.activeSelf);
+		Assert.Equal(("主公保重", "攻下第一关", true), (d.diacontent.text, SGManager._instance.zhuxiandesc.text, SGManager._instance.chuzhengTanhao.activeSelf));
 		Assert.False(Row<SGChangjingBtnPref>(SGZhujiemianManager._instance.btngrid, 0).tanhao.gameObject.activeSelf);
 		h.Run("click SGDiaAndChooseManager.OnClickChoose 0");
 		Assert.False(d.diainter.activeSelf);
@@ -92,7 +90,7 @@ public class MainScreenTests
 	[Fact]
 	public void GuideStepFiveNarratesWhenLeavingTheGenerals()
 	{
-		using var h = Start(Init("userdaoju=" + Shipped("userdaoju") + "|nomap,引导,5,新手引导,0,0,0,0"));
+		using var h = Start(Init(Holding("引导", 5)));
 		SGManager._instance.pangbaitable.SetActive(true); // shown on the main screen of the scene
 		h.session.FrameDelay = 20;
 		h.Run("click MyWujiangsManager.MyWujiangsBack", "wait 40");
@@ -139,9 +137,7 @@ public class MainScreenTests
 		mail.OnClick();
 		Assert.Equal("欢迎主公", g.maildesc.text);
 		h.Run("click SGGameManager.MailGet");
-		Assert.Equal(0, g.mailGrid.transform.childCount);
-		Assert.True(Tipped("获得金币x100"));
-		Assert.Equal(20100, SGManager._instance.userziyuan.gold);
+		Assert.Equal((0, true, 20100), (g.mailGrid.transform.childCount, Tipped("获得金币x100"), SGManager._instance.userziyuan.gold));
 	}
 
 	[Fact]
@@ -179,16 +175,20 @@ public class MainScreenTests
 	}
 
 	[Fact]
-	public void RankingNeedsLevelTenAndAllowsElevenQueriesAMinute()
+	public void RankingNeedsLevelTenAndAllowsTenQueriesInTheFirstMinute()
 	{
 		using var h = Start();
 		var g = SGGameManager._instance;
 		h.Run("click SGGameManager.Paihang");
 		Assert.True(Tipped("10级以下不能查询排行榜"));
 		Assert.False(g.paihang.activeSelf);
-		SGManager._instance.userziyuan.lv = 10;
-		for (int i = 0; i < 11; i++)
-			h.Run("click SGGameManager.Paihang", "click SGGameManager.PaihangBack");
+		SGManager._instance.userziyuan.lv = 10; // as a level-up reply leaves it
+		for (int i = 0; i < 10; i++)
+		{
+			h.Run("click SGGameManager.Paihang");
+			Assert.True(g.paihang.activeSelf);
+			h.Run("click SGGameManager.PaihangBack");
+		}
 		h.Run("click SGGameManager.Paihang");
 		Assert.True(Tipped("排行榜查询过于频繁"));
 		Assert.False(g.paihang.activeSelf);
@@ -213,16 +213,14 @@ public class MainScreenTests
 		Row<SGShopItem>(g.shopGrid, 0).OnClick();
 		h.Run("click SGShopItemWindow.Buy", "wait 10");
 		Assert.Contains("purchase of welridor.sanguoxing.hunshix6 not paid", h.log.ToString());
-		Assert.True(FriendsManager._instance.checkInter.activeSelf);
-		Assert.Equal(100, SGManager._instance.userziyuan.hunshi);
-		Assert.Equal("100", g.zynum1.text);
+		Assert.Equal((true, 100, "100"), (FriendsManager._instance.checkInter.activeSelf, SGManager._instance.userziyuan.hunshi, g.zynum1.text));
 	}
 
 	[Fact]
 	public void HerosJourneyShowsTheTierAndClaimsItsReward()
 	{
 		var tier1 = "|10010,初入江湖,登录游戏,{0},宝石x20,1,1|10011,小试牛刀,招募1名武将,1,金币x1000,0,1";
-		using var h = Start(Init("userdaoju=" + Shipped("userdaoju") + "|nomap,英雄启程,1,英雄启程活动,0,0,0,0",
+		using var h = Start(Init(Holding("英雄启程"),
 			"userachieve=" + Shipped("userachieve") + string.Format(tier1, 2)),
 			"achieveget\tpstr=获得宝石x20\tuserachieve=" + Shipped("userachieve") + string.Format(tier1, 3));
 		var g = SGGameManager._instance;
@@ -251,7 +249,7 @@ public class MainScreenTests
 	[InlineData(10020, "15", true)]
 	public void HerosJourneyBadgeWaitsForTheTierLevel(int id, string lv, bool badge)
 	{
-		using var h = Start(Init("userdaoju=" + Shipped("userdaoju") + "|nomap,英雄启程,1,英雄启程活动,0,0,0,0",
+		using var h = Start(Init(Holding("英雄启程"),
 			"userachieve=" + id + ",任务,描述,2,宝石x20,1,1", Ziyuan(32, lv)));
 		Assert.Equal(badge, SGGameManager._instance.yingxiongqichengnewTip.activeSelf);
 	}
@@ -270,12 +268,11 @@ public class MainScreenTests
 	[Fact]
 	public void AdministratorChecksAUserAndCountsThePlayers()
 	{
-		using var h = Start(Init("userdaoju=" + Shipped("userdaoju") + "|nomap,管理员,1,管理员,0,0,0,0"));
+		using var h = Start(Init(Holding("管理员")));
 		Assert.True(SGGameManager._instance.guanlibtn.activeSelf);
 		h.Run("click SGGameManager.Guanli", "type GuanliManager.serveridinput 1", "click GuanliManager.GetServer");
 		var m = GuanliManager._instance;
-		Assert.True(SGManager._instance.guanli.activeSelf);
-		Assert.Equal("一区", m.currenservername.text);
+		Assert.Equal((true, "一区"), (SGManager._instance.guanli.activeSelf, m.currenservername.text));
 		h.Run("type GuanliManager.useridinput 10002", "click GuanliManager.GetUser", "type GuanliManager.jinyantimeinput 60", "click GuanliManager.Jinyan");
 		Assert.Equal(("10002", "张三"), (m.userid, m.currentusername.text));
 		Assert.StartsWith("禁言", m.currentstatus.text);
