@@ -143,7 +143,7 @@ public class MainScreenTests
 	[Fact]
 	public void FinishedTaskAndAchievementAreClaimed()
 	{
-		using var h = Start(Init("usertask=1,每日登录,登录一次,2,金币x100,1,1,0", "userachieve=1,初出茅庐,达到2级,2,宝石x10,2,2"));
+		using var h = Start(Init("usertask=" + Shipped("usertask").Replace("一次,0,", "一次,2,"), "userachieve=1,初出茅庐,达到2级,2,宝石x10,2,2"));
 		var g = SGGameManager._instance;
 		Assert.True(g.tasknewTip.activeSelf);
 		h.Run("click SGGameManager.UpdateShowTask");
