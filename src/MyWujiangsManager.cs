@@ -2619,6 +2619,11 @@ public class MyWujiangsManager : MonoBehaviour
     public void QianghuaJianghun()
     {
         string sss = selectedJH.id;
+        // The gems picked as fodder follow the gem's id, as HuishouJianghun sends its picks.
+        foreach (Jianghun j in SGManager._instance.jianghuns)
+        {
+            if (j.isSelect) { sss = sss + "," + j.id; }
+        }
 
         // 15 is the maximum soul item level. At that level the request is refused before anything
         // is sent.

@@ -1633,9 +1633,10 @@ public class SGManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A grade not listed here still enables the gradient but keeps the label's previous colours.
+	/// A grade not listed here still enables the gradient but keeps the label's previous colours. The
+	/// text becomes ur only when issetur is given; callers write their own text first.
 	/// </summary>
-	public static void ChangeColor(UILabel l,string ur,bool issetur = true)
+	public static void ChangeColor(UILabel l,string ur,bool issetur = false)
 	{
 		l.applyGradient = true;
 		if (issetur) {
