@@ -32,7 +32,7 @@ public class GeneralsTests
 	{
 		using var h = OpenGenerals(new Harness());
 		Assert.True(SGManager._instance.mywujiangs.activeSelf);
-		Assert.Equal("3/400", M.wujiangnum.text);
+		Assert.Equal("4/400", M.wujiangnum.text);
 		Assert.Equal("赵云", M.selectedWJname.text);
 		Assert.Equal("碎片 60/50", M.jinshengspnum.text);
 		h.Run("click MyWujiangsManager.OnClickPeiyang");
@@ -104,4 +104,78 @@ public class GeneralsTests
 		Assert.Empty(Tiles<EquipPref>(M.equipgrid));
 		Assert.DoesNotContain("Exception", h.log.ToString());
 	}
+
+	// Soul gem rules. A record is id#type#pos#level#star#exp#xiyoudu#equipid#isqizhi#tx#chongzhunum#biangengpos#
+	// mpro#mpron#pro1#pro1n…#pro5#pro5n[#growth count and value of pro1…pro4].
+	static Jianghun Gem(int star, int level, int exp = 0, string xiyoudu = "王", string type = "白虎", string tx = "") =>
+		new Jianghun($"g#{type}#1#{level}#{star}#{exp}#{xiyoudu}##0#{tx}#2#0#攻击#120#防御#30#攻击#30#速度#40000#暴击#22000##0#2#40#0#0#0#0#1#15000");
+
+	[Theory]
+	[InlineData("m", true, "+120")]
+	[InlineData("1", false, "30")]
+	[InlineData("3", false, "4")]
+	[InlineData("4", true, "+2.2%")]
+	[InlineData("5", true, "")]
+	public void StatValueIsShownInItsOwnForm(string p, bool isjia, string shown) =>
+		Assert.Equal(shown, Gem(6, 0).GetPro(p, isjia));
+
+	[Theory]
+	[InlineData("1", "2", "+40")]
+	[InlineData("4", "1", "+1.5%")]
+	[InlineData("m", "", "")]
+	public void RefiningGrowthIsShownPerSubStat(string p, string count, string value)
+	{
+		Assert.Equal(count, Gem(6, 0).GetProCS(p));
+		Assert.Equal(value, Gem(6, 0).GetProcz(p));
+	}
+
+	[Theory]
+	[InlineData("攻击", 150)]
+	[InlineData("谋略命中", 0)]
+	[InlineData("重铸", 2)]
+	public void SortKeySumsTheStatOverMainAndSubStats(string con, int key) =>
+		Assert.Equal(key, Gem(6, 0).GetProByProType(con));
+
+	[Theory]
+	[InlineData(6, 0, 300)]
+	[InlineData(5, 14, 3750)]
+	[InlineData(6, 15, 0)]
+	public void NextLevelNeedsLevelTimesStarsExpAndGold(int star, int level, int need)
+	{
+		Assert.Equal(need, Gem(star, level).GetLevelupExp());
+		Assert.Equal(need, Gem(star, level).GetLevelupNeedGold());
+	}
+
+	[Theory]
+	[InlineData(6, 0, 1000, 2)]
+	[InlineData(6, 0, 899, 1)]
+	[InlineData(6, 14, 100000, 15)]
+	public void ExperienceClimbsLevelsUpToFifteen(int star, int level, int ex, int reached) =>
+		Assert.Equal(reached, Gem(star, level).WillLvupNum(ex));
+
+	[Theory]
+	[InlineData(3, 0, 0, 900)]
+	[InlineData(2, 2, 50, 575)]
+	public void FodderGivesItsStarsSquaredAndHalfOfWhatWasPutIn(int star, int level, int exp, int given) =>
+		Assert.Equal(given, Gem(star, level, exp).GetQianghuExp());
+
+	[Theory]
+	[InlineData(3, 0, "将", "", 2000, 3, 0, 0, 0)]
+	[InlineData(5, 6, "侯", "", 21000, 0, 4, 0, 2)]
+	[InlineData(6, 15, "王", "3_鼓舞_攻击提升", 56000, 0, 0, 5, 25)]
+	public void RecyclingYieldsGoldAndSoulsByStarsLevelAndEffect(int star, int level, string xiyoudu, string tx,
+		int gold, int canhun, int jinhun, int yuanhun, int jiehun)
+	{
+		var g = Gem(star, level, 0, xiyoudu, "白虎", tx);
+		Assert.Equal(new[] { gold, canhun, jinhun, yuanhun, jiehun },
+			new[] { g.GetHSMoney(), g.GetHSCanhun(), g.GetHSJinhun(), g.GetHSYuanhun(), g.GetHSJiehun() });
+	}
+
+	[Theory]
+	[InlineData("白虎", "雷玉", true)]
+	[InlineData("白虎", "炎玉", false)]
+	[InlineData("朱雀", "烈玉", true)]
+	[InlineData("朱雀", "魂玉", true)]
+	public void EachJadeRefinesItsFamilyOfTypes(string type, string yu, bool can) =>
+		Assert.Equal(can, Gem(6, 0, 0, "王", type).IsCanJinglian(yu));
 }
