@@ -23,7 +23,11 @@ public class Session
 		("TeamManager", "SGGameManager", "team"),
 		("ZhaomuManager", "SGGameManager", "zhaomumain"),
 		("DialogueManager", "SGManager", "dialogueInter"),
+		("TaofaManager", "LianmengManager", "taofa"),
 	};
+	/// <summary>The scene's lists that hold one entry for each of a fixed number of values the code indexes.</summary>
+	static readonly string[] FourEntryLists = { "oldpros", "newpros", "jloldpros", "jloldprons", "jloldproczs", "jloldprocss",
+		"jlnewpros", "jlnewprons", "jlnewproczs", "jlnewprocss" };
 	const int MaxFrames = 600;
 	static readonly Assembly Game = Assembly.Load("Game");
 
@@ -31,7 +35,12 @@ public class Session
 	/// <summary>Milliseconds between frames: about 60 a second for a person, 0 in tests.</summary>
 	public int FrameDelay = 16;
 
-	public Session() { Engine.LoadScene = Load; }
+	public Session()
+	{
+		Engine.LoadScene = Load;
+		foreach (var list in FourEntryLists) Engine.ListSizes["FriendsManager." + list] = 4;
+		Engine.ListSizes["FriendsManager.jhyjhlist"] = Engine.ListSizes["FriendsManager.jhtyps"] = 6;
+	}
 
 	static bool IsSingleton(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) &&
 		(t.GetField("_instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) ??

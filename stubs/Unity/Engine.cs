@@ -140,6 +140,8 @@ namespace UnityEngine
 	{
 		/// <summary>Number of placeholders an empty serialized list gets: above the highest index src/ reads.</summary>
 		public const int ListPlaceholders = 25;
+		/// <summary>Lists whose length the scene fixes otherwise ("Type.field": count), set by the player.</summary>
+		public static readonly Dictionary<string, int> ListSizes = new Dictionary<string, int>();
 		internal static readonly List<Component> live = new List<Component>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 		static readonly Stack<Type> filling = new Stack<Type>();
@@ -212,7 +214,7 @@ namespace UnityEngine
 						{
 							var et = ft.GetGenericArguments()[0];
 							if (!Serializable(et)) continue;
-							for (int i = 0; i < ListPlaceholders; i++)
+							for (int i = 0, n = ListSizes.TryGetValue(t.Name + "." + f.Name, out var size) ? size : ListPlaceholders; i < n; i++)
 								list.Add(Placeholder(et, (i + 1).ToString(), c.transform));
 						}
 					}
