@@ -3611,15 +3611,36 @@ public partial class SGGameManager : MonoBehaviour
     /// <summary>
     /// Reply of "entergongdazhudi": info is the weekly reward table of the territory
     /// (rank_points_place_reward joined by '|', read by OpenZhudiMeizhoujiangli); the territory
-    /// state itself came in this reply's userzhudi. Opens the territory screen on its attack view.
+    /// state itself came in this reply's userzhudi. Opens the territory screen, one of the
+    /// expedition menu's screens (Fanhui goes back from it to chuzhengMain), on its attack view.
     /// </summary>
     public void GongdaZhudiAction(string info)
     {
         zhudimeizhoujiangliinfos = info;
-        sgmain.SetActive(false);
+        chuzhengMain.SetActive(false);
         gongdazhudi.SetActive(true);
         OnClickZhudigongda();
         UpdateGLD();
         UpdateShowGongdaZhudi();
+    }
+
+    /// <summary>
+    /// The territory's button on the expedition menu: its reply opens the screen (GongdaZhudiAction).
+    /// </summary>
+    public void Gongdazhudi()
+    {
+        SetAction2000("entergongdazhudi", string.Empty);
+    }
+
+    /// <summary>
+    /// The team button on the main screen: opens the co-op team screen on its list of dungeons,
+    /// with no match running.
+    /// </summary>
+    public void OnClickTeam()
+    {
+        sgmain.SetActive(false);
+        team.SetActive(true);
+        TeamManager._instance.UpdateShowLeis();
+        TeamManager._instance.OverMatching();
     }
 }

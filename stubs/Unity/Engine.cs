@@ -102,7 +102,12 @@ namespace UnityEngine
 
 		public Transform parent { get => _parent; set => SetParent(value); }
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
+		/// <summary>A placeholder stands for a prefab or widget with its children: a child it lacks is added as a blank placeholder.</summary>
+		public Transform GetChild(int index)
+		{
+			while (gameObject.placeholder && index >= children.Count) new GameObject("child" + children.Count) { placeholder = true }.transform.SetParent(this);
+			return children[index];
+		}
 		public Vector3 position
 		{
 			get => _parent is null ? localPosition : _parent.position + localPosition;
