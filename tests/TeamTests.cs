@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Co-op team, PVP arena and territory (jobs 10, 11 and 18), each from the start.</summary>
+public class TeamTests
+{
+	static string Shipped(string action) =>
+		File.ReadLines(Path.Combine(AppContext.BaseDirectory, "replies.txt")).First(l => l.StartsWith(action + "\t"));
+
+	/// <summary>The shipped init with the player at level 30 and six generals, as the arena and 过关斩将 require.</summary>
+	static string Veteran()
+	{
+		var f = Shipped("init").Split('\t');
+		for (int i = 0; i < f.Length; i++)
+			if (f[i].StartsWith("userziyuan=")) { var z = f[i].Split('_'); z[32] = "30"; f[i] = string.Join("_", z); }
+			else if (f[i].StartsWith("userwujiang=")) f[i] += "|" + string.Join("|", f[i].Substring(12).Split('|').Select(w => "x" + w));
+		return string.Join("\t", f);
+	}
+
+	/// <summary>Runs frames until the screen shows what a poll brings.</summary>
+	static void Until(Harness h, Func<bool> shown)
+	{
+		for (int i = 0; i < 200 && !shown(); i++) h.Run("wait 1");
+		Assert.True(shown(), h.log.ToString());
+	}
+
+	static MyWujiangPref Row(GameObject grid, Func<Wujiang, bool> which) =>
+		grid.transform.Cast<Transform>().Select(t => t.GetComponent<MyWujiangPref>()).First(m => m.wj != null && which(m.wj));
+
+	[Fact]
+	public void TeamIsMatchedStartedAndTheLeadersPickConfirmed()
+	{
+		using var h = new Harness("teammatching\tpstr2=3", Shipped("teammatching"));
+		h.Start();
+		var t = TeamManager._instance;
+		h.Run("click SGGameManager.OnClickTeam");
+		var lei = t.leigrid.transform.GetChild(0);
+		lei.GetComponent<TeamLeiClick>().OnClick();
+		var ceng = t.cengs[3];
+		ceng.name = "3"; // the scene names each floor button by its number and labels it
+		ceng.transform.GetChild(0).GetComponent<UILabel>().text = "第三层";
+		ceng.GetComponent<TeamCengClick>().OnClick();
+		Assert.Equal(lei.GetChild(0).GetComponent<UILabel>().text + "第三层", t.currentmapL.text);
+
+		h.session.FrameDelay = 20;
+		h.Run("click TeamManager.Match");
+		Assert.Equal("取消", t.matchorno.text);
+		Until(h, () => t.matchl2.text != string.Empty);
+		Assert.Equal("前面还有2人排队", t.matchl2.text);
+		Until(h, () => t.teamInter.activeSelf);
+		Assert.Equal("青龙祠第三层", t.teaminterMapl.text);
+		Assert.Equal(("队长", "诸葛亮", "准备"), (t.teamclicks[0].zb.text, t.teamclicks[1].uname.text, t.teamclicks[1].zb.text));
+		Assert.Equal("开始", t.zborstart.text);
+
+		h.session.FrameDelay = 0;
+		h.Run("click TeamManager.StartOrZhunbei");
+		Assert.True(t.choosewj.activeSelf);
+		var zhaoyun = Row(t.choosewjGrid, w => w.name == "赵云");
+		zhaoyun.OnClick();
+		h.Run("wait 1");
+		Assert.True(zhaoyun.selecticon.gameObject.activeSelf);
+		Assert.Equal("1P", t.teamchuzhanlist[0].userpos.text);
+		h.Run("click TeamManager.TeamChooseSure");
+		Assert.Equal(("刘备", "已确认"), (t.choosewjplayers[0].uname.text, t.choosewjplayers[0].zt.text));
+	}
+
+	[Fact]
+	public void ArenaShowsRankMatchesDraftsAndQueuesTheFirstFight()
+	{
+		var fight = Shipped("pvppicksure").Replace("pvppicksure", "pvpmatching") + "\tpstr2=actions1=actions2\tpstr3=init1=init2";
+		using var h = new Harness(Veteran(), Shipped("pvpmatching"), fight);
+		h.Start();
+		var p = PvpTeamManager._instance;
+		h.Run("click SGGameManager.OnClickJingji");
+		Assert.Equal(("1320", "黄金2", "20胜9负", "勋章x70 宝石x10"), (p.pointl.text, p.duanweil.text, p.shengful.text, p.meirijiangli.text));
+		h.Run("click PvpTeamManager.OnClickRank");
+		Assert.Equal(3, p.rankGrid.transform.childCount);
+		Assert.Equal("吕布 Lv.60", p.rankGrid.transform.GetChild(0).GetComponent<PvpRankPref>().pname.text);
+		Assert.Equal("8", p.myrankl.text);
+		h.Run("click PvpTeamManager.Back");
+		Assert.True(p.main.activeSelf);
+
+		h.session.FrameDelay = 20;
+		h.Run("click PvpTeamManager.MatchOrCancel");
+		Assert.Equal("取消", p.matchorcancel.text);
+		Until(h, () => p.banpickInter.activeSelf);
+		Assert.Equal(("孙权 Lv.32", "请选择武将"), (p.team2name.text, p.bptip.text));
+
+		h.session.FrameDelay = 0;
+		Row(p.wjpickGrid, w => w.wujiangid == 1).OnClick();
+		h.Run("wait 1");
+		Assert.Equal("赵云", p.bplist1[0].wjname.text);
+		h.Run("click PvpTeamManager.BpSure");
+		Assert.Equal("等待对方选将", p.bptip.text);
+		Assert.False(p.bpsurebtn.activeSelf);
+
+		h.session.FrameDelay = 20;
+		Until(h, () => p.zhanbaoInter.activeSelf);
+		var row = p.zbGrid.transform.GetChild(0).GetComponent<ZhanbaoPref>();
+		Assert.Equal(("第1场", "对战中", "init1"), (row.zbname.text, row.vicordef.text, row.initstr));
+		Assert.True(p.iswillfight);
+	}
+
+	[Fact]
+	public void TerritoryShowsStrongholdsReportsRankingAndPopulation()
+	{
+		using var h = new Harness(Veteran());
+		h.Start();
+		var g = SGGameManager._instance;
+		h.Run("click SGGameManager.Chuzheng", "click SGGameManager.Gongdazhudi");
+		Assert.True(g.gongdazhudi.activeSelf && g.zhudimain.activeSelf && !g.chuzhengMain.activeSelf);
+		Assert.Equal(("0/3", "1450", "宝石x11 荣誉x50"), (g.jiponum.text, g.zhudijifen.text, g.zhudijifenjiangli.text));
+		var zhangliao = g.zhudienemyprefs[2];
+		Assert.Equal(("张辽", "攻打"), (zhangliao.uname.text, zhangliao.gongdal.text));
+		zhangliao.Gongda();
+		h.Run("wait 1");
+		Assert.Equal("Lv.32 张辽", g.targetlvandname.text);
+		Assert.True(g.zhudiputongjingongbtn.activeSelf);
+		h.Run("click SGGameManager.CloseZhudixiangxi", "click SGGameManager.UpdateGongdazhudi");
+		Assert.Equal(("1/3", "已击破"), (g.jiponum.text, zhangliao.gongdal.text));
+
+		h.Run("click SGGameManager.OnClickZhudizhanbao");
+		Assert.Equal(new[] { "胜利", "失败" }, g.zhanbaoGrid.transform.Cast<Transform>().Select(r => r.GetComponent<ZhanbaoPref>().vicordef.text));
+		h.Run("click SGGameManager.OnClickZhudipaihang");
+		Assert.Equal(10, g.zhudipaihangGrid.transform.childCount);
+		Assert.Equal("吕布 Lv.40", g.zhudipaihangGrid.transform.GetChild(0).GetComponent<ZhudiPaihangPref>().pname.text);
+		Assert.Equal("999+", g.zhudiphmyrankl.text);
+		h.Run("click SGGameManager.OpenZhudiMeizhoujiangli");
+		Assert.Equal("传奇", g.zhudimeizhougrid.transform.GetChild(0).GetComponent<Zhudimeizhoujianglipref>().duanwei.text);
+
+		h.Run("click SGGameManager.Fanhui", "click SGGameManager.Guoguanzhanjiang");
+		Assert.Equal(("B", "B+", "骑兵关"), (g.currentjindu.text, g.maxjindu.text, g.guanqiatype.text));
+		h.Run("click SGGameManager.AdZhongzhi"); // its reply carries the shipped (level 1) player state
+		Assert.Equal(("10", "51/61"), (g.zhongzhinum.text, g.renkounum.text));
+	}
+}
