@@ -33,7 +33,7 @@ public class TeamTests
 	[Fact]
 	public void TeamIsMatchedStartedAndTheLeadersPickConfirmed()
 	{
-		using var h = new Harness("teammatching\tpstr2=3", Shipped("teammatching"));
+		using var h = new Harness();
 		h.Start();
 		var t = TeamManager._instance;
 		h.Run("click SGGameManager.OnClickTeam");
@@ -68,10 +68,9 @@ public class TeamTests
 	}
 
 	[Fact]
-	public void ArenaShowsRankMatchesDraftsAndQueuesTheFirstFight()
+	public void ArenaShowsRankMatchesDraftsAndFightsTheSeries()
 	{
-		var fight = Shipped("pvppicksure").Replace("pvppicksure", "pvpmatching") + "\tpstr2=actions1=actions2\tpstr3=init1=init2";
-		using var h = new Harness(Veteran(), Shipped("pvpmatching"), fight);
+		using var h = new Harness(Veteran());
 		h.Start();
 		var p = PvpTeamManager._instance;
 		h.Run("click SGGameManager.OnClickJingji");
@@ -97,11 +96,15 @@ public class TeamTests
 		Assert.Equal("等待对方选将", p.bptip.text);
 		Assert.False(p.bpsurebtn.activeSelf);
 
+		// The next poll brings the series: its report row, then the fight itself, then the tally.
 		h.session.FrameDelay = 20;
 		Until(h, () => p.zhanbaoInter.activeSelf);
 		var row = p.zbGrid.transform.GetChild(0).GetComponent<ZhanbaoPref>();
-		Assert.Equal(("第1场", "对战中", "init1"), (row.zbname.text, row.vicordef.text, row.initstr));
-		Assert.True(p.iswillfight);
+		Assert.Equal(("第1场", "对战中"), (row.zbname.text, row.vicordef.text));
+		Until(h, () => p.zbresult.text != string.Empty);
+		Assert.Equal(("胜利", "赵云", "胜利 1:0"), (row.vicordef.text, row.zbtime.text, p.zbresult.text));
+		Assert.Null(SGManager._instance.currentPvpteam);
+		Assert.True(p.zbbackbtn.activeSelf && SGManager._instance.sggame.activeSelf);
 	}
 
 	[Fact]
