@@ -65,6 +65,7 @@ public class TeamTests
 		Assert.Equal("1P", t.teamchuzhanlist[0].userpos.text);
 		h.Run("click TeamManager.TeamChooseSure");
 		Assert.Equal(("刘备", "已确认"), (t.choosewjplayers[0].uname.text, t.choosewjplayers[0].zt.text));
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
 	[Fact]
@@ -105,6 +106,7 @@ public class TeamTests
 		Assert.Equal(("胜利", "赵云", "胜利 1:0"), (row.vicordef.text, row.zbtime.text, p.zbresult.text));
 		Assert.Null(SGManager._instance.currentPvpteam);
 		Assert.True(p.zbbackbtn.activeSelf && SGManager._instance.sggame.activeSelf);
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
 	[Fact]
@@ -138,5 +140,6 @@ public class TeamTests
 		Assert.Equal(("B", "B+", "骑兵关"), (g.currentjindu.text, g.maxjindu.text, g.guanqiatype.text));
 		h.Run("click SGGameManager.AdZhongzhi"); // its reply carries the shipped (level 1) player state
 		Assert.Equal(("10", "51/61"), (g.zhongzhinum.text, g.renkounum.text));
+		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 }
