@@ -24,6 +24,7 @@ public class Session
 		("ZhaomuManager", "SGGameManager", "zhaomumain"),
 		("DialogueManager", "SGManager", "dialogueInter"),
 		("TaofaManager", "LianmengManager", "taofa"),
+		("PvpTeamManager", "SGGameManager", "pvpteam"),
 	};
 	/// <summary>The scene's lists that hold one entry for each of a fixed number of values the code indexes.</summary>
 	static readonly string[] FourEntryLists = { "oldpros", "newpros", "jloldpros", "jloldprons", "jloldproczs", "jloldprocss",
