@@ -6,37 +6,23 @@ using System.Collections.Generic;
 /// tiptime seconds. AddSys puts a system or chat line on the broadcast strip: syslists holds the
 /// lines still to show, the one on the strip first, so an empty syslists means the strip is free.
 /// </summary>
-public class AllSTipManager : MonoBehaviour {
+public class AllSTipManager : GameSTipManager {
 
-	public static AllSTipManager _intance;
-	public GameObject tipg;
-	public UILabel tiplabel;
+	public static new AllSTipManager _intance;
 	public GameObject sysg;
 	public UILabel syslabel;
-	public List<string> tips = new List<string>();
 	public List<string> syslists = new List<string>();
 	public List<string> syscolors = new List<string>();
-	public float tiptime = 1.5f;
 	public float systime = 6f;
-	float tiptimer = 0f;
 	float systimer = 0f;
 
 	void Awake () {
 		_intance = this;
 	}
 
-	void Start () {
-	
-	}
-
 	// Each tip stays tiptime seconds and each strip line systime seconds, then the next one shows.
-	void Update () {
-		if (tipg.activeSelf) {
-			tiptimer += Time.deltaTime;
-			if (tiptimer > tiptime) {
-				ShowNextTip ();
-			}
-		}
+	protected override void Update () {
+		base.Update ();
 		if (sysg.activeSelf) {
 			systimer += Time.deltaTime;
 			if (systimer > systime) {
@@ -45,33 +31,6 @@ public class AllSTipManager : MonoBehaviour {
 				ShowSys ();
 			}
 		}
-	}
-
-	/// <summary>
-	/// An empty tip is ignored. With no tip showing, the new one shows at once.
-	/// </summary>
-	public void Add(string s)
-	{
-		if (s == null || s == string.Empty) {
-			return;
-		}
-		Debug.Log ("tip:" + s);
-		tips.Add (s);
-		if (!tipg.activeSelf) {
-			ShowNextTip ();
-		}
-	}
-
-	void ShowNextTip()
-	{
-		tiptimer = 0f;
-		if (tips.Count == 0) {
-			tipg.SetActive (false);
-			return;
-		}
-		tiplabel.text = tips [0];
-		tips.RemoveAt (0);
-		tipg.SetActive (true);
 	}
 
 	/// <summary>

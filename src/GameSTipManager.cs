@@ -12,7 +12,7 @@ public class GameSTipManager : MonoBehaviour {
 	public UILabel tiplabel;
 	public List<string> tips = new List<string>();
 	public float tiptime = 1.5f;
-	float tiptimer = 0f;
+	protected float tiptimer = 0f;
 
 	void Awake () {
 		_intance = this;
@@ -22,7 +22,7 @@ public class GameSTipManager : MonoBehaviour {
 	
 	}
 
-	void Update () {
+	protected virtual void Update () {
 		if (tipg.activeSelf) {
 			tiptimer += Time.deltaTime;
 			if (tiptimer > tiptime) {
@@ -46,7 +46,7 @@ public class GameSTipManager : MonoBehaviour {
 		}
 	}
 
-	void ShowNextTip()
+	protected void ShowNextTip()
 	{
 		tiptimer = 0f;
 		if (tips.Count == 0) {
