@@ -111,8 +111,6 @@ public class AllianceTests
 	public void PlayerMarchesOnTheExpeditionAndShops()
 	{
 		using var h = Alliance();
-		// The scene names the expedition's nodes by their number, which their Awake reads.
-		for (int i = 0; i < Lm.yuanzhengnodes.Count; i++) Lm.yuanzhengnodes[i].name = (i + 1).ToString();
 		h.Run("click LianmengManager.CheckYuanzhengIsFirst");
 		Assert.True(Lm.yuanzhengsure.activeSelf);
 		h.Run("click LianmengManager.Yuanzheng");
@@ -133,36 +131,11 @@ public class AllianceTests
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
-	/// <summary>The campaign map's 12 x 14 tiles as the scene lays them out: column x of them in liesX+1, every other row
-	/// shifted half a tile, inside the left/right/up/down bounds; no tile or small-map place is chosen yet.</summary>
-	static TaofaManager LayOutShangluoMap()
-	{
-		var tf = TaofaManager._instance;
-		tf.nodes.Clear();
-		for (int x = 0; x < 12; x++)
-		{
-			var lie = (List<TaofanodeManager>)typeof(TaofaManager).GetField("lies" + (x + 1)).GetValue(tf);
-			lie.Clear();
-			for (int y = 0; y < 14; y++)
-			{
-				var n = new GameObject(x + "," + y).AddComponent<TaofanodeManager>();
-				(n.nodex, n.nodey) = (x, y);
-				n.transform.position = new Vector3(x + y % 2 * 0.5f, -y, 0);
-				tf.nodes.Add(n);
-				lie.Add(n);
-			}
-		}
-		(tf.left.position, tf.right.position) = (new Vector3(-1, 0, 0), new Vector3(12, 0, 0));
-		(tf.up.position, tf.down.position) = (new Vector3(0, 1, 0), new Vector3(0, -14, 0));
-		(tf.choosenodemanager, tf.choosesmapnode) = (null, null);
-		return tf;
-	}
-
 	[Fact]
 	public void PlayerEntersTheShangluoCampaign()
 	{
 		using var h = Alliance();
-		var tf = LayOutShangluoMap();
+		var tf = TaofaManager._instance;
 		h.Run("click LianmengManager.CheckShangluoIsFirst", "click LianmengManager.EnterShangluo");
 		Assert.True(Lm.taofa.activeSelf);
 		Assert.Equal("11天22小时", Lm.shangluoshengyushijian.text);
@@ -186,13 +159,6 @@ public class AllianceTests
 		using var h = new Harness();
 		h.Start();
 		var hm = HanshibaozangManager._instance;
-		// The scene's board holds 25 chests; the stand-in gives the list 12.
-		while (hm.baozangs.Count < 25)
-		{
-			var b = new GameObject("baozangs" + hm.baozangs.Count).AddComponent<HanshibaoxiangPref>();
-			b.transform.SetParent(hm.transform);
-			hm.baozangs.Add(b);
-		}
 		h.Run("click SGGameManager.OnClickHanshiBaozang");
 		Assert.True(SGGameManager._instance.hanshibaozang.activeSelf);
 		Assert.Equal(("1层", "张角"), (hm.ceng.text, hm.djiang.text));

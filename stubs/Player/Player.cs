@@ -66,8 +66,35 @@ public class Session
 				if (t == null || !(owner.GetType().GetField(p.panel)?.GetValue(owner) is GameObject panel)) continue;
 				placed[p.type] = panel.AddComponent(t);
 			}
+		if (placed.TryGetValue("TaofaManager", out var taofa)) LayOutShangluoMap((TaofaManager)taofa);
 		var net = Net.Instance;
 		Engine.EndLoad();
+	}
+
+	/// <summary>The Shangluo campaign's 12 x 14 tiles as the scene lays them out: column x of them in liesX+1, every
+	/// other row shifted half a tile, inside the left/right/up/down bounds.</summary>
+	static void LayOutShangluoMap(TaofaManager tf)
+	{
+		foreach (var old in tf.nodes) UnityEngine.Object.Destroy(old.gameObject);
+		tf.nodes.Clear();
+		for (int x = 0; x < 12; x++)
+		{
+			var lie = (List<TaofanodeManager>)typeof(TaofaManager).GetField("lies" + (x + 1)).GetValue(tf);
+			foreach (var old in lie) UnityEngine.Object.Destroy(old.gameObject);
+			lie.Clear();
+			for (int y = 0; y < 14; y++)
+			{
+				var go = new GameObject(x + "," + y);
+				go.transform.SetParent(tf.transform);
+				go.transform.position = new Vector3(x + y % 2 * 0.5f, -y, 0);
+				var n = go.AddComponent<TaofanodeManager>();
+				(n.nodex, n.nodey) = (x, y);
+				tf.nodes.Add(n);
+				lie.Add(n);
+			}
+		}
+		(tf.left.position, tf.right.position) = (new Vector3(-1, 0, 0), new Vector3(12, 0, 0));
+		(tf.up.position, tf.down.position) = (new Vector3(0, 1, 0), new Vector3(0, -14, 0));
 	}
 
 	/// <summary>Runs frames until no reply is pending (at least two, at most MaxFrames).</summary>
