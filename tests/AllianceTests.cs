@@ -187,7 +187,7 @@ public class AllianceTests
 	[Fact]
 	public void PlayerBetsOnTheBlueTeam()
 	{
-		using var h = new Harness(InitAtLevel(30));
+		using var h = new Harness();
 		h.Start().Run("click SGGameManager.Jingcai");
 		var jc = JingcaiManager._instance;
 		Assert.True(SGGameManager._instance.jingcai.activeSelf);

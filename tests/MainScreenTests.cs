@@ -90,7 +90,7 @@ public class MainScreenTests
 	[Fact]
 	public void GuideStepFiveNarratesWhenLeavingTheGenerals()
 	{
-		using var h = Start(Init(Holding("引导", 5)));
+		using var h = Start(Init(Holding("引导", 5), Ziyuan(32, "1")));
 		SGManager._instance.pangbaitable.SetActive(true); // shown on the main screen of the scene
 		h.session.FrameDelay = 20;
 		h.Run("click MyWujiangsManager.MyWujiangsBack", "wait 40");
@@ -177,7 +177,7 @@ public class MainScreenTests
 	[Fact]
 	public void RankingNeedsLevelTenAndAllowsTenQueriesInTheFirstMinute()
 	{
-		using var h = Start();
+		using var h = Start(Init(Ziyuan(32, "1")));
 		var g = SGGameManager._instance;
 		h.Run("click SGGameManager.Paihang");
 		Assert.True(Tipped("10级以下不能查询排行榜"));
@@ -220,7 +220,7 @@ public class MainScreenTests
 	public void HerosJourneyShowsTheTierAndClaimsItsReward()
 	{
 		var tier1 = "|10010,初入江湖,登录游戏,{0},宝石x20,1,1|10011,小试牛刀,招募1名武将,1,金币x1000,0,1";
-		using var h = Start(Init(Holding("英雄启程"),
+		using var h = Start(Init(Holding("英雄启程"), Ziyuan(32, "1"),
 			"userachieve=" + Shipped("userachieve") + string.Format(tier1, 2)),
 			"achieveget\tpstr=获得宝石x20\tuserachieve=" + Shipped("userachieve") + string.Format(tier1, 3));
 		var g = SGGameManager._instance;

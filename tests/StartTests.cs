@@ -11,7 +11,7 @@ public class StartTests
 		Assert.True(SGManager._instance.sggame.activeSelf);
 		Assert.False(SGManager._instance.startgame.activeSelf);
 		Assert.Equal("10001", SGManager._instance.id);
-		Assert.Equal(4, SGManager._instance.wujiangs.Count);
+		Assert.Equal(8, SGManager._instance.wujiangs.Count);
 		Assert.Equal("刘备", SGGameManager._instance.username.text);
 		Assert.Equal("500", SGGameManager._instance.ckdia.text);
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);

@@ -7,19 +7,6 @@ using Xunit;
 /// <summary>Co-op team, PVP arena and territory (jobs 10, 11 and 18), each from the start.</summary>
 public class TeamTests
 {
-	static string Shipped(string action) =>
-		File.ReadLines(Path.Combine(AppContext.BaseDirectory, "replies.txt")).First(l => l.StartsWith(action + "\t"));
-
-	/// <summary>The shipped init with the player at level 30 and six generals, as the arena and 过关斩将 require.</summary>
-	static string Veteran()
-	{
-		var f = Shipped("init").Split('\t');
-		for (int i = 0; i < f.Length; i++)
-			if (f[i].StartsWith("userziyuan=")) { var z = f[i].Split('_'); z[32] = "30"; f[i] = string.Join("_", z); }
-			else if (f[i].StartsWith("userwujiang=")) f[i] += "|" + string.Join("|", f[i].Substring(12).Split('|').Select(w => "x" + w));
-		return string.Join("\t", f);
-	}
-
 	/// <summary>Runs frames until the screen shows what a poll brings.</summary>
 	static void Until(Harness h, Func<bool> shown)
 	{
@@ -71,7 +58,7 @@ public class TeamTests
 	[Fact]
 	public void ArenaShowsRankMatchesDraftsAndFightsTheSeries()
 	{
-		using var h = new Harness(Veteran());
+		using var h = new Harness();
 		h.Start();
 		var p = PvpTeamManager._instance;
 		h.Run("click SGGameManager.OnClickJingji");
@@ -112,7 +99,7 @@ public class TeamTests
 	[Fact]
 	public void TerritoryShowsStrongholdsReportsRankingAndPopulation()
 	{
-		using var h = new Harness(Veteran());
+		using var h = new Harness();
 		h.Start();
 		var g = SGGameManager._instance;
 		h.Run("click SGGameManager.Chuzheng", "click SGGameManager.Gongdazhudi");
