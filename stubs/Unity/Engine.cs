@@ -192,9 +192,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Gives each null serialized field of a GameObject or component type a blank placeholder, named
-		/// after the field, under the component's object (unless the game sets that field itself), and an empty list
-		/// of such a type ListPlaceholders of them, named 1, 2, … (unless the game fills that list itself); a field whose type is a live singleton of the game points at
-		/// it, and a field of a type already being filled higher up stays null.</summary>
+		/// after the field, under the component's object (unless the game sets that field itself), and a serialized
+		/// list of such a type ListPlaceholders of them, named 1, 2, … (unless the game fills that list itself); a
+		/// field whose type is a live singleton of the game points at it, and a field of a type already being filled
+		/// higher up stays null.</summary>
 		static void Fill(Component c)
 		{
 			var type = c.GetType();
@@ -207,7 +208,8 @@ namespace UnityEngine
 					{
 						if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 						var ft = f.FieldType;
-						if (f.GetValue(c) == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft));
+						if (f.GetValue(c) == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0]))
+							f.SetValue(c, Activator.CreateInstance(ft)); // Unity creates a serialized list
 						if (f.GetValue(c) == null && !Assigned(f))
 							f.SetValue(c, Placeholder(ft, f.Name, c.transform));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) is IList list && list.Count == 0 && !Grown(f))
