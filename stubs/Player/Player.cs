@@ -29,7 +29,7 @@ public class Session
 	/// <summary>The scene's lists that hold one entry for each of a fixed number of values the code indexes.</summary>
 	static readonly string[] FourEntryLists = { "oldpros", "newpros", "jloldpros", "jloldprons", "jloldproczs", "jloldprocss",
 		"jlnewpros", "jlnewprons", "jlnewproczs", "jlnewprocss" };
-	const int MaxFrames = 600;
+	const int MaxSeconds = 10;
 	static readonly Assembly Game = Assembly.Load("Game");
 
 	public TextWriter Output = Console.Out;
@@ -97,10 +97,15 @@ public class Session
 		(tf.up.position, tf.down.position) = (new Vector3(0, 1, 0), new Vector3(0, -14, 0));
 	}
 
-	/// <summary>Runs frames until no reply is pending (at least two, at most MaxFrames).</summary>
+	/// <summary>Runs frames until no reply is pending: at least two, for at most MaxSeconds.</summary>
 	public void Settle()
 	{
-		for (int i = 0; i < MaxFrames && (i < 2 || Net.Pending > 0); i++) Frame();
+		var until = DateTime.Now.AddSeconds(MaxSeconds);
+		for (int i = 0; i < 2 || Net.Pending > 0 && DateTime.Now < until; i++)
+		{
+			Frame();
+			if (FrameDelay == 0 && Net.Pending > 0) Thread.Sleep(1);
+		}
 	}
 
 	void Frame()
