@@ -22,7 +22,7 @@ public class SkilltipPref : MonoBehaviour {
 	/// <summary>
 	/// type "w" is white, "y" yellow, "r" red, "g" green; anything else white.
 	/// </summary>
-	public void PlayAnim(string t, string type){
+	public virtual void PlayAnim(string t, string type){
 		label.text = t;
 		timer = 0f;
 		label.alpha = 1f;

@@ -1,29 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// A floating number over a fighter: it rises and fades for lifetime seconds and then removes
-/// itself.
+/// A floating number over a fighter: it rises, fades and removes itself as the skill name does.
 /// </summary>
-public class ZhandouHpTipPref : MonoBehaviour {
-
-	public UILabel label;
-	public float lifetime = 1f;
-	public float timer;
-
-	void Update () {
-		timer += Time.deltaTime;
-		transform.position += Vector3.up * Time.deltaTime * 0.1f;
-		label.alpha = 1f - timer / lifetime;
-		if (timer >= lifetime) {
-			Destroy(gameObject);
-		}
-	}
+public class ZhandouHpTipPref : SkilltipPref {
 
 	/// <summary>
 	/// type "g" is a heal (green, "+n"), "c" a critical hit (red, "-n"), "y" and "z" plain texts in
 	/// yellow and purple, anything else a hit (white, "-n"). Only a number gets the sign.
 	/// </summary>
-	public void PlayAnim(string t, string type){
+	public override void PlayAnim(string t, string type){
 		int n;
 		bool isnum = int.TryParse(t, out n);
 		timer = 0f;
