@@ -12,7 +12,7 @@ using UnityEngine;
 
 public class Session
 {
-	/// <summary>The managers whose OnEnable opens their screen, and the panel field they sit on.</summary>
+	/// <summary>The managers that sit on a screen's panel (most of them open it in OnEnable), and that panel's field.</summary>
 	static readonly (string type, string owner, string panel)[] Panels =
 	{
 		("SGGameManager", "SGManager", "sggame"),
@@ -30,7 +30,7 @@ public class Session
 	static readonly string[] FourEntryLists = { "oldpros", "newpros", "jloldpros", "jloldprons", "jloldproczs", "jloldprocss",
 		"jlnewpros", "jlnewprons", "jlnewproczs", "jlnewprocss" };
 	const int MaxSeconds = 10;
-	static readonly Assembly Game = Assembly.Load("Game");
+	static readonly Assembly Game = typeof(SGManager).Assembly;
 
 	public TextWriter Output = Console.Out;
 	/// <summary>Milliseconds between frames: about 60 a second for a person, 0 in tests.</summary>
@@ -43,9 +43,7 @@ public class Session
 		Engine.ListSizes["FriendsManager.jhyjhlist"] = Engine.ListSizes["FriendsManager.jhtyps"] = 6;
 	}
 
-	static bool IsSingleton(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) &&
-		(t.GetField("_instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) ??
-		 t.GetField("_intance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))?.FieldType == t;
+	static bool IsSingleton(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) && Engine.InstanceField(t)?.FieldType == t;
 
 	/// <summary>Loads the scene: the objects, then Awake for all, then OnEnable for the active ones.</summary>
 	public void Load()

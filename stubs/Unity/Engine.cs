@@ -290,12 +290,13 @@ namespace UnityEngine
 			return t == typeof(Transform) ? obj.transform : Add(obj, t);
 		}
 
-		static Component Singleton(Type t)
-		{
-			var f = t.GetField("_instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-				?? t.GetField("_intance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-			return f != null && f.GetValue(null) is Component s && !s.destroyed ? s : null;
-		}
+		/// <summary>The static _instance (or _intance, as some classes spell it) that a game singleton declares.</summary>
+		public static FieldInfo InstanceField(Type t) =>
+			t.GetField("_instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+			?? t.GetField("_intance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+
+		static Component Singleton(Type t) =>
+			InstanceField(t) is FieldInfo f && f.GetValue(null) is Component s && !s.destroyed ? s : null;
 
 		/// <summary>NGUITools.AddChild: a new active object under parent with a new component of each type prefab holds.</summary>
 		public static GameObject Clone(GameObject parent, GameObject prefab)
