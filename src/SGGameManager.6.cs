@@ -704,8 +704,7 @@ public partial class SGGameManager : MonoBehaviour {
 	/// Shows the chapters of a story part and sets the battle type to the story; -1 keeps the
 	/// part in piannow. On normal difficulty the chapters open follow the story progress: every
 	/// chapter of a part already passed (below pianIndex) and chapters 1 to zhangjieIndex of the
-	/// current part. On 精锐 and 英雄 the chapters open up to the first one without a star. Each
-	/// chapter object is named after its 1-based number, which ZhangjieClick reads.
+	/// current part. On 精锐 and 英雄 the chapters open up to the first one without a star.
 	/// </summary>
 	public void UpdateZhangjie(int pian){
 		if(pian > 0){
@@ -726,7 +725,6 @@ public partial class SGGameManager : MonoBehaviour {
 			open = zp.GetNowZhangIndex();
 		}
 		for(int i = 0; i < list.Count; i++){
-			list[i].name = (i + 1) + string.Empty;
 			list[i].SetActive(i < open);
 		}
 	}

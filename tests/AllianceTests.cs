@@ -60,23 +60,16 @@ public class AllianceTests
 		Assert.Equal(expel, cao.btn2.activeSelf);
 	}
 
-	/// <summary>The array's nodes sit in the scene at x,y, named so; the stand-in names them after the list.</summary>
-	static void PlaceBaguaNodes()
-	{
-		for (int i = 0; i < Lm.baguanodes.Count; i++) Lm.baguanodes[i].name = i % 4 + "," + i / 4;
-	}
-
 	[Fact]
 	public void PlayerWalksTheBaguaArray()
 	{
 		using var h = Alliance();
-		PlaceBaguaNodes();
 		h.Run("click LianmengManager.Baguazhen");
 		Assert.True(Lm.baguazhen.activeSelf);
 		Assert.Equal("13天0小时0分", Lm.baguashengyutime.text);
 		Assert.Equal("40/100", Lm.baguanodes[0].point.text);
-		Assert.True(Lm.baguanodes[4].wenhao.gameObject.activeSelf);
-		h.Run("click BguaNodeManager#4.OnClick");
+		Assert.True(Lm.baguanodes[13].wenhao.gameObject.activeSelf);
+		h.Run("click BguaNodeManager#13.OnClick");
 		Assert.Equal("只有攻克相邻关卡才可攻打此关卡", AllSTipManager._intance.tiplabel.text);
 		Assert.False(Lm.baguaguanqiadesc.activeSelf);
 		h.Run("click BguaNodeManager#1.OnClick", "click LianmengManager.OnClickOpenzhandoujilu");

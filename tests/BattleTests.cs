@@ -37,6 +37,8 @@ public class BattleTests
 		using var h = new Harness();
 		var zm = ToPlayersTurn(h.Start());
 		Assert.Equal(("刘备", "突击", "2", 480), (zm.wujiangnamelabel.text, zm.skill1.text, zm.cp.text, zm.GetZDWJMByPoscode(1).zdwj.hpnow));
+		h.Run("click ZhandouSkillClick#2.OnPress true"); // 鼓舞 still cools down: its description shows, 突击 stays chosen
+		Assert.Equal(("鼓舞", "突击"), (zm.nowskilldescname.text, zm.nowskill.skillname));
 		zm.GetZDWJMByPoscode(6).OnClickPerson();
 		Until(h, () => SGManager._instance.zhandouresult.activeSelf);
 		var r = ZhandouResultManager._instance;
@@ -48,8 +50,11 @@ public class BattleTests
 
 		h.Run("click SGGameManager.Shoubeishezhi");
 		Assert.Equal("赵云", ChuzhanzhunbeiManager._instance.chuzhanlist[0].GetComponent<ChuzhanShow>().wjname.text);
+		var sent = new System.IO.StringWriter();
+		h.server.Log = sent;
 		h.Run("click ChuzhanzhunbeiManager.Shoubei");
 		Assert.True(SGManager._instance.sggame.activeSelf && !SGManager._instance.chuzhan.activeSelf);
+		Assert.Contains("testpa=shoubei,,w1,w2,,," + Environment.NewLine, sent.ToString()); // one entry for each of the five slots
 	}
 
 	[Fact]

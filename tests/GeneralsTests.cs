@@ -61,8 +61,6 @@ public class GeneralsTests
 		h.Run("click JianghunInfoManager.EquipOrXiexia");
 		Assert.Equal("j2", M.jheplist[1].jianghun.id);
 		Assert.Equal("+110", M.jhdef.text);
-		// The scene's first button reads 强化; nothing in the code writes it.
-		JianghunInfoManager._instance.btn1t.text = "强化";
 		M.jheplist[1].OnClick();
 		h.Run("click MyWujiangsManager.Qianghua");
 		Assert.True(M.jianghunqianghua.activeSelf);
@@ -80,6 +78,9 @@ public class GeneralsTests
 		Assert.Equal("+100", M.jhqhmpron.text);
 		Assert.Equal("497000", M.yuhungold.text);
 		Assert.Null(SGManager._instance.GetJianghunById("j3"));
+		h.Run("click MyWujiangsManager.UserJianghunye");
+		var preset = Tile<JianghunyePref>(JianghunyeManager._instance.grid, p => p.jhy.id == "y1");
+		Assert.Equal(new[] { "青龙", "白虎", "无", "无", "无", "无" }, preset.jhtyps.Select(l => l.text));
 		Assert.DoesNotContain("Exception", h.log.ToString());
 	}
 

@@ -91,7 +91,6 @@ public class MainScreenTests
 	public void GuideStepFiveNarratesWhenLeavingTheGenerals()
 	{
 		using var h = Start(Init(Holding("引导", 5), Ziyuan(32, "1")));
-		SGManager._instance.pangbaitable.SetActive(true); // shown on the main screen of the scene
 		h.session.FrameDelay = 20;
 		h.Run("click MyWujiangsManager.MyWujiangsBack", "wait 40");
 		var line = SGManager._instance.pangbaitable.transform.GetChild(0).GetComponent<UILabel>();
@@ -138,6 +137,8 @@ public class MainScreenTests
 		Assert.Equal("欢迎主公", g.maildesc.text);
 		h.Run("click SGGameManager.MailGet");
 		Assert.Equal((0, true, 20100), (g.mailGrid.transform.childCount, Tipped("获得金币x100"), SGManager._instance.userziyuan.gold));
+		h.Run("click SGGameManager.Chuzheng");
+		Assert.Equal("20100", g.gold.text);
 	}
 
 	[Fact]
@@ -232,8 +233,7 @@ public class MainScreenTests
 		var y = YingxiongqichengManager._instance;
 		Assert.True(g.yingxiongqicheng.activeSelf);
 		Assert.Equal(("剩余时间:7天", "1/2", "金币x1000", "宝石x50"), (y.shengyutime.text, y.jindu.text, y.chengzhangbaozang.text, y.yingxiongbaozang.text));
-		y.lvbtns[1].name = "2"; // the scene names each tier button by its tier
-		y.lvbtns[1].GetComponent<YingxiongBtn>().OnClick();
+		h.Run("click YingxiongBtn#1.OnClick");
 		Assert.True(Tipped("达到15级解锁"));
 		Row<TaskYingxiongPref>(y.taskgrid, 0).OnClickGet();
 		Settle(h);

@@ -147,11 +147,7 @@ public class MapTests
 		var zm = ZhandouMapManager._instance;
 		h.Start().Run("click SGGameManager.Chuzheng", "click SGGameManager.Zhuxian", "click SGGameManager.Huangjin");
 		Assert.Equal(("0/3", "金币x1000"), (g.starnum.text, g.zhuxianjiangli.text));
-		var chapter = g.zhangjies1[0];
-		Assert.True(chapter.activeSelf && !g.zhangjies1[1].activeSelf);
-		chapter.AddComponent<ZhangjieClick>();
-		NGUITools.AddChild(chapter);
-		NGUITools.AddChild(chapter).AddComponent<UILabel>().text = "英雄首立功";
+		Assert.True(g.zhangjies1[0].activeSelf && !g.zhangjies1[1].activeSelf);
 		h.Run("click ZhangjieClick.OnClick");
 		var desc = ZhuxianGuanqiaDescManager._instance;
 		Assert.Equal(("黄巾篇", "第一章", "英雄首立功", "金币x100", "0/1"), (desc.pianL.text, desc.zhangjieIndex.text, desc.zhangjiename.text, desc.chanchus[0].text, desc.baozangnum.text));
@@ -160,10 +156,7 @@ public class MapTests
 		Assert.Equal(("15/15", "0,0", "刘备", "黄巾贼来犯"), (zm.round.text, zm.zuobiao.text, zm.diaName.text, zm.dialabel.text));
 		h.Run("click ZhandouMapManager.Tiaoguo", "click ZhandouMapManager.Rest");
 		Assert.Equal((14, "刘备的全部士兵恢复了战斗力"), (SGManager._instance.currentMap.round, zm.msgs.Last()));
-		zm.up.transform.position = new Vector3(0, 100, 0);
-		zm.down.transform.position = new Vector3(0, -100, 0);
-		Input.mousePosition = new Vector3(10, -10, 0);
-		h.Run("tap");
+		h.Run("tap 10 -10");
 		Assert.Equal(("13/15", "1,0", "你的军队进入了平原"), (zm.round.text, zm.zuobiao.text, zm.msgs.Last()));
 		zm.movdistance = 0;
 		h.Run("wait 2");

@@ -24,13 +24,8 @@ public class TeamTests
 		h.Start();
 		var t = TeamManager._instance;
 		h.Run("click SGGameManager.OnClickTeam");
-		var lei = t.leigrid.transform.GetChild(0);
-		lei.GetComponent<TeamLeiClick>().OnClick();
-		var ceng = t.cengs[3];
-		ceng.name = "3"; // the scene names each floor button by its number and labels it
-		ceng.transform.GetChild(0).GetComponent<UILabel>().text = "第三层";
-		ceng.GetComponent<TeamCengClick>().OnClick();
-		Assert.Equal(lei.GetChild(0).GetComponent<UILabel>().text + "第三层", t.currentmapL.text);
+		h.Run("click TeamLeiClick#1.OnClick", "click TeamCengClick#2.OnClick");
+		Assert.Equal(t.leigrid.transform.GetChild(0).GetChild(0).GetComponent<UILabel>().text + "第三层", t.currentmapL.text);
 
 		h.session.FrameDelay = 20;
 		h.Run("click TeamManager.Match");
@@ -53,6 +48,20 @@ public class TeamTests
 		h.Run("click TeamManager.TeamChooseSure");
 		Assert.Equal(("刘备", "已确认"), (t.choosewjplayers[0].uname.text, t.choosewjplayers[0].zt.text));
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	[Fact]
+	public void AnOpenTeamIsBuiltAndTheTickedFriendInvited()
+	{
+		using var h = new Harness();
+		var sent = new StringWriter();
+		h.server.Log = sent;
+		h.Start().Run("click SGGameManager.OnClickTeam", "click TeamLeiClick#1.OnClick", "click TeamCengClick#2.OnClick",
+			"click TeamManager.OpenTeamBuildInTer", "click UIToggle.OnClick", "click TeamManager.TeamBuild");
+		Assert.Matches(@"testpa=teambuild,[a-z]+\d\|3,open" + Environment.NewLine, sent.ToString());
+		Assert.True(TeamManager._instance.teamInter.activeSelf);
+		h.Run("click TeamManager.OnClickInvite", "click UIToggle#1.OnClick", "click TeamManager.Invite");
+		Assert.Contains("testpa=teaminvite,20002" + Environment.NewLine, sent.ToString());
 	}
 
 	[Fact]

@@ -25,10 +25,22 @@ public class Session
 		("DialogueManager", "SGManager", "dialogueInter"),
 		("TaofaManager", "LianmengManager", "taofa"),
 		("PvpTeamManager", "SGGameManager", "pvpteam"),
+		("ChuzhengTextShow", "SGGameManager", "chuzheng"),
 	};
 	/// <summary>The scene's lists that hold one entry for each of a fixed number of values the code indexes.</summary>
 	static readonly string[] FourEntryLists = { "oldpros", "newpros", "jloldpros", "jloldprons", "jloldproczs", "jloldprocss",
 		"jlnewpros", "jlnewprons", "jlnewproczs", "jlnewprocss" };
+	/// <summary>The scene's objects ("Type.field": one, or a list of them) that carry a behaviour of the game.</summary>
+	static readonly (string field, string behaviour)[] Carried =
+	{
+		("SGGameManager.zhangjies1", "ZhangjieClick"), ("SGGameManager.zhangjies2", "ZhangjieClick"),
+		("SGGameManager.zhangjies3", "ZhangjieClick"), ("SGGameManager.zhangjies4", "ZhangjieClick"),
+		("SGGameManager.zhangjies5", "ZhangjieClick"), ("SGGameManager.juexings", "ZhangjieClick"),
+		("SGGameManager.jianghuns", "ZhangjieClick"), ("YingxiongqichengManager.lvbtns", "YingxiongBtn"),
+		("TeamManager.leipref", "TeamLeiClick"), ("TeamManager.cengs", "TeamCengClick"),
+	};
+	/// <summary>The titles of the first part's chapters, as the narration names them when they open.</summary>
+	static readonly string[] ChapterTitles = { "英雄首立功", "青州破张梁", "曲阳战张宝", "冀州解围", "广宗决战" };
 	const int MaxSeconds = 10;
 	static readonly Assembly Game = typeof(SGManager).Assembly;
 
@@ -39,8 +51,16 @@ public class Session
 	public Session()
 	{
 		Engine.LoadScene = Load;
-		foreach (var list in FourEntryLists) Engine.ListSizes["FriendsManager." + list] = 4;
-		Engine.ListSizes["FriendsManager.jhyjhlist"] = Engine.ListSizes["FriendsManager.jhtyps"] = 6;
+		var lists = Engine.ListNames;
+		foreach (var list in FourEntryLists) lists["FriendsManager." + list] = Engine.Numbered(4);
+		lists["JianghunyeManager.jhyjhlist"] = lists["JianghunyePref.jhtyps"] = Engine.Numbered(6);
+		lists["ZhaomuManager.kachiGs"] = lists["ZhaomuManager.mainxianshikachinames"] = Engine.Numbered(2);
+		lists["SGGameManager.zhudienemyprefs"] = Engine.Numbered(9);
+		lists["ChuzhanzhunbeiManager.chuzhanlist"] = lists["ChuzhanzhunbeiManager.chuzhanframelist"] = Engine.Numbered(5);
+		lists["YingxiongqichengManager.lvbtns"] = Engine.Numbered(8);
+		lists["TeamManager.cengs"] = Engine.Numbered(12);
+		lists["ZhandouManager.skilclicks"] = new[] { "skill1", "skill2", "skill3", "skillsp" };
+		lists["LianmengManager.baguanodes"] = Enumerable.Range(0, 13 * 13).Select(i => i % 13 + "," + i / 13).ToArray();
 	}
 
 	static bool IsSingleton(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) && Engine.InstanceField(t)?.FieldType == t;
@@ -65,8 +85,32 @@ public class Session
 				placed[p.type] = panel.AddComponent(t);
 			}
 		if (placed.TryGetValue("TaofaManager", out var taofa)) LayOutShangluoMap((TaofaManager)taofa);
+		Dress(placed);
 		var net = Net.Instance;
 		Engine.EndLoad();
+	}
+
+	/// <summary>The scene's objects as it holds them: the behaviours they carry, their fixed labels, where the story map's
+	/// markers sit (a tap between up and down walks the map), and the narration table shown on the main screen.</summary>
+	static void Dress(Dictionary<string, Component> placed)
+	{
+		foreach (var (field, behaviour) in Carried)
+		{
+			var owner = placed[field.Split('.')[0]];
+			var value = owner.GetType().GetField(field.Split('.')[1]).GetValue(owner);
+			foreach (var go in value as List<GameObject> ?? new List<GameObject> { (GameObject)value }) go.AddComponent(Game.GetType(behaviour));
+		}
+		var g = (SGGameManager)placed["SGGameManager"];
+		for (int i = 0; i < ChapterTitles.Length; i++) g.zhangjies1[i].transform.GetChild(1).GetComponent<UILabel>().text = ChapterTitles[i];
+		var desc = (ZhuxianGuanqiaDescManager)placed["ZhuxianGuanqiaDescManager"];
+		foreach (var ceng in ((TeamManager)placed["TeamManager"]).cengs)
+			ceng.transform.GetChild(0).GetComponent<UILabel>().text = "第" + desc.GetSTr(int.Parse(ceng.name)) + "层";
+		((JianghunInfoManager)placed["JianghunInfoManager"]).btn1t.text = "强化";
+		var map = (ZhandouMapManager)placed["ZhandouMapManager"];
+		(map.up.transform.position, map.down.transform.position) = (new Vector3(0, 300, 0), new Vector3(0, -300, 0));
+		var sg = (SGManager)placed["SGManager"];
+		sg.pangbaitable.transform.SetParent(sg.sggame.transform);
+		sg.pangbaitable.SetActive(true);
 	}
 
 	/// <summary>The Shangluo campaign's 12 x 14 tiles as the scene lays them out: column x of them in liesX+1, every
@@ -137,6 +181,7 @@ public class Session
 				for (int i = 0, n = int.Parse(target); i < n; i++) Frame();
 				break;
 			case "tap":
+				if (words.Length > 2) Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0);
 				Input.Tap();
 				Frame();
 				Frame();
@@ -159,7 +204,7 @@ public class Session
 				Output.WriteLine("no live " + target);
 				return true;
 			default:
-				Output.WriteLine("commands: click Type.Method [args], type Type.field text, tap, show Type[#N], wait N, quit");
+				Output.WriteLine("commands: click Type.Method [args], type Type.field text, tap [X Y], show Type[#N], wait N, quit");
 				return true;
 		}
 		Settle();

@@ -140,8 +140,8 @@ namespace UnityEngine
 	{
 		/// <summary>Number of placeholders an empty serialized list gets: above the highest index src/ reads.</summary>
 		public const int ListPlaceholders = 25;
-		/// <summary>Lists whose length the scene fixes otherwise ("Type.field": count), set by the player.</summary>
-		public static readonly Dictionary<string, int> ListSizes = new Dictionary<string, int>();
+		/// <summary>Lists whose entries the scene fixes otherwise ("Type.field": the entries' names, so their number), set by the player.</summary>
+		public static readonly Dictionary<string, string[]> ListNames = new Dictionary<string, string[]>();
 		internal static readonly List<Component> live = new List<Component>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
 		static readonly Stack<Type> filling = new Stack<Type>();
@@ -193,7 +193,7 @@ namespace UnityEngine
 
 		/// <summary>Gives each null serialized field of a GameObject or component type a blank placeholder, named
 		/// after the field, under the component's object (unless the game sets that field itself), and a serialized
-		/// list of such a type ListPlaceholders of them, named 1, 2, … (unless the game fills that list itself); a
+		/// list of such a type ListPlaceholders of them, named 1, 2, … or as ListNames gives (unless the game fills that list itself); a
 		/// field whose type is a live singleton of the game points at it, and a field of a type already being filled
 		/// higher up stays null.</summary>
 		static void Fill(Component c)
@@ -216,13 +216,16 @@ namespace UnityEngine
 						{
 							var et = ft.GetGenericArguments()[0];
 							if (!Serializable(et)) continue;
-							for (int i = 0, n = ListSizes.TryGetValue(t.Name + "." + f.Name, out var size) ? size : ListPlaceholders; i < n; i++)
-								list.Add(Placeholder(et, (i + 1).ToString(), c.transform));
+							if (!ListNames.TryGetValue(t.Name + "." + f.Name, out var names)) names = Numbered(ListPlaceholders);
+							foreach (var entry in names) list.Add(Placeholder(et, entry, c.transform));
 						}
 					}
 			}
 			finally { filling.Pop(); }
 		}
+
+		/// <summary>The names 1, 2, … count.</summary>
+		public static string[] Numbered(int count) => Enumerable.Range(1, count).Select(i => i.ToString()).ToArray();
 
 		static HashSet<FieldInfo> grown, assigned;
 

@@ -34,9 +34,11 @@ public class UISlider : MonoBehaviour
 	public float value;
 }
 
+/// <summary>A click flips its value.</summary>
 public class UIToggle : MonoBehaviour
 {
 	public bool value;
+	void OnClick() => value = !value;
 }
 
 public class UIGrid : MonoBehaviour
