@@ -90,8 +90,9 @@ public class Session
 		Engine.EndLoad();
 	}
 
-	/// <summary>The scene's objects as it holds them: the behaviours they carry, their fixed labels, where the story map's
-	/// markers sit (a tap between up and down walks the map), and the narration table shown on the main screen.</summary>
+	/// <summary>The scene's objects as it holds them: the behaviours they carry, their fixed labels, the hero's journey's
+	/// tier buttons shown, where the story map's markers sit (a tap between up and down walks the map), and the
+	/// narration table shown on the main screen.</summary>
 	static void Dress(Dictionary<string, Component> placed)
 	{
 		foreach (var (field, behaviour) in Carried)
@@ -106,6 +107,7 @@ public class Session
 		foreach (var ceng in ((TeamManager)placed["TeamManager"]).cengs)
 			ceng.transform.GetChild(0).GetComponent<UILabel>().text = "第" + desc.GetSTr(int.Parse(ceng.name)) + "层";
 		((JianghunInfoManager)placed["JianghunInfoManager"]).btn1t.text = "强化";
+		foreach (var tier in ((YingxiongqichengManager)placed["YingxiongqichengManager"]).lvbtns) tier.SetActive(true);
 		var map = (ZhandouMapManager)placed["ZhandouMapManager"];
 		(map.up.transform.position, map.down.transform.position) = (new Vector3(0, 300, 0), new Vector3(0, -300, 0));
 		var sg = (SGManager)placed["SGManager"];
