@@ -17,6 +17,20 @@ public class AllianceTests
 
 	static LianmengManager Lm => LianmengManager._instance;
 
+	/// <summary>On the deploy screen every shipped general has his troops: the last one, 魏延, is deployed, his
+	/// stats shown, and the fight sent with him.</summary>
+	static void DeploysWeiyan(Harness h, string fight)
+	{
+		var cz = ChuzhanzhunbeiManager._instance;
+		cz.GetPrefByWujiangId("w7").OnClick();
+		cz.chuzhanlist[0].GetComponent<ChuzhanShow>().OnClick();
+		Assert.Equal(("魏延", "突击", "坚守"), (cz.chuzhanlist[0].GetComponent<ChuzhanShow>().wjname.text, cz.skill1name.text, cz.skill3name.text));
+		var sent = new StringWriter();
+		h.server.Log = sent;
+		h.Run("click ChuzhanzhunbeiManager.Chuzheng");
+		Assert.Contains("testpa=" + fight + ",normal,w7", sent.ToString());
+	}
+
 	[Fact]
 	public void PlayerFoundsAnAllianceAndChallengesTheBoss()
 	{
@@ -128,6 +142,8 @@ public class AllianceTests
 		Assert.Equal(("500", "0/6"), (shop.gold.text, shop.cangkunum.text));
 		h.Run("click YuanzhengShopEquip.Buy");
 		Assert.Equal(("380", "1/6"), (shop.gold.text, shop.cangkunum.text));
+		h.Run("click LianmengManager.YuanzhengGetWjInfo");
+		DeploysWeiyan(h, "yuanzhengfight,1");
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
@@ -150,6 +166,9 @@ public class AllianceTests
 		h.Run("click TaofaManager.CloseNodeQingbao", "click TaofaManager.EnterDabenying", "click TaofaManager.Tansuo");
 		Assert.Equal(("精铁", "2/5"), (tf.gettiplabel.text, tf.tansuonum.text));
 		Assert.Equal(3, tf.tansuogrid.transform.childCount);
+		centre.OnClick();
+		h.Run("click TaofaManager.GongzhanOrFangqi");
+		DeploysWeiyan(h, "shangluofight,6,7");
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
