@@ -55,10 +55,14 @@ public class TeamTests
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
-	[Fact]
-	public void ArenaShowsRankMatchesDraftsAndFightsTheSeries()
+	[Theory]
+	[InlineData("vic", "胜利", "赵云", "胜利 1:0")]
+	[InlineData("def", "失败", "甘宁", "失败 0:1")]
+	public void ArenaShowsRankMatchesDraftsAndFightsTheSeries(string end, string result, string winner, string tally)
 	{
-		using var h = new Harness();
+		// The series' one fight ends as given: won by 赵云, or lost to the opponent's 甘宁.
+		using var h = new Harness(File.ReadLines(Path.Combine(AppContext.BaseDirectory, "replies.txt"))
+			.Where(l => l.StartsWith("pvpmatching\t")).Select(l => l.Replace("###vic", "###" + end)).ToArray());
 		h.Start();
 		var p = PvpTeamManager._instance;
 		h.Run("click SGGameManager.OnClickJingji");
@@ -90,7 +94,7 @@ public class TeamTests
 		var row = p.zbGrid.transform.GetChild(0).GetComponent<ZhanbaoPref>();
 		Assert.Equal(("第1场", "对战中"), (row.zbname.text, row.vicordef.text));
 		Until(h, () => p.zbresult.text != string.Empty);
-		Assert.Equal(("胜利", "赵云", "胜利 1:0"), (row.vicordef.text, row.zbtime.text, p.zbresult.text));
+		Assert.Equal((result, winner, tally), (row.vicordef.text, row.zbtime.text, p.zbresult.text));
 		Assert.Null(SGManager._instance.currentPvpteam);
 		Assert.True(p.zbbackbtn.activeSelf && SGManager._instance.sggame.activeSelf);
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
