@@ -197,7 +197,7 @@ public class MainScreenTests
 	[Fact]
 	public void ShopSellsForGemsAndAPaidItemStaysUnpaid()
 	{
-		using var h = Start(Init("usertask=" + Shipped("usertask") + "|101,粮草x120,粮草+120,宝石.40,杂货,0,5,0|301,魂石x6,6元得60魂石,RMB.6,充值,0,0,0"));
+		using var h = Start();
 		var g = SGGameManager._instance;
 		h.Run("click SGGameManager.Shop");
 		var item = Row<SGShopItem>(g.shopGrid, 0);
@@ -208,6 +208,8 @@ public class MainScreenTests
 		Assert.False(g.shopWindow.activeSelf);
 		Assert.Equal(("60", "460"), (Row<SGShopItem>(g.shopGrid, 0).zynum.text, g.zynum1.text));
 		Assert.Equal(240, SGManager._instance.userziyuan.junliang);
+		h.Run("click SGGameManager.UpdateShowTask"); // offers (id 200 and up) are not tasks
+		Assert.Equal(new[] { "每日登录", "骑职委派" }, g.taskGrid.transform.Cast<Transform>().Select(t => t.GetComponent<TaskPrefManager>().taskName.text));
 
 		h.Run("click SGGameManager.OnClickChongzhi");
 		Row<SGShopItem>(g.shopGrid, 0).OnClick();
