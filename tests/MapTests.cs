@@ -116,7 +116,11 @@ public class MapTests
 		using var h = new Harness();
 		var g = SGGameManager._instance;
 		var zm = ZhaomuManager._instance;
-		h.Start().Run("click SGGameManager.Zhaomu", "click ZhaomuManager.OnClickJiangyinZhaomu");
+		h.Start().Run("click SGGameManager.Zhaomu");
+		Assert.Equal(("神将", "名将"), (zm.mainxianshikachinames[0].text, zm.mainxianshikachinames[1].text));
+		h.Run("click ZhaomuManager.Btn2kachiClick");
+		Assert.Equal(("名将", "名将荟萃，赵云概率UP"), (zm.jiangyinName.text, zm.jiangyinTip1.text));
+		h.Run("click SGGameManager.Fanhui", "click ZhaomuManager.OnClickJiangyinZhaomu");
 		Assert.Equal(("将印招募", "10"), (zm.jiangyinName.text, g.jiangyin.text));
 		h.Run("click SGGameManager.UseJiangyin", "wait 3");
 		Assert.Equal(("关羽", "碎片x20"), (g.zhaomulist.Single().wujiangname.text, g.zhaomulist[0].sp.text));
