@@ -1,10 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Goods found by exploring (探索), sold for the campaign's 金.
+/// Goods found by exploring (探索), bought with the campaign's 金.
 /// </summary>
 public class ShangluoTansuoShopPref : MonoBehaviour
 {
+    public string id;
+    public string itemname;
+    public int num;
+    public int price;
+    public bool isbuy;
     public UILabel namelabel;
     public UILabel numlabel;
     public UILabel pricelabel;
@@ -27,9 +32,30 @@ public class ShangluoTansuoShopPref : MonoBehaviour
     public void Init(string info)
     {
         string[] strs = info.Split(',');
-        namelabel.text = strs[1];
-        numlabel.text = "x" + strs[2];
-        pricelabel.text = "金x" + strs[3];
-        yigoumai.SetActive(strs[4] == "1");
+        id = strs[0];
+        itemname = strs[1];
+        num = int.Parse(strs[2]);
+        price = int.Parse(strs[3]);
+        isbuy = (strs[4] == "1");
+        namelabel.text = itemname;
+        numlabel.text = "x" + num;
+        pricelabel.text = "金x" + price;
+        yigoumai.SetActive(isbuy);
+    }
+
+    public void OnClick()
+    {
+        if (isbuy)
+        {
+            AllSTipManager._intance.Add("已购买");
+        }
+        else if (TaofaManager._instance.GetShangluoItemNum("金") < price)
+        {
+            AllSTipManager._intance.Add("金不足");
+        }
+        else
+        {
+            SGGameManager._instance.SetAction2000("shangluobuy", id);
+        }
     }
 }

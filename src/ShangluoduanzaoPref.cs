@@ -14,9 +14,19 @@ public class ShangluoduanzaoPref : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Selects the row's item in the forge whose list holds the row: the Shangluo campaign's or the main screen's.
+    /// </summary>
     public void OnClick()
     {
         string name = transform.GetChild(0).GetComponent<UILabel>().text;
-        SGGameManager._instance.UpdateDuanzaocailiao(name);
+        if (transform.parent == TaofaManager._instance.duanzaogrid.transform)
+        {
+            TaofaManager._instance.UpdateDuanzaocailiao(name);
+        }
+        else
+        {
+            SGGameManager._instance.UpdateDuanzaocailiao(name);
+        }
     }
 }

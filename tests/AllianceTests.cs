@@ -17,6 +17,9 @@ public class AllianceTests
 
 	static LianmengManager Lm => LianmengManager._instance;
 
+	/// <summary>The first item a chest's content list shows.</summary>
+	static ZhandouResultItem Item(GameObject grid) => grid.transform.GetChild(0).GetComponent<ZhandouResultItem>();
+
 	[Fact]
 	public void PlayerFoundsAnAllianceAndChallengesTheBoss()
 	{
@@ -35,8 +38,8 @@ public class AllianceTests
 		Assert.Equal("赵云", Lm.zhushuaizhenrong2.text);
 		h.Run("click LianmengManager.OnClickXuanzhan");
 		Assert.Equal("魏武", Lm.enemylianmengGrid.transform.GetChild(0).GetComponent<ChooseLianmengPref>().lianmengname.text);
-		h.Run("click LianmengManager.YijieBoss");
-		Assert.True(Lm.lianmenggongdajudian.activeSelf);
+		h.Run("click ChooseLianmengPref.OnClick");
+		Assert.True(Lm.lianmenggongdajudian.activeSelf && !Lm.lianmengchooseenemy.activeSelf);
 		Assert.Equal("董卓", Lm.bossname.text);
 		Assert.Equal("300/1200", Lm.bosshpnow.text);
 		Assert.Equal(0.25f, Lm.bosshpbar.value);
@@ -89,6 +92,10 @@ public class AllianceTests
 		Assert.Equal("可选取", Lm.choosestatus.text);
 		Assert.Equal("孙权", Lm.baguabaoxiangGrid.transform.GetChild(0).GetComponent<BaguaBaoxiangPref>().ownername.text);
 		Assert.True(Lm.baguabaoxiangGrid.transform.GetChild(1).GetComponent<BaguaBaoxiangPref>().wenhao.activeSelf);
+		h.Run("click BaguaBaoxiangPref#1.OnClick");
+		Assert.Equal(("宝石", "30", "不可选"), (Item(Lm.baguabaoxianginfoGrid).itemname.text, Item(Lm.baguabaoxianginfoGrid).num.text, Lm.choosestatus.text));
+		h.Run("click BaguaBaoxiangPref#0.OnClick");
+		Assert.Equal("将印", Item(Lm.baguabaoxianginfoGrid).itemname.text);
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
@@ -128,6 +135,8 @@ public class AllianceTests
 		Assert.Equal(("500", "0/6"), (shop.gold.text, shop.cangkunum.text));
 		h.Run("click YuanzhengShopEquip.Buy");
 		Assert.Equal(("380", "1/6"), (shop.gold.text, shop.cangkunum.text));
+		h.Run("click LianmengManager.CloseYuanzhengShop", "click LianmengManager.OnClickYuanzhengjiangli", "click BaguaBaoxiangPref#1.OnClick");
+		Assert.Equal(("金币", "2000"), (Item(Lm.yuanzhengbaoxianginfoGrid).itemname.text, Item(Lm.yuanzhengbaoxianginfoGrid).num.text));
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 
@@ -150,6 +159,13 @@ public class AllianceTests
 		h.Run("click TaofaManager.CloseNodeQingbao", "click TaofaManager.EnterDabenying", "click TaofaManager.Tansuo");
 		Assert.Equal(("精铁", "2/5"), (tf.gettiplabel.text, tf.tansuonum.text));
 		Assert.Equal(3, tf.tansuogrid.transform.childCount);
+		h.Run("click ShangluoTansuoShopPref#0.OnClick");
+		Assert.Equal(("70", true), (tf.neizhenggold.text, tf.tansuogrid.transform.GetChild(0).GetComponent<ShangluoTansuoShopPref>().yigoumai.activeSelf));
+		tf.duanzaogrid.transform.GetChild(1).GetComponent<ShangluoduanzaoPref>().OnClick();
+		h.Run("click TaofaManager.Duanzao");
+		Assert.Equal(("普通防具", "精铁剑lv.0"), (tf.chooseduanzao, EquipDescManager._instance.nameandlv.text));
+		h.Run("click LianmengManager.OnClickShangluojiangli", "click BaguaBaoxiangPref#1.OnClick");
+		Assert.Equal(("金", "30"), (Item(Lm.shangluobaoxianginfoGrid).itemname.text, Item(Lm.shangluobaoxianginfoGrid).num.text));
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
 	}
 

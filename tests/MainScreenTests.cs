@@ -160,6 +160,18 @@ public class MainScreenTests
 		Assert.False(g.tasknewTip.activeSelf);
 	}
 
+	/// <summary>A forge row selects for the forge whose list holds it: here the main screen's, which opens at level 60.</summary>
+	[Fact]
+	public void MainScreenForgeRowSelectsForTheMainForge()
+	{
+		using var h = Start(Init(Ziyuan(32, "60")));
+		var g = SGGameManager._instance;
+		h.Run("click SGGameManager.OpenDuanzao");
+		Row<ShangluoduanzaoPref>(g.duanzaogrid, 2).OnClick();
+		h.Run("click SGGameManager.Duanzao");
+		Assert.Equal(("高级武器", "", "精铁剑lv.0"), (g.chooseduanzao, TaofaManager._instance.chooseduanzao, EquipDescManager._instance.nameandlv.text));
+	}
+
 	[Fact]
 	public void RankingBoardPlacesThePlayerByPower()
 	{

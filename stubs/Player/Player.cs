@@ -65,6 +65,9 @@ public class Session
 				placed[p.type] = panel.AddComponent(t);
 			}
 		if (placed.TryGetValue("TaofaManager", out var taofa)) LayOutShangluoMap((TaofaManager)taofa);
+		// The forges' row prefab holds the row's script, which the game never fetches by name.
+		((SGGameManager)placed["SGGameManager"]).duanzaopref.AddComponent<ShangluoduanzaoPref>();
+		((TaofaManager)taofa).duanzaopref.AddComponent<ShangluoduanzaoPref>();
 		var net = Net.Instance;
 		Engine.EndLoad();
 	}
