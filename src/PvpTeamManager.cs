@@ -195,6 +195,20 @@ public class PvpTeamManager : MonoBehaviour
         }
         UpdateMain();
     }
+
+    /// <summary>
+    /// The back button of the report and rank views. While a fight series is still running it
+    /// stays; afterwards the rank is fetched again and its reply calls Back.
+    /// </summary>
+    public void BackMain()
+    {
+        if (SGManager._instance.currentPvpteam != null)
+        {
+            AllSTipManager._intance.Add("对战尚未结束");
+            return;
+        }
+        SGGameManager._instance.SetAction2000("getzhudirank", string.Empty);
+    }
     #endregion
 
     #region 禁选
@@ -419,6 +433,16 @@ public class PvpTeamManager : MonoBehaviour
             SGGameManager._instance.SetAction2000("pvppicksure", string.Empty);
         }
     }
+
+    /// <summary>
+    /// Leaves the draft. The poll stops at the click: a poll sent before the reply would be
+    /// answered with the draft and open it again.
+    /// </summary>
+    public void PvpQuit()
+    {
+        ismatching = false;
+        SGGameManager._instance.SetAction2000("pvpquit", string.Empty);
+    }
     #endregion
 
     #region 战报
@@ -453,6 +477,7 @@ public class PvpTeamManager : MonoBehaviour
         currenzhanbao.zbname.text = "第" + zbGrid.transform.childCount + "场";
         currenzhanbao.zbtime.text = string.Empty;
         currenzhanbao.vicordef.text = "对战中";
+        currenzhanbao.fuchoubtn.SetActive(false);
         zbGrid.GetComponent<UIGrid>().repositionNow = true;
     }
 

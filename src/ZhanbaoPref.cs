@@ -2,9 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// One battle report row: a territory report (UpdateShow(Zhanbao)) or one fight of an arena series
-/// (filled by PvpTeamManager.AddZB, its result by UpdateShow(winner, teamcode)).
+/// (filled by PvpTeamManager.AddZB, its result by UpdateShow(winner, teamcode)). Huifang replays
+/// the row's battle.
 /// </summary>
 public class ZhanbaoPref : MonoBehaviour {
+    public Zhanbao zb;
     public string initstr = string.Empty;
     public string actionstr = string.Empty;
     //获胜队伍 0 未结束
@@ -12,6 +14,7 @@ public class ZhanbaoPref : MonoBehaviour {
     public UILabel zbname;
     public UILabel zbtime;
     public UILabel vicordef;
+    public GameObject fuchoubtn;
 
     void Start()
     {
@@ -25,6 +28,9 @@ public class ZhanbaoPref : MonoBehaviour {
 
     public void UpdateShow(Zhanbao z)
     {
+        zb = z;
+        initstr = z.initstr;
+        actionstr = z.actionstr;
         zbname.text = "Lv." + z.lv + " " + z.jingongname;
         zbtime.text = z.GetTimeInfo();
         if (z.isvic == 1)
@@ -37,6 +43,7 @@ public class ZhanbaoPref : MonoBehaviour {
             vicordef.text = "失败";
             vicordef.color = Color.red;
         }
+        fuchoubtn.SetActive(z.iscanfuchou);
     }
 
     /// <summary>
@@ -57,5 +64,32 @@ public class ZhanbaoPref : MonoBehaviour {
             vicordef.text = "失败";
             vicordef.color = Color.red;
         }
+    }
+
+    /// <summary>
+    /// Replays the row's battle; not while an arena series is still being fought.
+    /// </summary>
+    public void Huifang()
+    {
+        if (initstr == string.Empty || SGManager._instance.currentPvpteam != null)
+        {
+            return;
+        }
+        SGManager._instance.OpenPvpZhandou(initstr, actionstr, true);
+    }
+
+    /// <summary>
+    /// Revenge on the attacker of a territory report: opens the attacker's stronghold details,
+    /// as attacking one from the enemy list does.
+    /// </summary>
+    public void Fuchou()
+    {
+        if (zb == null || !zb.iscanfuchou)
+        {
+            return;
+        }
+        SGManager._instance.zhandoutype = "gongdazhudi";
+        SGManager._instance.targetid = zb.jingongid;
+        SGGameManager._instance.SetAction2000("getzhudiinfo", zb.jingongid);
     }
 }

@@ -93,7 +93,30 @@ public class TeamTests
 		Assert.Equal(("胜利", "赵云", "胜利 1:0"), (row.vicordef.text, row.zbtime.text, p.zbresult.text));
 		Assert.Null(SGManager._instance.currentPvpteam);
 		Assert.True(p.zbbackbtn.activeSelf && SGManager._instance.sggame.activeSelf);
+
+		h.Run("click ZhanbaoPref.Huifang");
+		Assert.True(SGManager._instance.ishuifang && SGManager._instance.zhandou.activeSelf);
+		Until(h, () => ZhandouManager._instance.ishuifangover);
+		h.Run("tap", "click PvpTeamManager.BackMain");
+		Assert.True(p.main.activeSelf && SGManager._instance.sggame.activeSelf);
+		Assert.Equal(("1345", "7", "21胜9负"), (p.pointl.text, p.rankl.text, p.shengful.text));
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);
+	}
+
+	/// <summary>Leaving the draft stops the poll at once: a poll due on the next frame would bring the draft back.</summary>
+	[Fact]
+	public void LeftDraftStaysClosed()
+	{
+		using var h = new Harness("pvpmatching\tpstr=10001_30003_0_0_刘备_孙权_30_32_0_bp_30______________");
+		var p = PvpTeamManager._instance;
+		h.Start().Run("click SGGameManager.OnClickJingji");
+		h.session.FrameDelay = 20;
+		h.Run("click PvpTeamManager.MatchOrCancel");
+		Until(h, () => p.banpickInter.activeSelf && p.matchingTimer > 0.9f);
+		p.PvpQuit();
+		System.Threading.Thread.Sleep(100); // the quit's reply arrives; the next frame comes a tenth of a second later, when the poll is due
+		h.Run("wait 1");
+		Assert.True(p.main.activeSelf && !p.banpickInter.activeSelf);
 	}
 
 	[Fact]
@@ -116,6 +139,10 @@ public class TeamTests
 
 		h.Run("click SGGameManager.OnClickZhudizhanbao");
 		Assert.Equal(new[] { "胜利", "失败" }, g.zhanbaoGrid.transform.Cast<Transform>().Select(r => r.GetComponent<ZhanbaoPref>().vicordef.text));
+		Assert.Equal(new[] { true, false }, g.zhanbaoGrid.transform.Cast<Transform>().Select(r => r.GetComponent<ZhanbaoPref>().fuchoubtn.activeSelf));
+		h.Run("click ZhanbaoPref.Fuchou");
+		Assert.True(g.zhudixiangxiInter.activeSelf);
+		h.Run("click SGGameManager.CloseZhudixiangxi");
 		h.Run("click SGGameManager.OnClickZhudipaihang");
 		Assert.Equal(10, g.zhudipaihangGrid.transform.childCount);
 		Assert.Equal("吕布 Lv.40", g.zhudipaihangGrid.transform.GetChild(0).GetComponent<ZhudiPaihangPref>().pname.text);
