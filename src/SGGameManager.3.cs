@@ -3643,4 +3643,22 @@ public partial class SGGameManager : MonoBehaviour
         TeamManager._instance.UpdateShowLeis();
         TeamManager._instance.OverMatching();
     }
+
+    /// <summary>
+    /// The campaign button on the main screen: its reply opens the campaign screen on its chapters.
+    /// </summary>
+    public void Zhanyi()
+    {
+        SetAction2000("getzhanyiinfo", string.Empty);
+    }
+
+    /// <summary>
+    /// The task button on the main screen: opens the task screen on its task list.
+    /// </summary>
+    public void OnClickTask()
+    {
+        main.SetActive(false);
+        task.SetActive(true);
+        UpdateShowTask();
+    }
 }

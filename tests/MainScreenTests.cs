@@ -146,7 +146,8 @@ public class MainScreenTests
 		using var h = Start(Init("usertask=" + Shipped("usertask").Replace("一次,0,", "一次,2,"), "userachieve=1,初出茅庐,达到2级,2,宝石x10,2,2"));
 		var g = SGGameManager._instance;
 		Assert.True(g.tasknewTip.activeSelf);
-		h.Run("click SGGameManager.UpdateShowTask");
+		h.Run("click SGGameManager.OnClickTask");
+		Assert.True(g.task.activeSelf);
 		Assert.Equal(("每日登录", "领取"), (Row<TaskPrefManager>(g.taskGrid, 0).taskName.text, Row<TaskPrefManager>(g.taskGrid, 0).taskJindu.text));
 		Row<TaskPrefManager>(g.taskGrid, 0).OnClickGet();
 		Settle(h);

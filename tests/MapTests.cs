@@ -199,8 +199,7 @@ public class MapTests
 		using var h = new Harness("checkzhanyishijian\tactionstatus=1\tpstr=路遇饥民，流寇在侧_give,分粮救济_back,返回");
 		var g = SGGameManager._instance;
 		h.Start();
-		g.SetAction2000("getzhanyiinfo", string.Empty);
-		h.session.Settle();
+		h.Run("click SGGameManager.Zhanyi");
 		var second = g.zhanyigrid.transform.GetChild(1).GetComponent<ZhanyizhangjiePref>();
 		Assert.Equal((true, 2, "第2章", "讨伐董卓"), (g.zhanyimain.activeInHierarchy, g.zhanyigrid.transform.childCount, second.indexl.text, second.zyname.text));
 		h.Run("click ZhanyizhangjiePref.OnClick");
