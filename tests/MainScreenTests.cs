@@ -147,7 +147,8 @@ public class MainScreenTests
 		using var h = Start(Init("usertask=" + Shipped("usertask").Replace("一次,0,", "一次,2,"), "userachieve=1,初出茅庐,达到2级,2,宝石x10,2,2"));
 		var g = SGGameManager._instance;
 		Assert.True(g.tasknewTip.activeSelf);
-		h.Run("click SGGameManager.UpdateShowTask");
+		h.Run("click SGGameManager.OnClickTask");
+		Assert.True(g.task.activeSelf);
 		Assert.Equal(("每日登录", "领取"), (Row<TaskPrefManager>(g.taskGrid, 0).taskName.text, Row<TaskPrefManager>(g.taskGrid, 0).taskJindu.text));
 		Row<TaskPrefManager>(g.taskGrid, 0).OnClickGet();
 		Settle(h);
@@ -159,6 +160,18 @@ public class MainScreenTests
 		Settle(h);
 		Assert.Equal(("成就", "已领取"), (g.taskType.text, Row<TaskPrefManager>(g.taskGrid, 0).taskJindu.text));
 		Assert.False(g.tasknewTip.activeSelf);
+	}
+
+	/// <summary>A forge row selects for the forge whose list holds it: here the main screen's, which opens at level 60.</summary>
+	[Fact]
+	public void MainScreenForgeRowSelectsForTheMainForge()
+	{
+		using var h = Start(Init(Ziyuan(32, "60")));
+		var g = SGGameManager._instance;
+		h.Run("click SGGameManager.OpenDuanzao");
+		Row<ShangluoduanzaoPref>(g.duanzaogrid, 2).OnClick();
+		h.Run("click SGGameManager.Duanzao");
+		Assert.Equal(("高级武器", "", "精铁剑lv.0"), (g.chooseduanzao, TaofaManager._instance.chooseduanzao, EquipDescManager._instance.nameandlv.text));
 	}
 
 	[Fact]

@@ -38,6 +38,7 @@ public class Session
 		("SGGameManager.zhangjies5", "ZhangjieClick"), ("SGGameManager.juexings", "ZhangjieClick"),
 		("SGGameManager.jianghuns", "ZhangjieClick"), ("YingxiongqichengManager.lvbtns", "YingxiongBtn"),
 		("TeamManager.leipref", "TeamLeiClick"), ("TeamManager.cengs", "TeamCengClick"),
+		("SGGameManager.duanzaopref", "ShangluoduanzaoPref"), ("TaofaManager.duanzaopref", "ShangluoduanzaoPref"),
 	};
 	/// <summary>The titles of the first part's chapters, as the narration names them when they open.</summary>
 	static readonly string[] ChapterTitles = { "英雄首立功", "青州破张梁", "曲阳战张宝", "冀州解围", "广宗决战" };
