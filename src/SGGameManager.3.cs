@@ -3649,6 +3649,8 @@ public partial class SGGameManager : MonoBehaviour
     /// </summary>
     public void Zhanyi()
     {
+        if (FriendsManager._instance.IsFriendInterActive())
+            return;
         SetAction2000("getzhanyiinfo", string.Empty);
     }
 
@@ -3657,8 +3659,20 @@ public partial class SGGameManager : MonoBehaviour
     /// </summary>
     public void OnClickTask()
     {
+        if (FriendsManager._instance.IsFriendInterActive())
+            return;
         main.SetActive(false);
         task.SetActive(true);
         UpdateShowTask();
+    }
+
+    /// <summary>
+    /// The task screen's back button: closes the task screen and shows the main screen again.
+    /// </summary>
+    public void TaskBack()
+    {
+        task.SetActive(false);
+        main.SetActive(true);
+        Shoucheng();
     }
 }

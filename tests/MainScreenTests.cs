@@ -36,7 +36,7 @@ public class MainScreenTests
 	{
 		var h = new Harness(replies);
 		h.Start();
-		Assert.True(SGManager._instance.sggame.activeSelf);
+		Assert.True(SGManager._instance.sggame.activeSelf && SGGameManager._instance.main.activeInHierarchy);
 		return h;
 	}
 
@@ -160,6 +160,8 @@ public class MainScreenTests
 		Settle(h);
 		Assert.Equal(("成就", "已领取"), (g.taskType.text, Row<TaskPrefManager>(g.taskGrid, 0).taskJindu.text));
 		Assert.False(g.tasknewTip.activeSelf);
+		h.Run("click SGGameManager.TaskBack");
+		Assert.True(g.main.activeSelf && !g.task.activeSelf);
 	}
 
 	/// <summary>A forge row selects for the forge whose list holds it: here the main screen's, which opens at level 60.</summary>

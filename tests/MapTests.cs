@@ -162,8 +162,8 @@ public class MapTests
 		Assert.Equal((14, "刘备的全部士兵恢复了战斗力"), (SGManager._instance.currentMap.round, zm.msgs.Last()));
 		h.Run("tap 10 -10");
 		Assert.Equal(("13/15", "1,0", "你的军队进入了平原"), (zm.round.text, zm.zuobiao.text, zm.msgs.Last()));
-		zm.movdistance = 0;
-		h.Run("wait 2");
+		h.session.FrameDelay = 16;
+		h.Run("wait 15");
 		Assert.Equal("四周静悄悄的，不见黄巾踪影", zm.msgs.Last());
 		Assert.True(zm.GetNode(2, 2).node.istansuo && !zm.GetNode(2, 2).miwu.activeSelf);
 		h.Run("click ZhandouMapManager.OnClickDaoju", "click MapDaojuClick.OnClick", "click ZhandouMapManager.UseDaoju");

@@ -42,6 +42,9 @@ public class Session
 	};
 	/// <summary>The titles of the first part's chapters, as the narration names them when they open.</summary>
 	static readonly string[] ChapterTitles = { "英雄首立功", "青州破张梁", "曲阳战张宝", "冀州解围", "广宗决战" };
+	/// <summary>The screen's height in pixels, the UI root's height (as SGManager fixes it): the root's scale is 2 / height,
+	/// so the UI camera sees one of the UI's units as one pixel.</summary>
+	const int ScreenHeight = 876;
 	const int MaxSeconds = 10;
 	static readonly Assembly Game = typeof(SGManager).Assembly;
 
@@ -72,11 +75,17 @@ public class Session
 		Engine.Output = Output;
 		Engine.Clear();
 		Engine.BeginLoad();
-		new GameObject("UI Root").AddComponent<UIRoot>();
+		var root = new GameObject("UI Root").AddComponent<UIRoot>().transform;
+		root.localScale = Vector3.one * (2f / ScreenHeight);
+		UICamera.currentCamera.pixelHeight = ScreenHeight;
 		var singles = Game.GetTypes().Where(IsSingleton).OrderBy(t => t.Name, StringComparer.Ordinal).ToList();
 		var placed = new Dictionary<string, Component>();
 		foreach (var t in singles.Where(t => Panels.All(p => p.type != t.Name)))
-			placed[t.Name] = new GameObject(t.Name).AddComponent(t);
+		{
+			var go = new GameObject(t.Name);
+			go.transform.SetParent(root);
+			placed[t.Name] = go.AddComponent(t);
+		}
 		for (int round = 0; round < Panels.Length; round++)
 			foreach (var p in Panels.Where(p => !placed.ContainsKey(p.type) && placed.ContainsKey(p.owner)))
 			{
@@ -92,8 +101,8 @@ public class Session
 	}
 
 	/// <summary>The scene's objects as it holds them: the behaviours they carry, their fixed labels, the hero's journey's
-	/// tier buttons shown, where the story map's markers sit (a tap between up and down walks the map), and the
-	/// narration table shown on the main screen.</summary>
+	/// tier buttons shown, where the story map's markers sit (a tap between up and down walks the map), and the main
+	/// view and the narration table shown on the main screen.</summary>
 	static void Dress(Dictionary<string, Component> placed)
 	{
 		foreach (var (field, behaviour) in Carried)
@@ -110,7 +119,8 @@ public class Session
 		((JianghunInfoManager)placed["JianghunInfoManager"]).btn1t.text = "强化";
 		foreach (var tier in ((YingxiongqichengManager)placed["YingxiongqichengManager"]).lvbtns) tier.SetActive(true);
 		var map = (ZhandouMapManager)placed["ZhandouMapManager"];
-		(map.up.transform.position, map.down.transform.position) = (new Vector3(0, 300, 0), new Vector3(0, -300, 0));
+		(map.up.transform.localPosition, map.down.transform.localPosition) = (new Vector3(0, 300, 0), new Vector3(0, -300, 0));
+		g.main.SetActive(true);
 		var sg = (SGManager)placed["SGManager"];
 		sg.pangbaitable.transform.SetParent(sg.sggame.transform);
 		sg.pangbaitable.SetActive(true);

@@ -108,11 +108,18 @@ namespace UnityEngine
 			while (gameObject.placeholder && children.Count <= index) new GameObject("child" + children.Count) { placeholder = true }.transform.SetParent(this);
 			return children[index];
 		}
+		/// <summary>The world position: the parents' scales count in it, as in Unity (rotation aside).</summary>
 		public Vector3 position
 		{
-			get => _parent is null ? localPosition : _parent.position + localPosition;
-			set => localPosition = _parent is null ? value : value - _parent.position;
+			get => _parent is null ? localPosition : _parent.position + Vector3.Scale(_parent.WorldScale, localPosition);
+			set
+			{
+				if (_parent is null) { localPosition = value; return; }
+				var s = _parent.WorldScale;
+				localPosition = Vector3.Scale(value - _parent.position, new Vector3(1 / s.x, 1 / s.y, 1 / s.z));
+			}
 		}
+		Vector3 WorldScale => _parent is null ? localScale : Vector3.Scale(_parent.WorldScale, localScale);
 		public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
 		public void Rotate(Vector3 euler) => eulerAngles += euler;
 

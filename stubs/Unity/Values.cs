@@ -40,6 +40,7 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
+		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -172,10 +173,13 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>NGUI's UI camera, orthographic of size 1 and centred on the world's origin: a screen point, counted in
+	/// pixels from the screen's centre, spans 2 world units over pixelHeight pixels.</summary>
 	public class Camera : Behaviour
 	{
-		public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-		public Vector3 WorldToScreenPoint(Vector3 p) => p;
+		public int pixelHeight = 2;
+		public Vector3 ScreenToWorldPoint(Vector3 p) => p * (2f / pixelHeight);
+		public Vector3 WorldToScreenPoint(Vector3 p) => p / (2f / pixelHeight);
 	}
 
 	public class BoxCollider : Component
