@@ -253,11 +253,10 @@ public class ChuzhanzhunbeiManager : MonoBehaviour {
                 optilist2 = SGManager._instance.wujiangs;
             }
         } else {
-            // With a class filter, the whitelist is checked on its own terms. An empty
-            // xiandingchuzhan therefore leaves the grid empty even though the unfiltered branch
-            // would show everyone.
+            // With a class filter, an empty xiandingchuzhan offers every general, as the
+            // unfiltered branch does.
             foreach (Wujiang w in SGManager._instance.wujiangs) {
-                if (SGManager._instance.xiandingchuzhan.Contains(w.wujiangid + string.Empty)) {
+                if (SGManager._instance.xiandingchuzhan.Count == 0 || SGManager._instance.xiandingchuzhan.Contains(w.wujiangid + string.Empty)) {
                     // Pro values other than the five classes pass every general on the whitelist
                     // through unfiltered.
                     if (pro == "剑") {
