@@ -322,6 +322,7 @@ public class JingcaiManager : MonoBehaviour {
 				yazhuqian.SetActive(true);
 				yazhuhou.SetActive(false);
 				yazhuqianchoosevic.text="无";
+				nowdangwei=1;
 				yazhuqianchoosedangwei.text="金币x20000";
 				yazhuqianjiangli.text="金币x32000";
 			}
