@@ -145,7 +145,7 @@ public class MapInfo  {
 
 		// This visits every cell, so a null cell left by parsing would throw here.
 		foreach (Node n in nodes) {
-			s += n.ToStr() + ".";
+			s += n.ToStr() + "$";
 		}
 
 		return s;
@@ -214,7 +214,9 @@ public class MapInfo  {
 
 		zhangjieId = int.Parse(levelsplit[8]);
 
-		needjl = int.Parse(levelsplit[11]);
+		if (levelsplit.Length > 11) {
+			needjl = int.Parse(levelsplit[11]);
+		}
 		var yings = level[1].Split('+');
 		var chengchi = level[2].Split('+');
 		var cunzhuang = level[3].Split('+');
