@@ -185,6 +185,12 @@ public class MapNodePref : MonoBehaviour {
 				
 			}
 
+			// With no scroll there is no slide to wait for, so the server is notified here.
+			if(x != 1 && x != -1 && y != 1 && y != -1){
+				isfight = false;
+				SGGameManager._instance.SetAction2000("clicknode",SGManager._instance.currentMap.zhujue.x+","+SGManager._instance.currentMap.zhujue.y);
+			}
+
 			if(node.type=="营寨" ||node.type=="城池"){
 				ZhandouMapManager._instance.restbtn.SetActive(true);
 			}
