@@ -545,12 +545,9 @@ public class MyWujiangPref : MonoBehaviour {
 
             if (MyWujiangsManager._instance.selectedWJ.zhenying != "")
             {
-                // This parses skillsp again without the empty check, so a hero with a zhenying but
-                // an empty skillsp makes this throw.
-                int currid = int.Parse(MyWujiangsManager._instance.selectedWJ.skillsp.Split('=')[1]);
-
-                // Tier 7 needs no more fragments, so the cap shows 0. Any other tier shows 50.
-                int maxsuipiannum = (currid)==7 ? 0 : 50;
+                // Tier 7 needs no more fragments, so the cap shows 0. Any other tier shows 50. The
+                // tier is the one read from skillsp above, so an empty skillsp counts as tier 1.
+                int maxsuipiannum = jie==7 ? 0 : 50;
 
                 MyWujiangsManager._instance.jinshengspnum.text = "碎片 " + SGManager._instance.GetSuipianById(wj.wujiangid.ToString()).num + "/" + maxsuipiannum;
             }
