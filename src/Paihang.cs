@@ -20,8 +20,8 @@ public class Paihang {
 		// Rank field 5 is optional; a value starting with '-' is stored as "0".
 		if (split.Length>5) {
 			duanwei = split [5];
-			// Throws if field 5 is present but empty.
-			if (duanwei[0] =='-') {
+			// Field 5 may be present but empty.
+			if (duanwei.Length > 0 && duanwei[0] =='-') {
 				duanwei = "0";
 			}
 
