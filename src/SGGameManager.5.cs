@@ -865,6 +865,7 @@ public partial class SGGameManager : MonoBehaviour {
             zidongzhudizhanbao = new Zhanbao(zbinfo);
         } else {
             zhudiputongjingongbtn.SetActive(true);
+            zhudizidongjingongbtn.SetActive(true);
         }
     }
 
