@@ -577,10 +577,11 @@ public class SGManager : MonoBehaviour
 		{
 			if(wj.zhenying != string.Empty)
 			{
-				Debug.Log(wj.name+"--"+wj.skillsp.Split('=')[1]);
+				string jie = wj.skillsp == string.Empty ? "1" : wj.skillsp.Split('=')[1];
+				Debug.Log(wj.name+"--"+jie);
 				// Entry requires a general with a zhenying value whose rank (the number after '='
 				// in skillsp) is 7.
-				if(wj.skillsp.Split('=')[1] == "7")
+				if(jie == "7")
 				{
 					return true;
 				}
