@@ -448,6 +448,7 @@ public class SGStartManager : MonoBehaviour
         if (!IsHanzi(createinput.value))
         {
             AllSTipManager._intance.Add("昵称只能是汉字字母和数字组成");
+            return;
         }
         if (createinput.value == string.Empty)
         {
@@ -563,7 +564,9 @@ public class SGStartManager : MonoBehaviour
                 }
                 else
                 {
+                    issending = false;
                     SetAction1999("getnowserver", "0," + PlayerPrefs.GetString("sgbanben"));
+                    return;
                 }
             }
             else if (actionstatus == 10)
