@@ -69,8 +69,7 @@ public class TaoFaNode
 	}
 
 	/// <summary>
-	/// Refreshes this node in place and does not read zhiyechanliang, so its previous value is
-	/// kept.
+	/// Refreshes this node in place, including zhiyechanliang.
 	/// </summary>
 	public void Updatenode(string info){
 		string[] strs0=info.Split('|');
@@ -87,6 +86,7 @@ public class TaoFaNode
 		if (strs.Length > 9) {
 			beattacktime=SGManager.GetDateTime(strs[9]);		
 			isneedyuanjun=strs[10];	
+			zhiyechanliang=int.Parse(strs[11]);
 			if (strs.Length>12) {
 				issendjiangli=strs[12];		
 				if (strs.Length>13) {
