@@ -958,11 +958,12 @@ public class TaofaManager : MonoBehaviour
 		// lu and ru.
 		self.transform.position = lu.transform.position + new Vector3((ru.transform.position.x - lu.transform.position.x) * (float)num / 100f, (ld.transform.position.y - lu.transform.position.y) * (float)num2 / 100f, 0f);
 		// Markers from the previous opening are destroyed before new ones are built. The list
-		// itself is not cleared here, so destroyed entries stay in it.
+		// is then cleared, so it only holds the markers of this opening.
 		for (int num3 = smapguishus.Count - 1; num3 >= 0; num3--)
 		{
 			Object.Destroy(smapguishus[num3].gameObject);
 		}
+		smapguishus.Clear();
 		string[] array = info.Split('|');
 		string[] array2 = array;
 		foreach (string text in array2)
