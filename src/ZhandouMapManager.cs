@@ -926,7 +926,7 @@ public class ZhandouMapManager : MonoBehaviour {
 
         diaName.text = ss1[0];
         diatouxiang.spriteName = ss1[0] + "icon";
-        dialabel.text = ss1[1];
+        dialabel.text = ss1.Length > 1 ? ss1[1] : string.Empty;
         dialabel.GetComponent<TypewriterEffect>().ResetToBeginning();
         diaindex++;
     }
@@ -946,7 +946,7 @@ public class ZhandouMapManager : MonoBehaviour {
         Debug.Log(xx + "...." + ind + "....." + max);
         if (ind >= max)
         {
-            while (msgs.Count > 6)
+            while (msgs.Count > 6 && xx > 0)
             {
                 for (int i = xx - 1; i >= 0; i--)
                 {
