@@ -146,7 +146,7 @@ public class ZhandouResultManager : MonoBehaviour {
 				yuan.Add(spp[i]);
 			}
 			List<string> spp1=new List<string>();
-			string[] spp2=spp[2].Split('&');
+			string[] spp2=spp[2].Split(new char[]{'&'},System.StringSplitOptions.RemoveEmptyEntries);
 			foreach (string s in spp2) {
 				spp1.Add(s);
 			}
