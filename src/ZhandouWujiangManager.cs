@@ -595,7 +595,8 @@ public class ZhandouWujiangManager : MonoBehaviour
                                 || ZhandouManager._instance.zhandoutype == "xieli"
                                  || ZhandouManager._instance.zhandoutype == "pveboss"
                                  || ZhandouManager._instance.zhandoutype == "pvebagua"
-                                 || ZhandouManager._instance.zhandoutype == "pveyuanzheng")
+                                 || ZhandouManager._instance.zhandoutype == "pveyuanzheng"
+                                 || ZhandouManager._instance.zhandoutype == "pvezhanyi")
                             {
                                 if (teamcode >= 10)
                                 {
@@ -1668,7 +1669,7 @@ public class ZhandouWujiangManager : MonoBehaviour
           shpsplit[1]
 
           ));
-            if (shpsplit[0] == "血量变化")
+            if (shpsplit[0] == "血量变化" && shpsplit[2] != "减")
             {
                 // The trailing comma makes a two-part tip with an empty tag. Update then takes the
                 // damage path, because the tag is not "g".
@@ -1900,7 +1901,7 @@ public class ZhandouWujiangManager : MonoBehaviour
     public void Dead()
     {
         // Dead hides all visuals and disables selection. Fuhuo reverses this but does not
-        // reactivate the small sprite or rebuild the buffs.
+        // rebuild the buffs.
         for (int i = bufflist.Count - 1; i >= 0; i--)
         {
             Destroy(bufflist[i]);
@@ -1929,6 +1930,7 @@ public class ZhandouWujiangManager : MonoBehaviour
         }
 
         wjimage.gameObject.SetActive(true);
+        man.gameObject.SetActive(true);
         wujiangnameLabel.alpha = 1;
         sprite2.alpha = 0;
         wujiangnameLabel.color = new Color(
