@@ -2814,7 +2814,7 @@ public class MyWujiangsManager : MonoBehaviour
         {
             // Recycling is offered only if some general at special-skill level 7 still has
             // fragments.
-            if (wj.zhenying != "" && wj.skillsp.Split('=')[1] == "7")
+            if (wj.zhenying != "" && wj.skillsp != "" && wj.skillsp.Split('=')[1] == "7")
             {
                 Suipian sp = SGManager._instance.GetSuipianById(wj.wujiangid + "");
                 if (sp.num > 0)
