@@ -223,7 +223,12 @@ public class AllianceTests
 		Assert.Equal(("120000", "5/8", "无"), (jc.goldteam1.text, jc.shengdian.text, jc.yazhuqianchoosevic.text));
 		h.Run("click JingcaiManager.OnClickQingbao2");
 		Assert.Equal(("曹操", "150"), (jc.jingcaiinfolist[0].wjname.text, jc.jingcaiinfolist[0].str.text));
+		h.Run("click JingcaiManager.ChangeChoosedw", "click SGGameManager.OpenXianshihuodong", "click SGGameManager.Jingcai");
+		Assert.Equal("金币x20000", jc.yazhuqianchoosedangwei.text);
+		var sent = new StringWriter();
+		h.server.Log = sent;
 		h.Run("click JingcaiManager.ChangeChoosevic", "click JingcaiManager.YazhuSure");
+		Assert.Contains("testpa=jingcaisure,1,1" + Environment.NewLine, sent.ToString()); // the stake shown, not the one picked before
 		Assert.True(jc.yazhuhou.activeSelf);
 		Assert.Equal(("蓝", "金币x20000", "未开战"), (jc.yazhuhouchoosevic.text, jc.yazhuhouchoosedangwei.text, jc.yazhuhouresult.text));
 		Assert.DoesNotContain("Exception", h.log.ToString().Split("init,")[1]);

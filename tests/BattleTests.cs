@@ -58,6 +58,30 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void A_win_that_drops_no_items_shows_only_the_gold()
+	{
+		string noitems = System.IO.File.ReadLines(System.IO.Path.Combine(AppContext.BaseDirectory, "replies.txt"))
+			.First(l => l.StartsWith("sendexcute\t")).Replace("|粮草,20,daoju|", "||");
+		using var h = new Harness(noitems);
+		var zm = ToPlayersTurn(h.Start());
+		zm.GetZDWJMByPoscode(6).OnClickPerson();
+		Until(h, () => SGManager._instance.zhandouresult.activeSelf);
+		Assert.Equal(new[] { "金币3000" }, ZhandouResultManager._instance.itemgrid.transform.Cast<UnityEngine.Transform>()
+			.Select(t => t.GetComponent<ZhandouResultItem>()).Select(i => i.itemname.text + i.num.text));
+	}
+
+	[Fact]
+	public void A_class_button_offers_that_class_when_the_fight_prescribes_no_generals()
+	{
+		using var h = new Harness();
+		h.Start();
+		SGManager._instance.currentchangjingbtns.First(b => b.npc != null).OnClick();
+		h.Run("click SGDiaAndChooseManager.OnClickChoose 0", "click ChuzhanzhunbeiManager.Qi");
+		Assert.Equal(new[] { "刘备", "赵云", "马超" }, ChuzhanzhunbeiManager._instance.grid.transform.Cast<UnityEngine.Transform>()
+			.Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<MyWujiangPref>().wj.name).Order());
+	}
+
+	[Fact]
 	public void Appointments_give_fragments_dispatches_pay_and_a_battle_shows_the_duel_cards()
 	{
 		using var h = new Harness();

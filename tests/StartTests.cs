@@ -18,6 +18,16 @@ public class StartTests
 	}
 
 	[Fact]
+	public void A_nickname_with_a_symbol_is_not_sent()
+	{
+		using var h = new Harness();
+		h.Run("click SGStartManager.OnClickStartGame", "click SGStartManager.OnClickLogin",
+			"type SGStartManager.createinput 刘备!", "click SGStartManager.CreateSure");
+		Assert.Equal("昵称只能是汉字字母和数字组成", AllSTipManager._intance.tiplabel.text);
+		Assert.False(SGManager._instance.sggame.activeSelf);
+	}
+
+	[Fact]
 	public void PlayerPicksAServerAndLogsInWithAnAccount()
 	{
 		using var h = new Harness();
