@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading;
 using Xunit;
 
-/// <summary>Deploying and fighting, duels and appointments (jobs 9 and 26), and the battle unit's rules.</summary>
+/// <summary>Deploying and fighting, duels and appointments, and the battle unit's rules.</summary>
 public class BattleTests
 {
 	// Frames run with real time between them, as the battle's animations count it.

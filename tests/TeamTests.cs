@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Co-op team, PVP arena and territory (jobs 10, 11 and 18), each from the start.</summary>
+/// <summary>Co-op team, PVP arena and territory, each from the start.</summary>
 public class TeamTests
 {
 	/// <summary>Runs frames until the screen shows what a poll brings.</summary>
