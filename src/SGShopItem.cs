@@ -58,13 +58,13 @@ public class SGShopItem : MonoBehaviour
 		}
 		// status is dot-separated: [0] currency label, [1] price, then either one limit-period
 		// field or five fields for an end time.
-		string[] array = this.task.status.Split(new char[]
+		string[] fields = this.task.status.Split(new char[]
 		{
 			'.'
 		});
-		this.needzy.text = array[0];
+		this.needzy.text = fields[0];
 		// Requires at least two fields; a status without a dot throws here.
-		this.zynum.text = array[1];
+		this.zynum.text = fields[1];
 		if (this.task.name == "粮草x120" || this.task.name == "补充驻地卷")
 		{
 			// For these items the price rises with the purchase count, replacing the price from
@@ -78,9 +78,9 @@ public class SGShopItem : MonoBehaviour
 		}
 		if (t.tasknummax > 0)
 		{
-			if (array.Length == 3)
+			if (fields.Length == 3)
 			{
-				if (array[2] == string.Empty)
+				if (fields[2] == string.Empty)
 				{
 					this.tebiedesc.text = string.Concat(new object[]
 					{
@@ -91,12 +91,12 @@ public class SGShopItem : MonoBehaviour
 						")"
 					});
 				}
-				else if (array[2] == "日" || array[2] == "月" || array[2] == "周")
+				else if (fields[2] == "日" || fields[2] == "月" || fields[2] == "周")
 				{
 					this.tebiedesc.text = string.Concat(new string[]
 					{
 						"本",
-						array[2],
+						fields[2],
 						"限购(",
 						t.tasknum.ToString(),
 						"/",
@@ -104,7 +104,7 @@ public class SGShopItem : MonoBehaviour
 						")"
 					});
 				}
-				else if (array[2] == "年")
+				else if (fields[2] == "年")
 				{
 					this.tebiedesc.text = string.Concat(new object[]
 					{
@@ -116,11 +116,11 @@ public class SGShopItem : MonoBehaviour
 					});
 				}
 			}
-			else if (array.Length == 7)
+			else if (fields.Length == 7)
 			{
 				// Fields 2 to 5 are year, month, day and hour, and field 6 is added as hours; e.g.
 				// 2,3,4,5 and 48 give two days after that hour.
-				DateTime dateTime = new DateTime(int.Parse(array[2]), int.Parse(array[3]), int.Parse(array[4]), int.Parse(array[5]), 0, 0).AddHours((double)int.Parse(array[6]));
+				DateTime dateTime = new DateTime(int.Parse(fields[2]), int.Parse(fields[3]), int.Parse(fields[4]), int.Parse(fields[5]), 0, 0).AddHours(int.Parse(fields[6]));
 				// A past end time makes the span negative, so the remaining-time text would show
 				// negative values.
 				TimeSpan timeSpan = dateTime - SGManager.GetNowTime();

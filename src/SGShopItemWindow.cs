@@ -111,11 +111,11 @@ public class SGShopItemWindow : MonoBehaviour
 			this.window2.SetActive(false);
 			this.window1Name.text = t.name;
 			this.window1Desc.text = t.desc;
-			string[] array = t.status.Split(new char[]
+			string[] cost = t.status.Split(new char[]
 			{
 				'.'
 			});
-			this.window1Needzy.text = array[0];
+			this.window1Needzy.text = cost[0];
 			if (this.window1Name.text == "粮草x120" || this.window1Name.text == "补充驻地卷")
 			{
 				this.window1Zynum.text = this.GetNeedBaoshi(t.tasknum) + string.Empty;
@@ -126,7 +126,7 @@ public class SGShopItemWindow : MonoBehaviour
 			}
 			else
 			{
-				this.window1Zynum.text = array[1];
+				this.window1Zynum.text = cost[1];
 			}
 		}
 		else
@@ -223,16 +223,12 @@ public class SGShopItemWindow : MonoBehaviour
 				this.jianghuntaozhuanginterpangu.SetActive(true);
 			}
 			this.window2Name.text = t.name;
-			string[] array2 = t.status.Split(new char[]
+			string[] cost = t.status.Split(new char[]
 			{
 				'.'
 			});
-			this.window2Needzy.text = array2[0];
-			this.window2Zynum.text = array2[1];
-			string[] array3 = SGManager._instance.jianghuntypeinfo.Split(new char[]
-			{
-				','
-			});
+			this.window2Needzy.text = cost[0];
+			this.window2Zynum.text = cost[1];
 			this.window2Zhonglei.text = this.morenzhonglei;
 			this.window2Weizhi.text = this.morenweizhi;
 		}
@@ -316,16 +312,16 @@ public class SGShopItemWindow : MonoBehaviour
 	/// </summary>
 	public void ZlAd()
 	{
-		string[] array = SGManager._instance.jianghuntypeinfo.Split(new char[]
+		string[] types = SGManager._instance.jianghuntypeinfo.Split(new char[]
 		{
 			','
 		});
 		this.zlindex++;
-		if (this.zlindex > array.Length - 1)
+		if (this.zlindex > types.Length - 1)
 		{
 			this.zlindex = 0;
 		}
-		this.window2Zhonglei.text = array[this.zlindex];
+		this.window2Zhonglei.text = types[this.zlindex];
 	}
 
 	/// <summary>
@@ -333,16 +329,16 @@ public class SGShopItemWindow : MonoBehaviour
 	/// </summary>
 	public void ZlDe()
 	{
-		string[] array = SGManager._instance.jianghuntypeinfo.Split(new char[]
+		string[] types = SGManager._instance.jianghuntypeinfo.Split(new char[]
 		{
 			','
 		});
 		this.zlindex--;
 		if (this.zlindex < 0)
 		{
-			this.zlindex = array.Length - 1;
+			this.zlindex = types.Length - 1;
 		}
-		this.window2Zhonglei.text = array[this.zlindex];
+		this.window2Zhonglei.text = types[this.zlindex];
 	}
 
 	/// <summary>
@@ -350,31 +346,29 @@ public class SGShopItemWindow : MonoBehaviour
 	/// </summary>
 	public void WzAd()
 	{
-		string text = "一,二,三,四,五,六";
-		string[] array = text.Split(new char[]
+		string[] slots = "一,二,三,四,五,六".Split(new char[]
 		{
 			','
 		});
 		this.wzindex++;
-		if (this.wzindex > array.Length - 1)
+		if (this.wzindex > slots.Length - 1)
 		{
 			this.wzindex = 0;
 		}
-		this.window2Weizhi.text = array[this.wzindex];
+		this.window2Weizhi.text = slots[this.wzindex];
 	}
 
 	public void WzDe()
 	{
-		string text = "一,二,三,四,五,六";
-		string[] array = text.Split(new char[]
+		string[] slots = "一,二,三,四,五,六".Split(new char[]
 		{
 			','
 		});
 		this.wzindex--;
 		if (this.wzindex < 0)
 		{
-			this.wzindex = array.Length - 1;
+			this.wzindex = slots.Length - 1;
 		}
-		this.window2Weizhi.text = array[this.wzindex];
+		this.window2Weizhi.text = slots[this.wzindex];
 	}
 }
