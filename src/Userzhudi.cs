@@ -18,11 +18,10 @@ public class Userzhudi
 	/// </summary>
 	public Userzhudi (string info)
 	{
-		string[] array = info.Split ('_');
-		this.jiponum = int.Parse (array [0]);
-		this.point = int.Parse (array [1]);
-		string[] array2 = array[2].Split('|');
-		foreach (string n in array2) {
+		string[] fields = info.Split ('_');
+		this.jiponum = int.Parse (fields [0]);
+		this.point = int.Parse (fields [1]);
+		foreach (string n in fields[2].Split('|')) {
 			zhudienemys.Add (n);
 		}
 	}
@@ -36,10 +35,10 @@ public class Userzhudi
 		for (int i = 0; i < zhudienemys.Count; i++) {
 			if (i > 8)
 				break;
-			string[] array = zhudienemys [i].Split ('+');
+			string[] enemy = zhudienemys [i].Split ('+');
 			Debug.Log (zhudienemys [i]);
-			Debug.Log (array [4]);
-			if (array [4] != "1" && array [4] != "2") {
+			Debug.Log (enemy [4]);
+			if (enemy [4] != "1" && enemy [4] != "2") {
 				return false;
 			}
 		}

@@ -29,21 +29,21 @@ public class Userzhudirank
 	public Userzhudirank (string info)
 	{
 		Debug.Log (info);
-		string[] array = info.Split (',');
-		this.point = int.Parse (array [0]);
-		this.vicnum = int.Parse (array [1]);
-		this.defnum = int.Parse (array [2]);
-		this.rank = int.Parse (array [4]);
-		this.lasttime = int.Parse (array [3]);
-		this.pvppoint=int.Parse(array[5]);
-		this.pvprank=int.Parse(array[6]);
-		this.duanwei=array[7];
-		this.lasttimepvp=int.Parse(array[8]);
-		this.isjinji=int.Parse(array[9]);
-		this.shengli=int.Parse(array[10]);
-		this.shibai=int.Parse(array[11]);
-		this.liansheng=int.Parse(array[12]);
-		this.pvpvicnum=int.Parse(array[13]);
+		string[] fields = info.Split (',');
+		this.point = int.Parse (fields [0]);
+		this.vicnum = int.Parse (fields [1]);
+		this.defnum = int.Parse (fields [2]);
+		this.rank = int.Parse (fields [4]);
+		this.lasttime = int.Parse (fields [3]);
+		this.pvppoint=int.Parse(fields[5]);
+		this.pvprank=int.Parse(fields[6]);
+		this.duanwei=fields[7];
+		this.lasttimepvp=int.Parse(fields[8]);
+		this.isjinji=int.Parse(fields[9]);
+		this.shengli=int.Parse(fields[10]);
+		this.shibai=int.Parse(fields[11]);
+		this.liansheng=int.Parse(fields[12]);
+		this.pvpvicnum=int.Parse(fields[13]);
 	}
 
 	/// <summary>
