@@ -1139,26 +1139,26 @@ public partial class SGGameManager : MonoBehaviour
                             // order, by swapping with earlier entries. Then each entry is given a
                             // 1-based rank prefix. For example, "5,a|9,b" becomes "1,9,b" and
                             // "2,5,a".
-                            var array = pstr4.Split('|');
-                            for (var i = 0; i < array.Length; i++)
+                            var damages = pstr4.Split('|');
+                            for (var i = 0; i < damages.Length; i++)
                             {
                                 for (int j = 0; j < i; j++)
                                 {
-                                    if (int.Parse(array[i].Split(',')[0]) > int.Parse(array[j].Split(',')[0]))
+                                    if (int.Parse(damages[i].Split(',')[0]) > int.Parse(damages[j].Split(',')[0]))
                                     {
-                                        var temp = array[i];
-                                        array[i] = array[j];
-                                        array[j] = temp;
+                                        var temp = damages[i];
+                                        damages[i] = damages[j];
+                                        damages[j] = temp;
                                     }
                                 }
                             }
 
-                            for (int i = 0; i < array.Length; i++)
+                            for (int i = 0; i < damages.Length; i++)
                             {
-                                array[i] = (i + 1) + "," + array[i];
+                                damages[i] = (i + 1) + "," + damages[i];
                             }
 
-                            ZhandouManager._instance.UpdatePveBossDmg(array);
+                            ZhandouManager._instance.UpdatePveBossDmg(damages);
                         }
                     }
                     else
