@@ -328,8 +328,8 @@ public class TaofaManager : MonoBehaviour
 		{
 			// Whole seconds until the node is attacked. Zero or a negative value hides the
 			// countdown.
-			int num = (int)(choosenodemanager.node.beattacktime - SGManager.GetNowTime()).TotalSeconds;
-			if (num > 0)
+			int lefttime = (int)(choosenodemanager.node.beattacktime - SGManager.GetNowTime()).TotalSeconds;
+			if (lefttime > 0)
 			{
 				if (choosenodemanager.node.isneedyuanjun == "0")
 				{
@@ -342,9 +342,9 @@ public class TaofaManager : MonoBehaviour
 					yjtmel.gameObject.SetActive(true);
 					// The countdown is shown as minutes:seconds without zero padding. For example,
 					// 125 s shows as "2:5".
-					int num2 = num / 60;
-					int num3 = num % 60;
-					yuanjuntime.text = num2 + ":" + num3;
+					int min = lefttime / 60;
+					int sec = lefttime % 60;
+					yuanjuntime.text = min + ":" + sec;
 				}
 				else
 				{
@@ -608,12 +608,12 @@ public class TaofaManager : MonoBehaviour
 	public void UpdateZhengbing()
 	{
 		// Timers are in seconds and shown as m:s without padding. For example, 61 shows as "1:1".
-		int num = zhengbingtime / 60;
-		int num2 = zhengbingtime % 60;
-		int num3 = resttime / 60;
-		int num4 = resttime % 60;
-		zhengbingneedtime.text = num + ":" + num2;
-		restneedtime.text = num3 + ":" + num4;
+		int zbmin = zhengbingtime / 60;
+		int zbsec = zhengbingtime % 60;
+		int restmin = resttime / 60;
+		int restsec = resttime % 60;
+		zhengbingneedtime.text = zbmin + ":" + zbsec;
+		restneedtime.text = restmin + ":" + restsec;
 		if (iszhengbing)
 		{
 			zhengbingorcancel.text = "取消";
