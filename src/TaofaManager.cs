@@ -420,21 +420,20 @@ public class TaofaManager : MonoBehaviour
 		shangluozhandoujilu.SetActive(true);
 		// Children are destroyed from the last index down. Object.Destroy is deferred, so the old
 		// rows stay in the grid until the end of the frame.
-		for (int num = shangluozhandoujiluGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = shangluozhandoujiluGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(shangluozhandoujiluGrid.transform.GetChild(num).gameObject);
+			Object.Destroy(shangluozhandoujiluGrid.transform.GetChild(i).gameObject);
 		}
-		string[] array = info.Split('_');
+		string[] records = info.Split('_');
 		// An empty info string would still split into one blank entry, which is why this check
 		// guards against building an empty record row.
 		if (info != string.Empty)
 		{
-			string[] array2 = array;
-			foreach (string backinfo in array2)
+			foreach (string backinfo in records)
 			{
-				GameObject obj = NGUITools.AddChild(shangluozhandoujiluGrid, shangluozhandoujilupref);
-				YuanzhengZhandoujiluPref component = obj.GetComponent<YuanzhengZhandoujiluPref>();
-				component.UpdateShow(backinfo);
+				GameObject row = NGUITools.AddChild(shangluozhandoujiluGrid, shangluozhandoujilupref);
+				YuanzhengZhandoujiluPref pref = row.GetComponent<YuanzhengZhandoujiluPref>();
+				pref.UpdateShow(backinfo);
 			}
 			shangluozhandoujiluGrid.GetComponent<UIGrid>().repositionNow = true;
 		}
@@ -535,43 +534,43 @@ public class TaofaManager : MonoBehaviour
 		gaojitansuonum.text = GetShangluoItemNum("高级探索次数") + "/5";
 		zhengshuinum.text = GetShangluoItemNum("征税次数") + "/3";
 		neizhenggold.text = GetShangluoItemNum("金") + string.Empty;
-		for (int num = tansuogrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = tansuogrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(tansuogrid.transform.GetChild(num).gameObject);
+			Object.Destroy(tansuogrid.transform.GetChild(i).gameObject);
 		}
 		foreach (string tansuo in tansuos)
 		{
-			GameObject obj = NGUITools.AddChild(tansuogrid, tansuopref);
-			ShangluoTansuoShopPref component = obj.GetComponent<ShangluoTansuoShopPref>();
-			component.Init(tansuo);
+			GameObject row = NGUITools.AddChild(tansuogrid, tansuopref);
+			ShangluoTansuoShopPref pref = row.GetComponent<ShangluoTansuoShopPref>();
+			pref.Init(tansuo);
 		}
 		tansuogrid.GetComponent<UIGrid>().repositionNow = true;
-		List<string> list = new List<string>();
-		list.Add("普通武器");
-		list.Add("普通防具");
-		list.Add("高级武器");
-		list.Add("高级防具");
+		List<string> options = new List<string>();
+		options.Add("普通武器");
+		options.Add("普通防具");
+		options.Add("高级武器");
+		options.Add("高级防具");
 		// Named weapons only appear as forge options while the player holds their 图纸.
 		if (SGManager._instance.GetDaojuNumByName("青龙偃月刀图纸") > 0)
 		{
-			list.Add("青龙偃月刀");
+			options.Add("青龙偃月刀");
 		}
 		if (SGManager._instance.GetDaojuNumByName("方天画戟图纸") > 0)
 		{
-			list.Add("方天画戟");
+			options.Add("方天画戟");
 		}
 		if (SGManager._instance.GetDaojuNumByName("青缸剑图纸") > 0)
 		{
-			list.Add("青缸剑");
+			options.Add("青缸剑");
 		}
-		for (int num2 = duanzaogrid.transform.childCount - 1; num2 >= 0; num2--)
+		for (int i = duanzaogrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(duanzaogrid.transform.GetChild(num2).gameObject);
+			Object.Destroy(duanzaogrid.transform.GetChild(i).gameObject);
 		}
-		foreach (string item in list)
+		foreach (string option in options)
 		{
-			GameObject obj2 = NGUITools.AddChild(duanzaogrid, duanzaopref);
-			obj2.transform.GetChild(0).GetComponent<UILabel>().text = item;
+			GameObject row = NGUITools.AddChild(duanzaogrid, duanzaopref);
+			row.transform.GetChild(0).GetComponent<UILabel>().text = option;
 		}
 		duanzaogrid.GetComponent<UIGrid>().repositionNow = true;
 		// The cost labels are cleared because the tab is rebuilt. chooseduanzao is left unchanged.
@@ -671,25 +670,24 @@ public class TaofaManager : MonoBehaviour
 		achieve.SetActive(true);
 		// info1 needs at least 8 ','-separated fields. Note that the third power label shows field
 		// 7 before field 6.
-		string[] array = info1.Split(',');
-		currentjuewei.text = array[0];
-		nextjuewei.text = array[1];
-		taskjindu.text = array[2] + "/" + array[3];
-		achievequanli1.text = array[4];
-		achievequanli2.text = array[5];
-		achievequanli3.text = array[7] + "/" + array[6];
-		for (int num = achievegrid.transform.childCount - 1; num >= 0; num--)
+		string[] fields = info1.Split(',');
+		currentjuewei.text = fields[0];
+		nextjuewei.text = fields[1];
+		taskjindu.text = fields[2] + "/" + fields[3];
+		achievequanli1.text = fields[4];
+		achievequanli2.text = fields[5];
+		achievequanli3.text = fields[7] + "/" + fields[6];
+		for (int i = achievegrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(achievegrid.transform.GetChild(num).gameObject);
+			Object.Destroy(achievegrid.transform.GetChild(i).gameObject);
 		}
-		string[] array2 = info2.Split('|');
-		string[] array3 = array2;
-		foreach (string achInfo in array3)
+		string[] achinfos = info2.Split('|');
+		foreach (string achInfo in achinfos)
 		{
 			Achieve achieve = new Achieve(achInfo);
-			GameObject obj = NGUITools.AddChild(achievegrid, achievepref);
-			ShangluoAchievePref component = obj.GetComponent<ShangluoAchievePref>();
-			component.UpdateShow(achieve);
+			GameObject row = NGUITools.AddChild(achievegrid, achievepref);
+			ShangluoAchievePref pref = row.GetComponent<ShangluoAchievePref>();
+			pref.UpdateShow(achieve);
 		}
 		achievegrid.GetComponent<UIGrid>().repositionNow = true;
 	}
@@ -725,10 +723,9 @@ public class TaofaManager : MonoBehaviour
 
 	public void UpdateLianmengKeji(string info)
 	{
-		string[] array = info.Split('_');
+		string[] entries = info.Split('_');
 		lianmengitems.Clear();
-		string[] array2 = array;
-		foreach (string item in array2)
+		foreach (string item in entries)
 		{
 			ShangluoItem shangluoItem = new ShangluoItem(item);
 			lianmengitems.Add(shangluoItem);
@@ -744,28 +741,28 @@ public class TaofaManager : MonoBehaviour
 		// desc holds one 'X'-separated block per level, and each block is split on 'x'. At max
 		// level the last block (num-1) is shown, otherwise the next one (num). desc needs at least
 		// nummax blocks.
-		string[] array = item.desc.Split('X');
-		string[] array2 = array[0].Split('x');
+		string[] blocks = item.desc.Split('X');
+		string[] fields = blocks[0].Split('x');
 		if (item.num == item.nummax)
 		{
-			array2 = array[item.num - 1].Split('x');
+			fields = blocks[item.num - 1].Split('x');
 		}
 		else
 		{
-			array2 = array[item.num].Split('x');
+			fields = blocks[item.num].Split('x');
 		}
 		choosekejiname.text = item.name;
-		kejixiaoguo.text = array2[0];
-		kejitongxiaohao.text = array2[1] + "/" + SGManager._instance.GetDaojuNumByName("将魄");
-		kejiyinxiaohao.text = array2[2] + "/" + SGManager._instance.GetDaojuNumByName("王魄");
-		kejichengchidianxiaohao.text = array2[3] + "/" + SGManager._instance.GetDaojuNumByName("科技点");
+		kejixiaoguo.text = fields[0];
+		kejitongxiaohao.text = fields[1] + "/" + SGManager._instance.GetDaojuNumByName("将魄");
+		kejiyinxiaohao.text = fields[2] + "/" + SGManager._instance.GetDaojuNumByName("王魄");
+		kejichengchidianxiaohao.text = fields[3] + "/" + SGManager._instance.GetDaojuNumByName("科技点");
 	}
 
 	public void UpdateKeji()
 	{
-		for (int num = kejiGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = kejiGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(kejiGrid.transform.GetChild(num).gameObject);
+			Object.Destroy(kejiGrid.transform.GetChild(i).gameObject);
 		}
 		foreach (ShangluoItem lianmengitem in lianmengitems)
 		{
@@ -773,9 +770,9 @@ public class TaofaManager : MonoBehaviour
 			// for these rows.
 			if (lianmengitem.type == "keji")
 			{
-				GameObject obj = NGUITools.AddChild(kejiGrid, xunlianpref);
-				ShangluoXunlianPref component = obj.GetComponent<ShangluoXunlianPref>();
-				component.UpdateShow(lianmengitem);
+				GameObject row = NGUITools.AddChild(kejiGrid, xunlianpref);
+				ShangluoXunlianPref pref = row.GetComponent<ShangluoXunlianPref>();
+				pref.UpdateShow(lianmengitem);
 			}
 		}
 		kejiGrid.GetComponent<UIGrid>().repositionNow = true;
@@ -843,84 +840,84 @@ public class TaofaManager : MonoBehaviour
 	{
 		choosexunlian = item;
 		xunliandesc.SetActive(true);
-		string[] array = item.desc.Split('X');
-		string[] array2 = array[0].Split('x');
+		string[] blocks = item.desc.Split('X');
+		string[] fields = blocks[0].Split('x');
 		if (item.num == item.nummax)
 		{
-			array2 = array[item.num - 1].Split('x');
+			fields = blocks[item.num - 1].Split('x');
 		}
 		else
 		{
-			array2 = array[item.num].Split('x');
+			fields = blocks[item.num].Split('x');
 		}
-		string text = array[0].Split('x')[0];
+		string current = blocks[0].Split('x')[0];
 		// The current effect is taken from the block for the current level, or "无" at level 0.
-		text = ((item.num != 0) ? array[item.num - 1].Split('x')[0] : "无");
+		current = ((item.num != 0) ? blocks[item.num - 1].Split('x')[0] : "无");
 		// bingfa blocks have 5 fields: effect, two job names and their costs. The other kind has
 		// at least 7: effect, condition, copper cost, then two job/cost pairs.
 		if (item.type == "bingfa")
 		{
 			xunlianname.text = item.name + " lv." + item.num;
-			xunliandangqianxiaoguo.text = text;
-			xunlianxiaoguo.text = array2[0];
+			xunliandangqianxiaoguo.text = current;
+			xunlianxiaoguo.text = fields[0];
 			xunliantiaojian.text = string.Empty;
 			xunliantongxiaohao.text = string.Empty;
-			xunlianzhiye1.text = array2[1];
-			xunlianxiaohao1.text = array2[2] + "/" + GetShangluoItemNum(array2[1]);
-			xunlianzhiye2.text = array2[3];
-			xunlianxiaohao2.text = array2[4] + "/" + GetShangluoItemNum(array2[3]);
+			xunlianzhiye1.text = fields[1];
+			xunlianxiaohao1.text = fields[2] + "/" + GetShangluoItemNum(fields[1]);
+			xunlianzhiye2.text = fields[3];
+			xunlianxiaohao2.text = fields[4] + "/" + GetShangluoItemNum(fields[3]);
 			// At max level the costs are replaced by "-" while the owned amounts are still shown.
 			if (item.num == item.nummax)
 			{
 				xunlianxiaoguo.text = "无";
 				xunliantiaojian.text = string.Empty;
 				xunliantongxiaohao.text = string.Empty;
-				xunlianzhiye1.text = array2[1];
-				xunlianxiaohao1.text = "-/" + GetShangluoItemNum(array2[1]);
-				xunlianzhiye2.text = array2[3];
-				xunlianxiaohao2.text = "-/" + GetShangluoItemNum(array2[3]);
+				xunlianzhiye1.text = fields[1];
+				xunlianxiaohao1.text = "-/" + GetShangluoItemNum(fields[1]);
+				xunlianzhiye2.text = fields[3];
+				xunlianxiaohao2.text = "-/" + GetShangluoItemNum(fields[3]);
 			}
 		}
 		else
 		{
 			xunlianname.text = item.name + " lv." + item.num;
-			xunliandangqianxiaoguo.text = text;
-			xunlianxiaoguo.text = array2[0];
-			xunliantiaojian.text = array2[1];
-			xunliantongxiaohao.text = array2[2] + "/" + GetShangluoItemNum("铜");
-			xunlianzhiye1.text = array2[3];
-			xunlianxiaohao1.text = array2[4] + "/" + GetShangluoItemNum(array2[3]);
-			xunlianzhiye2.text = array2[5];
+			xunliandangqianxiaoguo.text = current;
+			xunlianxiaoguo.text = fields[0];
+			xunliantiaojian.text = fields[1];
+			xunliantongxiaohao.text = fields[2] + "/" + GetShangluoItemNum("铜");
+			xunlianzhiye1.text = fields[3];
+			xunlianxiaohao1.text = fields[4] + "/" + GetShangluoItemNum(fields[3]);
+			xunlianzhiye2.text = fields[5];
 			// An empty second job name hides its cost, so blocks of this kind need field 6 only
 			// when field 5 is set.
-			xunlianxiaohao2.text = ((!(array2[5] != string.Empty)) ? string.Empty : (array2[6] + "/" + GetShangluoItemNum(array2[5])));
+			xunlianxiaohao2.text = ((!(fields[5] != string.Empty)) ? string.Empty : (fields[6] + "/" + GetShangluoItemNum(fields[5])));
 			if (item.num == item.nummax)
 			{
 				xunlianxiaoguo.text = "无";
-				xunliantiaojian.text = array2[1];
+				xunliantiaojian.text = fields[1];
 				xunliantongxiaohao.text = "-/" + GetShangluoItemNum("铜");
-				xunlianzhiye1.text = array2[3];
-				xunlianxiaohao1.text = "-/" + GetShangluoItemNum(array2[3]);
-				xunlianzhiye2.text = array2[5];
-				xunlianxiaohao2.text = ((!(array2[5] != string.Empty)) ? string.Empty : ("-/" + GetShangluoItemNum(array2[5])));
+				xunlianzhiye1.text = fields[3];
+				xunlianxiaohao1.text = "-/" + GetShangluoItemNum(fields[3]);
+				xunlianzhiye2.text = fields[5];
+				xunlianxiaohao2.text = ((!(fields[5] != string.Empty)) ? string.Empty : ("-/" + GetShangluoItemNum(fields[5])));
 			}
 		}
 	}
 
 	public void UpdateXunlian()
 	{
-		for (int num = xunlianGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = xunlianGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(xunlianGrid.transform.GetChild(num).gameObject);
+			Object.Destroy(xunlianGrid.transform.GetChild(i).gameObject);
 		}
 		foreach (ShangluoItem item in items)
 		{
 			// The training tab lists both "keji" and "bingfa" items from the base-camp list.
 			if (item.type == "keji" || item.type == "bingfa")
 			{
-				GameObject obj = NGUITools.AddChild(xunlianGrid, xunlianpref);
-				ShangluoXunlianPref component = obj.GetComponent<ShangluoXunlianPref>();
-				component.UpdateShow(item);
+				GameObject row = NGUITools.AddChild(xunlianGrid, xunlianpref);
+				ShangluoXunlianPref pref = row.GetComponent<ShangluoXunlianPref>();
+				pref.UpdateShow(item);
 			}
 		}
 		xunlianGrid.GetComponent<UIGrid>().repositionNow = true;
@@ -1198,15 +1195,15 @@ public class TaofaManager : MonoBehaviour
 		{
 			tuntianxuanxiang.SetActive(false);
 		}
-		for (int num = zhujungrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = zhujungrid.transform.childCount - 1; i >= 0; i--)
 		{
-			Object.Destroy(zhujungrid.transform.GetChild(num).gameObject);
+			Object.Destroy(zhujungrid.transform.GetChild(i).gameObject);
 		}
 		foreach (string enemy in node.enemys)
 		{
-			GameObject obj = NGUITools.AddChild(zhujungrid, zhujunpref);
-			TaofaZhujunPref component = obj.GetComponent<TaofaZhujunPref>();
-			component.UpdateShow(enemy);
+			GameObject row = NGUITools.AddChild(zhujungrid, zhujunpref);
+			TaofaZhujunPref pref = row.GetComponent<TaofaZhujunPref>();
+			pref.UpdateShow(enemy);
 		}
 		zhujungrid.GetComponent<UIGrid>().repositionNow = true;
 	}
