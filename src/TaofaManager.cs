@@ -948,43 +948,42 @@ public class TaofaManager : MonoBehaviour
 		}
 		smap.SetActive(true);
 		string centerNodePos = GetCenterNodePos();
-		int num = int.Parse(centerNodePos.Split(',')[0]);
-		int num2 = int.Parse(centerNodePos.Split(',')[1]);
+		int centerx = int.Parse(centerNodePos.Split(',')[0]);
+		int centery = int.Parse(centerNodePos.Split(',')[1]);
 		// The small-map marker is placed in proportion between the lu/ru/ld corner anchors. This
 		// treats the map as 100 units across. For example, a centre x of 50 lands halfway between
 		// lu and ru.
-		self.transform.position = lu.transform.position + new Vector3((ru.transform.position.x - lu.transform.position.x) * (float)num / 100f, (ld.transform.position.y - lu.transform.position.y) * (float)num2 / 100f, 0f);
+		self.transform.position = lu.transform.position + new Vector3((ru.transform.position.x - lu.transform.position.x) * centerx / 100f, (ld.transform.position.y - lu.transform.position.y) * centery / 100f, 0f);
 		// Markers from the previous opening are destroyed before new ones are built. The list
 		// is then cleared, so it only holds the markers of this opening.
-		for (int num3 = smapguishus.Count - 1; num3 >= 0; num3--)
+		for (int i = smapguishus.Count - 1; i >= 0; i--)
 		{
-			Object.Destroy(smapguishus[num3].gameObject);
+			Object.Destroy(smapguishus[i].gameObject);
 		}
 		smapguishus.Clear();
-		string[] array = info.Split('|');
-		string[] array2 = array;
-		foreach (string text in array2)
+		string[] entries = info.Split('|');
+		foreach (string entry in entries)
 		{
 			// Each small-map entry is "x_y_flag". The flag "s" is drawn green, "k" yellow, and
 			// anything else cyan.
-			string[] array3 = text.Split('_');
-			int num4 = int.Parse(array3[0]);
-			int num5 = int.Parse(array3[1]);
-			string text2 = array3[2];
-			GameObject gameObject = NGUITools.AddChild(smapc, smapguishupref);
-			gameObject.transform.position = lu.transform.position + new Vector3((ru.transform.position.x - lu.transform.position.x) * (float)num4 / 100f, (ld.transform.position.y - lu.transform.position.y) * (float)num5 / 100f, 0f);
-			smapguishus.Add(gameObject);
-			if (text2 == "s")
+			string[] fields = entry.Split('_');
+			int x = int.Parse(fields[0]);
+			int y = int.Parse(fields[1]);
+			string kind = fields[2];
+			GameObject marker = NGUITools.AddChild(smapc, smapguishupref);
+			marker.transform.position = lu.transform.position + new Vector3((ru.transform.position.x - lu.transform.position.x) * x / 100f, (ld.transform.position.y - lu.transform.position.y) * y / 100f, 0f);
+			smapguishus.Add(marker);
+			if (kind == "s")
 			{
-				gameObject.GetComponent<UISprite>().color = new Color(0.01f, 1f, 0f);
+				marker.GetComponent<UISprite>().color = new Color(0.01f, 1f, 0f);
 			}
-			else if (text2 == "k")
+			else if (kind == "k")
 			{
-				gameObject.GetComponent<UISprite>().color = new Color(1f, 1f, 0f);
+				marker.GetComponent<UISprite>().color = new Color(1f, 1f, 0f);
 			}
 			else
 			{
-				gameObject.GetComponent<UISprite>().color = new Color(0.01f, 1f, 1f);
+				marker.GetComponent<UISprite>().color = new Color(0.01f, 1f, 1f);
 			}
 		}
 	}
@@ -1022,16 +1021,16 @@ public class TaofaManager : MonoBehaviour
 
 	public void Qianwang2(string zuobiao)
 	{
-		string[] array = zuobiao.Split(',');
-		int num = int.Parse(array[0]);
-		int num2 = int.Parse(array[1]);
+		string[] parts = zuobiao.Split(',');
+		int x = int.Parse(parts[0]);
+		int y = int.Parse(parts[1]);
 		if (GetNodeManagerByPos(0, 1).transform.position.x < GetNodeManagerByPos(0, 0).transform.position.x)
 		{
-			SetCenter(num, num2, true);
+			SetCenter(x, y, true);
 		}
 		else
 		{
-			SetCenter(num, num2);
+			SetCenter(x, y);
 		}
 	}
 
