@@ -1063,23 +1063,23 @@ public class TaofaManager : MonoBehaviour
 	public void CkeckPosChange(List<TaofanodeManager> list)
 	{
 		// Only "r" and "l" cause a shift. Any other result leaves the column where it is.
-		string text = list[0].CheckPosIsNeedChange();
-		if (text == "r")
+		string shift = list[0].CheckPosIsNeedChange();
+		if (shift == "r")
 		{
-			foreach (TaofanodeManager item in list)
+			foreach (TaofanodeManager node in list)
 			{
-				item.RifhtChange();
+				node.RifhtChange();
 			}
 		}
 		else
 		{
-			if (!(text == "l"))
+			if (!(shift == "l"))
 			{
 				return;
 			}
-			foreach (TaofanodeManager item2 in list)
+			foreach (TaofanodeManager node in list)
 			{
-				item2.LeftChange();
+				node.LeftChange();
 			}
 		}
 	}
@@ -1127,39 +1127,37 @@ public class TaofaManager : MonoBehaviour
 	public void UpdateZiyuanUI(string info)
 	{
 		Debug.Log(info);
-		string[] array = info.Split('|');
-		string[] array2 = array[0].Split('_');
-		juewei.text = array2[0];
-		lingdi.text = array2[1] + "/" + array2[2];
-		shili.text = array2[3];
-		junliang.text = array2[4] + "/" + array2[5];
-		shangluozhengbingnum = int.Parse(array2[6]);
-		shangluorestnum = int.Parse(array2[7]);
-		iszhengbing = ((array2[8] == "1") ? true : false);
-		isresting = ((array2[9] == "1") ? true : false);
-		zhengbingtime = int.Parse(array2[10]);
-		resttime = int.Parse(array2[11]);
-		zhengbingbilinum = int.Parse(array2[12]);
-		fenglu = array2[13];
+		string[] sections = info.Split('|');
+		string[] fields = sections[0].Split('_');
+		juewei.text = fields[0];
+		lingdi.text = fields[1] + "/" + fields[2];
+		shili.text = fields[3];
+		junliang.text = fields[4] + "/" + fields[5];
+		shangluozhengbingnum = int.Parse(fields[6]);
+		shangluorestnum = int.Parse(fields[7]);
+		iszhengbing = ((fields[8] == "1") ? true : false);
+		isresting = ((fields[9] == "1") ? true : false);
+		zhengbingtime = int.Parse(fields[10]);
+		resttime = int.Parse(fields[11]);
+		zhengbingbilinum = int.Parse(fields[12]);
+		fenglu = fields[13];
 		// The second section holds the base-camp items and the third holds the explore entries. An
 		// empty third section leaves tansuos empty rather than holding one blank entry.
-		string[] array3 = array[1].Split('_');
-		string[] array4 = array[2].Split('_');
+		string[] iteminfos = sections[1].Split('_');
+		string[] tansuoinfos = sections[2].Split('_');
 		// items is replaced wholesale. Every GetShangluoItemNum call below reads the new list, and
 		// any missing name reads as 0.
 		items.Clear();
-		string[] array5 = array3;
-		foreach (string text in array5)
+		foreach (string iteminfo in iteminfos)
 		{
-			items.Add(new ShangluoItem(text));
+			items.Add(new ShangluoItem(iteminfo));
 		}
 		tansuos.Clear();
-		if (array[2] != string.Empty)
+		if (sections[2] != string.Empty)
 		{
-			string[] array6 = array4;
-			foreach (string item in array6)
+			foreach (string tansuo in tansuoinfos)
 			{
-				tansuos.Add(item);
+				tansuos.Add(tansuo);
 			}
 		}
 		jin.text = GetShangluoItemNum("金") + string.Empty;
@@ -1348,19 +1346,19 @@ public class TaofaManager : MonoBehaviour
 		// The map is rebuilt from scratch on every call, so UpdateMap can only patch nodes that
 		// InitMap has already loaded.
 		map.Clear();
-		string[] array = info.Split('|');
-		for (int i = 2; i < array.Length; i++)
+		string[] parts = info.Split('|');
+		for (int i = 2; i < parts.Length; i++)
 		{
-			TaoFaNode item = new TaoFaNode(array[i]);
+			TaoFaNode item = new TaoFaNode(parts[i]);
 			map.Add(item);
 		}
 		if (GetNodeManagerByPos(0, 1).transform.position.x < GetNodeManagerByPos(0, 0).transform.position.x)
 		{
-			SetCenter(int.Parse(array[1].Split(',')[0]), int.Parse(array[1].Split(',')[1]), true);
+			SetCenter(int.Parse(parts[1].Split(',')[0]), int.Parse(parts[1].Split(',')[1]), true);
 		}
 		else
 		{
-			SetCenter(int.Parse(array[1].Split(',')[0]), int.Parse(array[1].Split(',')[1]));
+			SetCenter(int.Parse(parts[1].Split(',')[0]), int.Parse(parts[1].Split(',')[1]));
 		}
 	}
 
@@ -1370,22 +1368,22 @@ public class TaofaManager : MonoBehaviour
 	/// </summary>
 	public void UpdateMap(string info)
 	{
-		string[] array = info.Split('|');
-		for (int i = 2; i < array.Length; i++)
+		string[] parts = info.Split('|');
+		for (int i = 2; i < parts.Length; i++)
 		{
-			TaoFaNode taoFaNode = new TaoFaNode(array[i]);
+			TaoFaNode newnode = new TaoFaNode(parts[i]);
 			// GetNodeByPos returns null for a position InitMap never delivered. The next line
 			// dereferences it without a check, so every updated node must already exist in the
 			// map.
-			TaoFaNode nodeByPos = GetNodeByPos((int)taoFaNode.pos.x, (int)taoFaNode.pos.y);
-			nodeByPos.guishu = taoFaNode.guishu;
-			nodeByPos.isfight = taoFaNode.isfight;
+			TaoFaNode node = GetNodeByPos((int)newnode.pos.x, (int)newnode.pos.y);
+			node.guishu = newnode.guishu;
+			node.isfight = newnode.isfight;
 			// A node that is currently scrolled off screen has no manager. Its data is still
 			// updated, and it is only redrawn once it scrolls into view.
-			TaofanodeManager nodeMByNode = GetNodeMByNode(nodeByPos);
-			if (nodeMByNode != null)
+			TaofanodeManager manager = GetNodeMByNode(node);
+			if (manager != null)
 			{
-				nodeMByNode.UpdateShow(nodeByPos);
+				manager.UpdateShow(node);
 			}
 		}
 	}
@@ -1471,16 +1469,16 @@ public class TaofaManager : MonoBehaviour
 		Debug.Log(y);
 		// Offset of grid slot (0,0) on the map. With a centre of (50, 39) the window starts at
 		// (45, 34).
-		int num = x - 5;
-		int num2 = y - 5;
+		int startx = x - 5;
+		int starty = y - 5;
 		for (int i = 0; i < 12; i++)
 		{
 			for (int j = 0; j < 14; j++)
 			{
-				TaofanodeManager nodeManagerByPos = GetNodeManagerByPos(i, j);
-				if (nodeManagerByPos != null)
+				TaofanodeManager manager = GetNodeManagerByPos(i, j);
+				if (manager != null)
 				{
-					nodeManagerByPos.UpdateShow(GetNodeByPos(num + i, num2 + j));
+					manager.UpdateShow(GetNodeByPos(startx + i, starty + j));
 				}
 				else
 				{
