@@ -890,7 +890,7 @@ public class TaofaManager : MonoBehaviour
 			xunlianzhiye2.text = fields[5];
 			// An empty second job name hides its cost, so blocks of this kind need field 6 only
 			// when field 5 is set.
-			xunlianxiaohao2.text = ((!(fields[5] != string.Empty)) ? string.Empty : (fields[6] + "/" + GetShangluoItemNum(fields[5])));
+			xunlianxiaohao2.text = ((fields[5] == string.Empty) ? string.Empty : (fields[6] + "/" + GetShangluoItemNum(fields[5])));
 			if (item.num == item.nummax)
 			{
 				xunlianxiaoguo.text = "无";
@@ -899,7 +899,7 @@ public class TaofaManager : MonoBehaviour
 				xunlianzhiye1.text = fields[3];
 				xunlianxiaohao1.text = "-/" + GetShangluoItemNum(fields[3]);
 				xunlianzhiye2.text = fields[5];
-				xunlianxiaohao2.text = ((!(fields[5] != string.Empty)) ? string.Empty : ("-/" + GetShangluoItemNum(fields[5])));
+				xunlianxiaohao2.text = ((fields[5] == string.Empty) ? string.Empty : ("-/" + GetShangluoItemNum(fields[5])));
 			}
 		}
 	}
