@@ -405,23 +405,22 @@ public class FriendsManager : MonoBehaviour
 		jianghuncelueInter.SetActive(true);
 		// Old rows are destroyed before the new list is built. Destroy takes effect at the end of
 		// the frame, so the old and new rows are present together until then.
-		for (int num = jianghuncelueGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = jianghuncelueGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(jianghuncelueGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(jianghuncelueGrid.transform.GetChild(i).gameObject);
 		}
-		string[] array = info.Split('|');
-		int num2 = 0;
-		string[] array2 = array;
+		string[] celues = info.Split('|');
+		int picked = 0;
 		// Only the first row is auto-selected, so currentjhcl always points at the first set after
 		// a refresh.
-		foreach (string info2 in array2)
+		foreach (string celue in celues)
 		{
-			GameObject gameObject = NGUITools.AddChild(jianghuncelueGrid, jianghunceluePref);
-			gameObject.GetComponent<Jianghunceluepref>().UpdateShow(info2);
-			if (num2 == 0)
+			GameObject row = NGUITools.AddChild(jianghuncelueGrid, jianghunceluePref);
+			row.GetComponent<Jianghunceluepref>().UpdateShow(celue);
+			if (picked == 0)
 			{
-				currentjhcl = gameObject.GetComponent<Jianghunceluepref>();
-				num2++;
+				currentjhcl = row.GetComponent<Jianghunceluepref>();
+				picked++;
 				currentjhcl.OnClick();
 			}
 		}
@@ -507,21 +506,21 @@ public class FriendsManager : MonoBehaviour
 
 	public string GetXuanzhongpro()
 	{
-		int num = -1;
+		int slot = -1;
 		// This returns the stat name in the first slot whose frame is on, or an empty string if no
 		// slot is selected.
 		for (int i = 0; i < jlfrs.Count; i++)
 		{
 			if (jlfrs[i].gameObject.activeInHierarchy)
 			{
-				num = i;
+				slot = i;
 				break;
 			}
 		}
 		string result = string.Empty;
-		if (num >= 0)
+		if (slot >= 0)
 		{
-			result = jloldpros[num].text;
+			result = jloldpros[slot].text;
 		}
 		return result;
 	}
@@ -532,9 +531,9 @@ public class FriendsManager : MonoBehaviour
 		{
 			jlfr.gameObject.SetActive(false);
 		}
-		for (int num = jinglianGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = jinglianGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(i).gameObject);
 		}
 	}
 
@@ -760,9 +759,9 @@ public class FriendsManager : MonoBehaviour
 
 	public void UpdateCanUseYu(int index)
 	{
-		for (int num = jinglianGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = jinglianGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(i).gameObject);
 		}
 		List<MapDaoju> yus = SGManager._instance.GetYus();
 		// This pass puts the gems in descending sortid order, in place, on the list returned by
@@ -773,9 +772,9 @@ public class FriendsManager : MonoBehaviour
 			{
 				if (yus[i].sortid > yus[j].sortid)
 				{
-					MapDaoju value = yus[i];
+					MapDaoju tmp = yus[i];
 					yus[i] = yus[j];
-					yus[j] = value;
+					yus[j] = tmp;
 				}
 			}
 		}
@@ -783,8 +782,8 @@ public class FriendsManager : MonoBehaviour
 		{
 			// Gem names have the form "kind*stat". The part before '*' is checked with
 			// IsCanJinglian, and the part after it is compared with the soul's stat names.
-			string[] array = item.name.Split('*');
-			if (MyWujiangsManager._instance.selectedJH.IsCanJinglian(array[0]) && item.num > 0)
+			string[] parts = item.name.Split('*');
+			if (MyWujiangsManager._instance.selectedJH.IsCanJinglian(parts[0]) && item.num > 0)
 			{
 				if (jingliantype == "zengfu")
 				{
@@ -796,8 +795,8 @@ public class FriendsManager : MonoBehaviour
 					}
 					if (item.name.Split('*')[1] == jloldpros[index].text)
 					{
-						GameObject gameObject = NGUITools.AddChild(jinglianGrid, jinglianpref);
-						gameObject.GetComponent<JinglianPref>().UpdateShow(item);
+						GameObject row = NGUITools.AddChild(jinglianGrid, jinglianpref);
+						row.GetComponent<JinglianPref>().UpdateShow(item);
 					}
 				}
 				else
@@ -811,13 +810,13 @@ public class FriendsManager : MonoBehaviour
 					// all, or if its stat is the one in the selected slot.
 					if (item.name.Split('*')[1] != jloldpros[0].text && item.name.Split('*')[1] != jloldpros[1].text && item.name.Split('*')[1] != jloldpros[2].text && item.name.Split('*')[1] != jloldpros[3].text)
 					{
-						GameObject gameObject2 = NGUITools.AddChild(jinglianGrid, jinglianpref);
-						gameObject2.GetComponent<JinglianPref>().UpdateShow(item);
+						GameObject row = NGUITools.AddChild(jinglianGrid, jinglianpref);
+						row.GetComponent<JinglianPref>().UpdateShow(item);
 					}
 					else if (item.name.Split('*')[1] == jloldpros[index].text)
 					{
-						GameObject gameObject3 = NGUITools.AddChild(jinglianGrid, jinglianpref);
-						gameObject3.GetComponent<JinglianPref>().UpdateShow(item);
+						GameObject row = NGUITools.AddChild(jinglianGrid, jinglianpref);
+						row.GetComponent<JinglianPref>().UpdateShow(item);
 					}
 				}
 			}
@@ -828,9 +827,9 @@ public class FriendsManager : MonoBehaviour
 	public void UpdateCanuseYu()
 	{
 		Jianghun selectedJH = MyWujiangsManager._instance.selectedJH;
-		for (int num = jinglianGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = jinglianGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(i).gameObject);
 		}
 		List<MapDaoju> yus = SGManager._instance.GetYus();
 		for (int i = 0; i < yus.Count; i++)
@@ -839,17 +838,17 @@ public class FriendsManager : MonoBehaviour
 			{
 				if (yus[i].sortid > yus[j].sortid)
 				{
-					MapDaoju value = yus[i];
+					MapDaoju tmp = yus[i];
 					yus[i] = yus[j];
-					yus[j] = value;
+					yus[j] = tmp;
 				}
 			}
 		}
 		foreach (MapDaoju item in yus)
 		{
-			string[] array = item.name.Split('*');
+			string[] parts = item.name.Split('*');
 			// Only gems with stock left, and of a kind this soul accepts, are considered.
-			if (!selectedJH.IsCanJinglian(array[0]) || item.num <= 0)
+			if (!selectedJH.IsCanJinglian(parts[0]) || item.num <= 0)
 			{
 				continue;
 			}
@@ -859,8 +858,8 @@ public class FriendsManager : MonoBehaviour
 				// (count above 0).
 				if (item.name.Split('*')[1] == selectedJH.pro1 && selectedJH.pro1n > 0 || (item.name.Split('*')[1] == selectedJH.pro2 && selectedJH.pro2n > 0) || (item.name.Split('*')[1] == selectedJH.pro3 && selectedJH.pro3n > 0) || (item.name.Split('*')[1] == selectedJH.pro4 && selectedJH.pro4n > 0))
 				{
-					GameObject gameObject = NGUITools.AddChild(jinglianGrid, jinglianpref);
-					gameObject.GetComponent<JinglianPref>().UpdateShow(item);
+					GameObject row = NGUITools.AddChild(jinglianGrid, jinglianpref);
+					row.GetComponent<JinglianPref>().UpdateShow(item);
 				}
 			}
 		}
@@ -869,81 +868,81 @@ public class FriendsManager : MonoBehaviour
 
 	public void InitOldJinglian(Jianghun jianghun)
 	{
-		int num = 0;
+		int slot = 0;
 		// Stats with a count of 0 are skipped and the rest are packed into slots from 0 upward.
 		// For example, if only stats 2 and 4 are present, slot 0 shows stat 2 and slot 1 shows
 		// stat 4, with pronums = {2, 4, 0, 0}.
 		if (jianghun.pro1n > 0)
 		{
-			pronums[num] = 1;
-			jloldpros[num].text = jianghun.pro1;
-			jloldprons[num].text = jianghun.GetPro("1");
-			jloldprocss[num].text = jianghun.GetProCS("1");
+			pronums[slot] = 1;
+			jloldpros[slot].text = jianghun.pro1;
+			jloldprons[slot].text = jianghun.GetPro("1");
+			jloldprocss[slot].text = jianghun.GetProCS("1");
 			if (jianghun.biangengpos == 1)
 			{
 				// The stat that was already changed is drawn in the "SSR" color, and all other
 				// stats in "W".
-				SGManager.ChangeColor(jloldpros[num], "SSR");
-				SGManager.ChangeColor(jloldprons[num], "SSR");
+				SGManager.ChangeColor(jloldpros[slot], "SSR");
+				SGManager.ChangeColor(jloldprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jloldpros[num], "W");
-				SGManager.ChangeColor(jloldprons[num], "W");
+				SGManager.ChangeColor(jloldpros[slot], "W");
+				SGManager.ChangeColor(jloldprons[slot], "W");
 			}
-			jloldproczs[num].text = jianghun.GetProcz("1");
+			jloldproczs[slot].text = jianghun.GetProcz("1");
 			// In chengzhang mode the slot backgrounds are hidden. In biangeng mode, they show on
 			// every slot until a change has been made, and after that only on the changed stat's
 			// slot. Any other mode shows all of them.
 			if (jingliantype == "chengzhang")
 			{
-				jlbgs[num].gameObject.SetActive(false);
+				jlbgs[slot].gameObject.SetActive(false);
 			}
 			else if (jingliantype == "biangeng")
 			{
 				if (jianghun.biangengpos > 0)
 				{
-					if (jianghun.biangengpos - 1 == num)
+					if (jianghun.biangengpos - 1 == slot)
 					{
-						jlbgs[num].gameObject.SetActive(true);
+						jlbgs[slot].gameObject.SetActive(true);
 					}
 					else
 					{
-						jlbgs[num].gameObject.SetActive(false);
+						jlbgs[slot].gameObject.SetActive(false);
 					}
 				}
 				else
 				{
-					jlbgs[num].gameObject.SetActive(true);
+					jlbgs[slot].gameObject.SetActive(true);
 				}
 			}
 			else
 			{
-				jlbgs[num].gameObject.SetActive(true);
+				jlbgs[slot].gameObject.SetActive(true);
 			}
-			jlfrs[num].gameObject.SetActive(false);
-			num++;
+			jlfrs[slot].gameObject.SetActive(false);
+			slot++;
 		}
 		if (jianghun.pro2n > 0)
 		{
-			pronums[num] = 2;
-			jloldpros[num].text = jianghun.pro2;
-			jloldprons[num].text = jianghun.GetPro("2");
-			jloldprocss[num].text = jianghun.GetProCS("2");
+			pronums[slot] = 2;
+			jloldpros[slot].text = jianghun.pro2;
+			jloldprons[slot].text = jianghun.GetPro("2");
+			jloldprocss[slot].text = jianghun.GetProCS("2");
 			if (jianghun.biangengpos == 2)
 			{
-				SGManager.ChangeColor(jloldpros[num], "SSR");
-				SGManager.ChangeColor(jloldprons[num], "SSR");
+				SGManager.ChangeColor(jloldpros[slot], "SSR");
+				SGManager.ChangeColor(jloldprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jloldpros[num], "W");
-				SGManager.ChangeColor(jloldprons[num], "W");
+				SGManager.ChangeColor(jloldpros[slot], "W");
+				SGManager.ChangeColor(jloldprons[slot], "W");
 			}
-			jloldproczs[num].text = jianghun.GetProcz("2");
+			jloldproczs[slot].text = jianghun.GetProcz("2");
 			if (jingliantype == "chengzhang")
 			{
-				jlbgs[num].gameObject.SetActive(false);
+				jlbgs[slot].gameObject.SetActive(false);
 			}
 			else if (jingliantype == "biangeng")
 			{
@@ -951,45 +950,45 @@ public class FriendsManager : MonoBehaviour
 				{
 					if (jianghun.biangengpos - 1 == 1)
 					{
-						jlbgs[num].gameObject.SetActive(true);
+						jlbgs[slot].gameObject.SetActive(true);
 					}
 					else
 					{
-						jlbgs[num].gameObject.SetActive(false);
+						jlbgs[slot].gameObject.SetActive(false);
 					}
 				}
 				else
 				{
-					jlbgs[num].gameObject.SetActive(true);
+					jlbgs[slot].gameObject.SetActive(true);
 				}
 			}
 			else
 			{
-				jlbgs[num].gameObject.SetActive(true);
+				jlbgs[slot].gameObject.SetActive(true);
 			}
-			jlfrs[num].gameObject.SetActive(false);
-			num++;
+			jlfrs[slot].gameObject.SetActive(false);
+			slot++;
 		}
 		if (jianghun.pro3n > 0)
 		{
-			pronums[num] = 3;
-			jloldpros[num].text = jianghun.pro3;
-			jloldprons[num].text = jianghun.GetPro("3");
-			jloldprocss[num].text = jianghun.GetProCS("3");
+			pronums[slot] = 3;
+			jloldpros[slot].text = jianghun.pro3;
+			jloldprons[slot].text = jianghun.GetPro("3");
+			jloldprocss[slot].text = jianghun.GetProCS("3");
 			if (jianghun.biangengpos == 3)
 			{
-				SGManager.ChangeColor(jloldpros[num], "SSR");
-				SGManager.ChangeColor(jloldprons[num], "SSR");
+				SGManager.ChangeColor(jloldpros[slot], "SSR");
+				SGManager.ChangeColor(jloldprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jloldpros[num], "W");
-				SGManager.ChangeColor(jloldprons[num], "W");
+				SGManager.ChangeColor(jloldpros[slot], "W");
+				SGManager.ChangeColor(jloldprons[slot], "W");
 			}
-			jloldproczs[num].text = jianghun.GetProcz("3");
+			jloldproczs[slot].text = jianghun.GetProcz("3");
 			if (jingliantype == "chengzhang")
 			{
-				jlbgs[num].gameObject.SetActive(false);
+				jlbgs[slot].gameObject.SetActive(false);
 			}
 			else if (jingliantype == "biangeng")
 			{
@@ -997,45 +996,45 @@ public class FriendsManager : MonoBehaviour
 				{
 					if (jianghun.biangengpos - 1 == 2)
 					{
-						jlbgs[num].gameObject.SetActive(true);
+						jlbgs[slot].gameObject.SetActive(true);
 					}
 					else
 					{
-						jlbgs[num].gameObject.SetActive(false);
+						jlbgs[slot].gameObject.SetActive(false);
 					}
 				}
 				else
 				{
-					jlbgs[num].gameObject.SetActive(true);
+					jlbgs[slot].gameObject.SetActive(true);
 				}
 			}
 			else
 			{
-				jlbgs[num].gameObject.SetActive(true);
+				jlbgs[slot].gameObject.SetActive(true);
 			}
-			jlfrs[num].gameObject.SetActive(false);
-			num++;
+			jlfrs[slot].gameObject.SetActive(false);
+			slot++;
 		}
 		if (jianghun.pro4n > 0)
 		{
-			pronums[num] = 4;
-			jloldpros[num].text = jianghun.pro4;
-			jloldprons[num].text = jianghun.GetPro("4");
-			jloldprocss[num].text = jianghun.GetProCS("4");
+			pronums[slot] = 4;
+			jloldpros[slot].text = jianghun.pro4;
+			jloldprons[slot].text = jianghun.GetPro("4");
+			jloldprocss[slot].text = jianghun.GetProCS("4");
 			if (jianghun.biangengpos == 4)
 			{
-				SGManager.ChangeColor(jloldpros[num], "SSR");
-				SGManager.ChangeColor(jloldprons[num], "SSR");
+				SGManager.ChangeColor(jloldpros[slot], "SSR");
+				SGManager.ChangeColor(jloldprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jloldpros[num], "W");
-				SGManager.ChangeColor(jloldprons[num], "W");
+				SGManager.ChangeColor(jloldpros[slot], "W");
+				SGManager.ChangeColor(jloldprons[slot], "W");
 			}
-			jloldproczs[num].text = jianghun.GetProcz("4");
+			jloldproczs[slot].text = jianghun.GetProcz("4");
 			if (jingliantype == "chengzhang")
 			{
-				jlbgs[num].gameObject.SetActive(false);
+				jlbgs[slot].gameObject.SetActive(false);
 			}
 			else if (jingliantype == "biangeng")
 			{
@@ -1043,28 +1042,28 @@ public class FriendsManager : MonoBehaviour
 				{
 					if (jianghun.biangengpos - 1 == 3)
 					{
-						jlbgs[num].gameObject.SetActive(true);
+						jlbgs[slot].gameObject.SetActive(true);
 					}
 					else
 					{
-						jlbgs[num].gameObject.SetActive(false);
+						jlbgs[slot].gameObject.SetActive(false);
 					}
 				}
 				else
 				{
-					jlbgs[num].gameObject.SetActive(true);
+					jlbgs[slot].gameObject.SetActive(true);
 				}
 			}
 			else
 			{
-				jlbgs[num].gameObject.SetActive(true);
+				jlbgs[slot].gameObject.SetActive(true);
 			}
-			jlfrs[num].gameObject.SetActive(false);
-			num++;
+			jlfrs[slot].gameObject.SetActive(false);
+			slot++;
 		}
 		// Slots that are not filled are blanked and marked 0 in pronums, so slot clicks cannot
 		// match a stat that is left over from the previous soul.
-		for (int i = num; i < oldpros.Count; i++)
+		for (int i = slot; i < oldpros.Count; i++)
 		{
 			pronums[i] = 0;
 			jloldpros[i].text = string.Empty;
@@ -1095,95 +1094,95 @@ public class FriendsManager : MonoBehaviour
 		}
 		// When a result soul is given, the gem grid is rebuilt against that soul's stats before
 		// its values are shown.
-		for (int num = jinglianGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = jinglianGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(jinglianGrid.transform.GetChild(i).gameObject);
 		}
 		List<MapDaoju> yus = SGManager._instance.GetYus();
 		foreach (MapDaoju item in yus)
 		{
-			string[] array = item.name.Split('*');
-			if (jianghun.IsCanJinglian(array[0]) && item.num > 0 && (item.name.Split('*')[1] == jianghun.pro1 && jianghun.pro1n > 0 || (item.name.Split('*')[1] == jianghun.pro2 && jianghun.pro2n > 0) || (item.name.Split('*')[1] == jianghun.pro3 && jianghun.pro3n > 0) || (item.name.Split('*')[1] == jianghun.pro4 && jianghun.pro4n > 0)))
+			string[] parts = item.name.Split('*');
+			if (jianghun.IsCanJinglian(parts[0]) && item.num > 0 && (item.name.Split('*')[1] == jianghun.pro1 && jianghun.pro1n > 0 || (item.name.Split('*')[1] == jianghun.pro2 && jianghun.pro2n > 0) || (item.name.Split('*')[1] == jianghun.pro3 && jianghun.pro3n > 0) || (item.name.Split('*')[1] == jianghun.pro4 && jianghun.pro4n > 0)))
 			{
-				GameObject gameObject = NGUITools.AddChild(jinglianGrid, jinglianpref);
-				gameObject.GetComponent<JinglianPref>().UpdateShow(item);
+				GameObject row = NGUITools.AddChild(jinglianGrid, jinglianpref);
+				row.GetComponent<JinglianPref>().UpdateShow(item);
 			}
 		}
 		jinglianGrid.GetComponent<UIGrid>().repositionNow = true;
-		int num2 = 0;
+		int slot = 0;
 		if (jianghun.pro1n > 0)
 		{
-			jlnewpros[num2].text = jianghun.pro1;
-			jlnewprons[num2].text = jianghun.GetPro("1");
-			jlnewprocss[num2].text = jianghun.GetProCS("1");
+			jlnewpros[slot].text = jianghun.pro1;
+			jlnewprons[slot].text = jianghun.GetPro("1");
+			jlnewprocss[slot].text = jianghun.GetProCS("1");
 			if (jianghun.biangengpos == 1)
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "SSR");
-				SGManager.ChangeColor(jlnewprons[num2], "SSR");
+				SGManager.ChangeColor(jlnewpros[slot], "SSR");
+				SGManager.ChangeColor(jlnewprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "W");
-				SGManager.ChangeColor(jlnewprons[num2], "W");
+				SGManager.ChangeColor(jlnewpros[slot], "W");
+				SGManager.ChangeColor(jlnewprons[slot], "W");
 			}
-			jlnewproczs[num2].text = jianghun.GetProcz("1");
-			num2++;
+			jlnewproczs[slot].text = jianghun.GetProcz("1");
+			slot++;
 		}
 		if (jianghun.pro2n > 0)
 		{
-			jlnewpros[num2].text = jianghun.pro2;
-			jlnewprons[num2].text = jianghun.GetPro("2");
-			jlnewprocss[num2].text = jianghun.GetProCS("2");
+			jlnewpros[slot].text = jianghun.pro2;
+			jlnewprons[slot].text = jianghun.GetPro("2");
+			jlnewprocss[slot].text = jianghun.GetProCS("2");
 			if (jianghun.biangengpos == 2)
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "SSR");
-				SGManager.ChangeColor(jlnewprons[num2], "SSR");
+				SGManager.ChangeColor(jlnewpros[slot], "SSR");
+				SGManager.ChangeColor(jlnewprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "W");
-				SGManager.ChangeColor(jlnewprons[num2], "W");
+				SGManager.ChangeColor(jlnewpros[slot], "W");
+				SGManager.ChangeColor(jlnewprons[slot], "W");
 			}
-			jlnewproczs[num2].text = jianghun.GetProcz("2");
-			num2++;
+			jlnewproczs[slot].text = jianghun.GetProcz("2");
+			slot++;
 		}
 		if (jianghun.pro3n > 0)
 		{
-			jlnewpros[num2].text = jianghun.pro3;
-			jlnewprons[num2].text = jianghun.GetPro("3");
-			jlnewprocss[num2].text = jianghun.GetProCS("3");
+			jlnewpros[slot].text = jianghun.pro3;
+			jlnewprons[slot].text = jianghun.GetPro("3");
+			jlnewprocss[slot].text = jianghun.GetProCS("3");
 			if (jianghun.biangengpos == 3)
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "SSR");
-				SGManager.ChangeColor(jlnewprons[num2], "SSR");
+				SGManager.ChangeColor(jlnewpros[slot], "SSR");
+				SGManager.ChangeColor(jlnewprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "W");
-				SGManager.ChangeColor(jlnewprons[num2], "W");
+				SGManager.ChangeColor(jlnewpros[slot], "W");
+				SGManager.ChangeColor(jlnewprons[slot], "W");
 			}
-			jlnewproczs[num2].text = jianghun.GetProcz("3");
-			num2++;
+			jlnewproczs[slot].text = jianghun.GetProcz("3");
+			slot++;
 		}
 		if (jianghun.pro4n > 0)
 		{
-			jlnewpros[num2].text = jianghun.pro4;
-			jlnewprons[num2].text = jianghun.GetPro("4");
-			jlnewprocss[num2].text = jianghun.GetProCS("4");
+			jlnewpros[slot].text = jianghun.pro4;
+			jlnewprons[slot].text = jianghun.GetPro("4");
+			jlnewprocss[slot].text = jianghun.GetProCS("4");
 			if (jianghun.biangengpos == 4)
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "SSR");
-				SGManager.ChangeColor(jlnewprons[num2], "SSR");
+				SGManager.ChangeColor(jlnewpros[slot], "SSR");
+				SGManager.ChangeColor(jlnewprons[slot], "SSR");
 			}
 			else
 			{
-				SGManager.ChangeColor(jlnewpros[num2], "W");
-				SGManager.ChangeColor(jlnewprons[num2], "W");
+				SGManager.ChangeColor(jlnewpros[slot], "W");
+				SGManager.ChangeColor(jlnewprons[slot], "W");
 			}
-			jlnewproczs[num2].text = jianghun.GetProcz("4");
-			num2++;
+			jlnewproczs[slot].text = jianghun.GetProcz("4");
+			slot++;
 		}
-		for (int i = num2; i < newpros.Count; i++)
+		for (int i = slot; i < newpros.Count; i++)
 		{
 			jlnewpros[i].text = string.Empty;
 			jlnewprons[i].text = string.Empty;
@@ -1195,34 +1194,34 @@ public class FriendsManager : MonoBehaviour
 	public void InitOldChongzhu(Jianghun jianghun)
 	{
 		chongzhucishu.text = jianghun.chongzhunum + string.Empty;
-		int num = 0;
+		int slot = 0;
 		if (jianghun.pro1n > 0)
 		{
-			oldpros[num].text = jianghun.pro1;
+			oldpros[slot].text = jianghun.pro1;
 			// The second argument selects the value form used on the reroll screen. The packing of
 			// stats into slots follows the same order as in InitOldJinglian.
-			oldprons[num].text = jianghun.GetPro("1", false);
-			num++;
+			oldprons[slot].text = jianghun.GetPro("1", false);
+			slot++;
 		}
 		if (jianghun.pro2n > 0)
 		{
-			oldpros[num].text = jianghun.pro2;
-			oldprons[num].text = jianghun.GetPro("2", false);
-			num++;
+			oldpros[slot].text = jianghun.pro2;
+			oldprons[slot].text = jianghun.GetPro("2", false);
+			slot++;
 		}
 		if (jianghun.pro3n > 0)
 		{
-			oldpros[num].text = jianghun.pro3;
-			oldprons[num].text = jianghun.GetPro("3", false);
-			num++;
+			oldpros[slot].text = jianghun.pro3;
+			oldprons[slot].text = jianghun.GetPro("3", false);
+			slot++;
 		}
 		if (jianghun.pro4n > 0)
 		{
-			oldpros[num].text = jianghun.pro4;
-			oldprons[num].text = jianghun.GetPro("4", false);
-			num++;
+			oldpros[slot].text = jianghun.pro4;
+			oldprons[slot].text = jianghun.GetPro("4", false);
+			slot++;
 		}
-		for (int i = num; i < oldpros.Count; i++)
+		for (int i = slot; i < oldpros.Count; i++)
 		{
 			oldpros[i].text = string.Empty;
 			oldprons[i].text = string.Empty;
@@ -1240,32 +1239,32 @@ public class FriendsManager : MonoBehaviour
 			}
 			return;
 		}
-		int num = 0;
+		int slot = 0;
 		if (jianghun.pro1n > 0)
 		{
-			newpros[num].text = jianghun.pro1;
-			newprons[num].text = jianghun.GetPro("1", false);
-			num++;
+			newpros[slot].text = jianghun.pro1;
+			newprons[slot].text = jianghun.GetPro("1", false);
+			slot++;
 		}
 		if (jianghun.pro2n > 0)
 		{
-			newpros[num].text = jianghun.pro2;
-			newprons[num].text = jianghun.GetPro("2", false);
-			num++;
+			newpros[slot].text = jianghun.pro2;
+			newprons[slot].text = jianghun.GetPro("2", false);
+			slot++;
 		}
 		if (jianghun.pro3n > 0)
 		{
-			newpros[num].text = jianghun.pro3;
-			newprons[num].text = jianghun.GetPro("3", false);
-			num++;
+			newpros[slot].text = jianghun.pro3;
+			newprons[slot].text = jianghun.GetPro("3", false);
+			slot++;
 		}
 		if (jianghun.pro4n > 0)
 		{
-			newpros[num].text = jianghun.pro4;
-			newprons[num].text = jianghun.GetPro("4", false);
-			num++;
+			newpros[slot].text = jianghun.pro4;
+			newprons[slot].text = jianghun.GetPro("4", false);
+			slot++;
 		}
-		for (int i = num; i < newpros.Count; i++)
+		for (int i = slot; i < newpros.Count; i++)
 		{
 			newpros[i].text = string.Empty;
 			newprons[i].text = string.Empty;
