@@ -1537,19 +1537,19 @@ public class FriendsManager : MonoBehaviour
 		}
 		else if (message.messageType == "friendlogin")
 		{
-			Friend friendByUid = SGManager._instance.userfriends.GetFriendByUid(message.fromUserId);
-			if (friendByUid != null)
+			Friend friend = SGManager._instance.userfriends.GetFriendByUid(message.fromUserId);
+			if (friend != null)
 			{
-				AllSTipManager._intance.Add("您的好友" + friendByUid.friendName + "上线了");
-				friendByUid.lastLoginTime = DateTime.Now;
+				AllSTipManager._intance.Add("您的好友" + friend.friendName + "上线了");
+				friend.lastLoginTime = DateTime.Now;
 			}
 		}
 		else if (message.messageType == "frienddiconnected")
 		{
-			Friend friendByUid2 = SGManager._instance.userfriends.GetFriendByUid(message.fromUserId);
-			if (friendByUid2 != null)
+			Friend friend = SGManager._instance.userfriends.GetFriendByUid(message.fromUserId);
+			if (friend != null)
 			{
-				friendByUid2.lastDisconnectedTime = DateTime.Now;
+				friend.lastDisconnectedTime = DateTime.Now;
 			}
 		}
 		else if (message.messageType == "agreeaddfriend")
@@ -1604,114 +1604,114 @@ public class FriendsManager : MonoBehaviour
 
 	public string GetZhongwenByZhandouType(string zt)
 	{
-		string text = string.Empty;
+		string zhongwen = string.Empty;
 		// Content starting with 'j' is read as "code|floor". The code gives the place name and
 		// floor numbers 1 to 12 give the level name, and an unknown code or floor adds nothing.
 		// The listed cooperative contents get fixed names, and anything else is returned as it is.
 		if (zt[0] == 'j')
 		{
-			string[] array = zt.Split('|');
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			if (array[0] == "jh1")
+			string[] parts = zt.Split('|');
+			string place = string.Empty;
+			string floor = string.Empty;
+			if (parts[0] == "jh1")
 			{
-				text2 = "火神殿";
+				place = "火神殿";
 			}
-			else if (array[0] == "jh2")
+			else if (parts[0] == "jh2")
 			{
-				text2 = "娲皇宫";
+				place = "娲皇宫";
 			}
-			else if (array[0] == "jh3")
+			else if (parts[0] == "jh3")
 			{
-				text2 = "蚩尤城";
+				place = "蚩尤城";
 			}
-			else if (array[0] == "jh4")
+			else if (parts[0] == "jh4")
 			{
-				text2 = "盘古庙";
+				place = "盘古庙";
 			}
-			else if (array[0] == "jx1")
+			else if (parts[0] == "jx1")
 			{
-				text2 = "青龙祠";
+				place = "青龙祠";
 			}
-			else if (array[0] == "jx2")
+			else if (parts[0] == "jx2")
 			{
-				text2 = "白虎祠";
+				place = "白虎祠";
 			}
-			else if (array[0] == "jx3")
+			else if (parts[0] == "jx3")
 			{
-				text2 = "朱雀祠";
+				place = "朱雀祠";
 			}
-			else if (array[0] == "jx4")
+			else if (parts[0] == "jx4")
 			{
-				text2 = "玄武祠";
+				place = "玄武祠";
 			}
-			if (array[1] == "1")
+			if (parts[1] == "1")
 			{
-				text3 = "第一层";
+				floor = "第一层";
 			}
-			else if (array[1] == "2")
+			else if (parts[1] == "2")
 			{
-				text3 = "第二层";
+				floor = "第二层";
 			}
-			else if (array[1] == "3")
+			else if (parts[1] == "3")
 			{
-				text3 = "第三层";
+				floor = "第三层";
 			}
-			else if (array[1] == "4")
+			else if (parts[1] == "4")
 			{
-				text3 = "第四层";
+				floor = "第四层";
 			}
-			else if (array[1] == "5")
+			else if (parts[1] == "5")
 			{
-				text3 = "第五层";
+				floor = "第五层";
 			}
-			else if (array[1] == "6")
+			else if (parts[1] == "6")
 			{
-				text3 = "第六层";
+				floor = "第六层";
 			}
-			else if (array[1] == "7")
+			else if (parts[1] == "7")
 			{
-				text3 = "第七层";
+				floor = "第七层";
 			}
-			else if (array[1] == "8")
+			else if (parts[1] == "8")
 			{
-				text3 = "第八层";
+				floor = "第八层";
 			}
-			else if (array[1] == "9")
+			else if (parts[1] == "9")
 			{
-				text3 = "第九层";
+				floor = "第九层";
 			}
-			else if (array[1] == "10")
+			else if (parts[1] == "10")
 			{
-				text3 = "第十层";
+				floor = "第十层";
 			}
-			else if (array[1] == "11")
+			else if (parts[1] == "11")
 			{
-				text3 = "第十一层";
+				floor = "第十一层";
 			}
-			else if (array[1] == "12")
+			else if (parts[1] == "12")
 			{
-				text3 = "第十二层";
+				floor = "第十二层";
 			}
-			text = text2 + string.Empty + text3;
+			zhongwen = place + string.Empty + floor;
 		}
 		else if (zt == "xl0|1")
 		{
-			text = "协力初级";
+			zhongwen = "协力初级";
 		}
 		else if (zt == "xl0|2")
 		{
-			text = "协力中级";
+			zhongwen = "协力中级";
 		}
 		else if (zt == "xl0|3")
 		{
-			text = "协力高级";
+			zhongwen = "协力高级";
 		}
 		else
 		{
-			text = zt;
+			zhongwen = zt;
 		}
-		return text;
+		return zhongwen;
 	}
 
 	public void InitAddInter()
@@ -1733,9 +1733,9 @@ public class FriendsManager : MonoBehaviour
 	public void UpdateShowTuijianOrSearchList(List<Friend> list)
 	{
 		Debug.Log("1");
-		for (int num = tuijianorsearchGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = tuijianorsearchGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(tuijianorsearchGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(tuijianorsearchGrid.transform.GetChild(i).gameObject);
 		}
 		// The old rows are cleared even when the list is null, so a failed search leaves the grid
 		// empty.
@@ -1747,8 +1747,8 @@ public class FriendsManager : MonoBehaviour
 		foreach (Friend item in list)
 		{
 			Debug.Log(item.friendId);
-			GameObject gameObject = NGUITools.AddChild(tuijianorsearchGrid, tuijianorsearchPref);
-			gameObject.GetComponent<TuijianOrSearchFirenPref>().UpdateShow(item);
+			GameObject row = NGUITools.AddChild(tuijianorsearchGrid, tuijianorsearchPref);
+			row.GetComponent<TuijianOrSearchFirenPref>().UpdateShow(item);
 		}
 		Debug.Log("3");
 		tuijianorsearchGrid.GetComponent<UIGrid>().repositionNow = true;
@@ -1786,16 +1786,16 @@ public class FriendsManager : MonoBehaviour
 		}
 		else
 		{
-			string text = SGManager._instance.userfriends.FriendType(currentFriend.friendId);
-			if (text == "friend")
+			string type = SGManager._instance.userfriends.FriendType(currentFriend.friendId);
+			if (type == "friend")
 			{
 				OnClickFriendList();
 			}
-			else if (text == "black")
+			else if (type == "black")
 			{
 				OnClickBlackList();
 			}
-			else if (text == "zuijin")
+			else if (type == "zuijin")
 			{
 				OnClickzuijinList();
 			}
@@ -1863,60 +1863,60 @@ public class FriendsManager : MonoBehaviour
 
 	public void UpdateShowFriendList()
 	{
-		for (int num = friendlistGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = friendlistGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(friendlistGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(friendlistGrid.transform.GetChild(i).gameObject);
 		}
 		SGManager._instance.userfriends.SortFriends();
 		foreach (Friend friend in SGManager._instance.userfriends.friends)
 		{
-			GameObject gameObject = NGUITools.AddChild(friendlistGrid, friendlistPref);
-			gameObject.GetComponent<FriendlistPref>().UpdateShow(friend, isfriend: true);
+			GameObject row = NGUITools.AddChild(friendlistGrid, friendlistPref);
+			row.GetComponent<FriendlistPref>().UpdateShow(friend, isfriend: true);
 		}
 		friendlistGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 
 	public void UpdateShowBlackList()
 	{
-		for (int num = friendlistGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = friendlistGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(friendlistGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(friendlistGrid.transform.GetChild(i).gameObject);
 		}
 		foreach (Friend blacklist in SGManager._instance.userfriends.blacklist)
 		{
-			GameObject gameObject = NGUITools.AddChild(friendlistGrid, friendlistPref);
-			gameObject.GetComponent<FriendlistPref>().UpdateShow(blacklist, isfriend: false);
+			GameObject row = NGUITools.AddChild(friendlistGrid, friendlistPref);
+			row.GetComponent<FriendlistPref>().UpdateShow(blacklist, isfriend: false);
 		}
 		friendlistGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 
 	public void UpdateShowzuijinlist()
 	{
-		for (int num = friendlistGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = friendlistGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(friendlistGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(friendlistGrid.transform.GetChild(i).gameObject);
 		}
 		SGManager._instance.userfriends.SortZuijin();
 		foreach (Friend zuijin in SGManager._instance.userfriends.zuijinlist)
 		{
-			GameObject gameObject = NGUITools.AddChild(friendlistGrid, friendlistPref);
-			gameObject.GetComponent<FriendlistPref>().UpdateShow(zuijin, isfriend: false);
+			GameObject row = NGUITools.AddChild(friendlistGrid, friendlistPref);
+			row.GetComponent<FriendlistPref>().UpdateShow(zuijin, isfriend: false);
 		}
 		friendlistGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 
 	public void Updaterequestlist()
 	{
-		for (int num = requestGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = requestGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(requestGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(requestGrid.transform.GetChild(i).gameObject);
 		}
 		foreach (Message message in SGManager._instance.userfriends.messages)
 		{
 			if (message.messageType == "addfriend")
 			{
-				GameObject gameObject = NGUITools.AddChild(requestGrid, requestPref);
-				gameObject.GetComponent<FriendRequest>().UpdateShow(message);
+				GameObject row = NGUITools.AddChild(requestGrid, requestPref);
+				row.GetComponent<FriendRequest>().UpdateShow(message);
 			}
 		}
 		requestGrid.GetComponent<UIGrid>().repositionNow = true;
@@ -1989,8 +1989,8 @@ public class FriendsManager : MonoBehaviour
 		if (clickFriend != null)
 		{
 			pfName.text = clickFriend.friendName;
-			string text = SGManager._instance.userfriends.FriendType(clickFriend.friendId);
-			if (text == "friend")
+			string type = SGManager._instance.userfriends.FriendType(clickFriend.friendId);
+			if (type == "friend")
 			{
 				pfBtn1.SetActive(true);
 				pfBtn2.SetActive(true);
@@ -1998,7 +1998,7 @@ public class FriendsManager : MonoBehaviour
 				btn1l.text = "发送消息";
 				btn2l.text = "删除好友";
 			}
-			else if (text == "black")
+			else if (type == "black")
 			{
 				pfBtn1.SetActive(true);
 				pfBtn2.SetActive(false);
@@ -2060,7 +2060,7 @@ public class FriendsManager : MonoBehaviour
 		playerFrameInter.SetActive(false);
 		if (clickFriend != null)
 		{
-			string text = SGManager._instance.userfriends.FriendType(clickFriend.friendId);
+			string type = SGManager._instance.userfriends.FriendType(clickFriend.friendId);
 			if (!friendInter.activeInHierarchy)
 			{
 				friendInter.SetActive(true);
@@ -2070,7 +2070,7 @@ public class FriendsManager : MonoBehaviour
 			currentFriend = clickFriend;
 			// An empty type means the player is not a friend, not blocked and not on the recent
 			// list, so they are added to the recent list before chatting.
-			if (text == string.Empty)
+			if (type == string.Empty)
 			{
 				SGManager._instance.userfriends.zuijinlist.Add(clickFriend);
 			}
