@@ -2135,11 +2135,11 @@ public class FriendsManager : MonoBehaviour
 	{
 		// The info fields are name, level, then three values shown in order. Rows beyond the
 		// heroes received, up to five, are hidden.
-		string[] array = info.Split(',');
-		mpname.text = array[0] + "Lv." + array[1];
-		mpjjcpoint.text = array[2];
-		mpzdpoint.text = array[3];
-		mp5power.text = array[4];
+		string[] fields = info.Split(',');
+		mpname.text = fields[0] + "Lv." + fields[1];
+		mpjjcpoint.text = fields[2];
+		mpzdpoint.text = fields[3];
+		mp5power.text = fields[4];
 		for (int i = 0; i < wjs.Count; i++)
 		{
 			mpwjs[i].gameObject.SetActive(true);
@@ -2319,26 +2319,26 @@ public class FriendsManager : MonoBehaviour
 			{
 				if (msgs[j].agreenum < msgs[i].agreenum)
 				{
-					Message value = msgs[i];
+					Message tmp = msgs[i];
 					msgs[i] = msgs[j];
-					msgs[j] = value;
+					msgs[j] = tmp;
 				}
 				else if (msgs[j].agreenum == msgs[i].agreenum && msgs[j].sendTime < msgs[i].sendTime)
 				{
-					Message value2 = msgs[i];
+					Message tmp = msgs[i];
 					msgs[i] = msgs[j];
-					msgs[j] = value2;
+					msgs[j] = tmp;
 				}
 			}
 		}
-		for (int num = mapliuyanGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = mapliuyanGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(mapliuyanGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(mapliuyanGrid.transform.GetChild(i).gameObject);
 		}
 		foreach (Message item in msgs)
 		{
-			GameObject gameObject = NGUITools.AddChild(mapliuyanGrid, mapliuyanPref);
-			gameObject.GetComponent<MapliuyanPref>().UpdateShow(item);
+			GameObject row = NGUITools.AddChild(mapliuyanGrid, mapliuyanPref);
+			row.GetComponent<MapliuyanPref>().UpdateShow(item);
 		}
 		mapliuyanGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
@@ -2347,31 +2347,31 @@ public class FriendsManager : MonoBehaviour
 	{
 		_instance.wujiangrankInter.SetActive(true);
 		currentwujiangRank.text = MyWujiangsManager._instance.selectedWJ.name;
-		string[] array = info.Split('|');
+		string[] records = info.Split('|');
 		List<Paihang> list = new List<Paihang>();
 		// The first '|' record is the player's own entry for this hero. The rest is the ranking
 		// list as sent, which may already contain that same entry.
-		Paihang paihang = new Paihang(array[0]);
-		for (int i = 1; i < array.Length; i++)
+		Paihang paihang = new Paihang(records[0]);
+		for (int i = 1; i < records.Length; i++)
 		{
-			Paihang item = new Paihang(array[i]);
-			list.Add(item);
+			Paihang entry = new Paihang(records[i]);
+			list.Add(entry);
 		}
-		bool flag = false;
+		bool listed = false;
 		// Every entry that comes after the player's own listed entry moves up one rank, because
 		// that entry is taken out below and placed again by power.
-		foreach (Paihang item2 in list)
+		foreach (Paihang entry in list)
 		{
-			if (flag)
+			if (listed)
 			{
-				item2.rank--;
+				entry.rank--;
 			}
-			if (item2.id == paihang.id)
+			if (entry.id == paihang.id)
 			{
-				flag = true;
+				listed = true;
 			}
 		}
-		if (flag)
+		if (listed)
 		{
 			for (int j = 0; j < list.Count; j++)
 			{
@@ -2381,7 +2381,7 @@ public class FriendsManager : MonoBehaviour
 				}
 			}
 		}
-		bool flag2 = false;
+		bool inserted = false;
 		for (int k = 0; k < list.Count; k++)
 		{
 			if (paihang.power > list[k].power)
@@ -2389,7 +2389,7 @@ public class FriendsManager : MonoBehaviour
 				// The player's entry goes in front of the first entry with strictly lower power.
 				// When powers are equal, the listed entry stays ahead.
 				list.Insert(k, paihang);
-				flag2 = true;
+				inserted = true;
 				break;
 			}
 		}
@@ -2401,13 +2401,13 @@ public class FriendsManager : MonoBehaviour
 		}
 		// If no listed entry has lower power, the player's entry is never inserted. It gets rank
 		// 999, which is shown as "999+".
-		if (!flag2)
+		if (!inserted)
 		{
 			paihang.rank = 999;
 		}
-		for (int num = wujiangrankGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = wujiangrankGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(wujiangrankGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(wujiangrankGrid.transform.GetChild(i).gameObject);
 		}
 		// At most 100 rows are built, however long the list is.
 		for (int m = 0; m < 100; m++)
@@ -2416,8 +2416,8 @@ public class FriendsManager : MonoBehaviour
 			{
 				break;
 			}
-			GameObject gameObject = NGUITools.AddChild(wujiangrankGrid, wujiangrankPref);
-			gameObject.GetComponent<WujiangrankPref>().UpdateShow(list[m]);
+			GameObject row = NGUITools.AddChild(wujiangrankGrid, wujiangrankPref);
+			row.GetComponent<WujiangrankPref>().UpdateShow(list[m]);
 		}
 		wujiangrankGrid.GetComponent<UIGrid>().repositionNow = true;
 		mywujiangrankname.text = paihang.name + string.Empty;
@@ -2522,16 +2522,16 @@ public class FriendsManager : MonoBehaviour
 
 	public void UpdatePvpJHTZwj()
 	{
-		for (int num = pvpjhtzwjGrid.transform.childCount - 1; num >= 0; num--)
+		for (int i = pvpjhtzwjGrid.transform.childCount - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(pvpjhtzwjGrid.transform.GetChild(num).gameObject);
+			UnityEngine.Object.Destroy(pvpjhtzwjGrid.transform.GetChild(i).gameObject);
 		}
 		foreach (Wujiang wujiang in SGManager._instance.wujiangs)
 		{
 			if (wujiang.zhenying != string.Empty)
 			{
-				GameObject gameObject = NGUITools.AddChild(pvpjhtzwjGrid, pvpjhtzwjpref);
-				gameObject.GetComponent<MyWujiangPref>().UpdateShow(wujiang);
+				GameObject row = NGUITools.AddChild(pvpjhtzwjGrid, pvpjhtzwjpref);
+				row.GetComponent<MyWujiangPref>().UpdateShow(wujiang);
 			}
 		}
 		pvpjhtzwjGrid.GetComponent<UIGrid>().repositionNow = true;
@@ -2542,9 +2542,9 @@ public class FriendsManager : MonoBehaviour
 		// The server gets the hero id followed by the eight allocations in the fixed order str,
 		// def, hp, spd, crt, crtd, hit, resist, and then the space-separated set names, all joined
 		// by commas. The order must match what the server reads.
-		string text = pvpjhtzstr.adshuxingpoint.text + "," + pvpjhtzdef.adshuxingpoint.text + "," + pvpjhtzhp.adshuxingpoint.text + "," + pvpjhtzspd.adshuxingpoint.text + ",";
-		text = text + pvpjhtzcrt.adshuxingpoint.text + "," + pvpjhtzcrtd.adshuxingpoint.text + "," + pvpjhtzhit.adshuxingpoint.text + "," + pvpjhtzresist.adshuxingpoint.text + "," + pvpjhtztaozhuang.text;
-		SGGameManager._instance.SetAction2000("pvpjhtzsure", currenttzwj.id + "," + text);
+		string info = pvpjhtzstr.adshuxingpoint.text + "," + pvpjhtzdef.adshuxingpoint.text + "," + pvpjhtzhp.adshuxingpoint.text + "," + pvpjhtzspd.adshuxingpoint.text + ",";
+		info = info + pvpjhtzcrt.adshuxingpoint.text + "," + pvpjhtzcrtd.adshuxingpoint.text + "," + pvpjhtzhit.adshuxingpoint.text + "," + pvpjhtzresist.adshuxingpoint.text + "," + pvpjhtztaozhuang.text;
+		SGGameManager._instance.SetAction2000("pvpjhtzsure", currenttzwj.id + "," + info);
 	}
 
 	public void OpenPvpJhTzInter()
@@ -2588,19 +2588,18 @@ public class FriendsManager : MonoBehaviour
 
 	public int UseJhPoint()
 	{
-		int num = 0;
+		int used = 0;
 		// Set names are separated by single spaces in the label. Empty pieces are skipped, so an
 		// empty label costs 0.
-		string[] array = pvpjhtztaozhuang.text.Split(' ');
-		string[] array2 = array;
-		foreach (string jhtype in array2)
+		string[] jhtypes = pvpjhtztaozhuang.text.Split(' ');
+		foreach (string jhtype in jhtypes)
 		{
 			if (jhtype != string.Empty)
 			{
-				num += GetJhNeedP(jhtype);
+				used += GetJhNeedP(jhtype);
 			}
 		}
-		return num;
+		return used;
 	}
 
 	public void PvpJhChoose(string jhtype)
@@ -2608,11 +2607,11 @@ public class FriendsManager : MonoBehaviour
 		// The cost of the sets already chosen is worked out again from the label text, so the
 		// label is the only record of the selection. Editing the label by any other path changes
 		// the remaining budget.
-		int num = UseJhPoint();
-		int num2 = 6 - num;
+		int used = UseJhPoint();
+		int left = 6 - used;
 		// A set is appended only if it fits in what is left of the 6 points. With 2 left, a 4-cost
 		// set is quietly refused and nothing is shown to the player.
-		if (num2 >= GetJhNeedP(jhtype))
+		if (left >= GetJhNeedP(jhtype))
 		{
 			if (pvpjhtztaozhuang.text == string.Empty)
 			{
@@ -2622,7 +2621,7 @@ public class FriendsManager : MonoBehaviour
 			{
 				pvpjhtztaozhuang.text += " " + jhtype;
 			}
-			shengyujianghunpoint.text = 6 - (num + GetJhNeedP(jhtype)) + string.Empty;
+			shengyujianghunpoint.text = 6 - (used + GetJhNeedP(jhtype)) + string.Empty;
 		}
 	}
 
@@ -2631,8 +2630,7 @@ public class FriendsManager : MonoBehaviour
 		// Most sets cost 2 points. The eight names listed below cost 4, so at most one of them
 		// fits in the 6-point budget, together with one 2-cost set.
 		int result = 2;
-		string text = jhtype;
-		if (text == "盘古" || text == "白虎" || text == "破军" || text == "共工" || text == "冢虎" || text == "伏龙" || text == "应龙" || text == "贪狼")
+		if (jhtype == "盘古" || jhtype == "白虎" || jhtype == "破军" || jhtype == "共工" || jhtype == "冢虎" || jhtype == "伏龙" || jhtype == "应龙" || jhtype == "贪狼")
 		{
 			result = 4;
 		}
