@@ -184,9 +184,8 @@ public class MapNodePref : MonoBehaviour {
 				ZhandouMapManager._instance.Up();
 				
 			}
-
-			// With no scroll there is no slide to wait for, so the server is notified here.
-			if(x != 1 && x != -1 && y != 1 && y != -1){
+			else{
+				// With no scroll there is no slide to wait for, so the server is notified here.
 				isfight = false;
 				SGGameManager._instance.SetAction2000("clicknode",SGManager._instance.currentMap.zhujue.x+","+SGManager._instance.currentMap.zhujue.y);
 			}
