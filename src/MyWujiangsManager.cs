@@ -298,7 +298,7 @@ public class MyWujiangsManager : MonoBehaviour
                         continue;
                     }
                 }
-                if (s == "整军一" || s == "整军二" || s == "整军三" || s == "整军四" || s == "御剑" || s == "御枪" || s == "御骑" || s == "御弓" || s == "御策")
+                if (s == "整军" || s == "整军一" || s == "整军二" || s == "整军三" || s == "整军四" || s == "御剑" || s == "御枪" || s == "御骑" || s == "御弓" || s == "御策")
                 {
                     if (!e.HasTexiao(s))
                     {

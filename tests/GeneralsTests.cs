@@ -94,6 +94,11 @@ public class GeneralsTests
 		Assert.True(M.equip.activeSelf);
 		Assert.Equal("青釭剑", M.wq.ename.text);
 		Assert.False(M.fangju.activeSelf);
+		// The 整军 effect filter lists no gear, as 八卦甲's 整军 is 0; its 御骑 is 2.
+		h.Run("click MyWujiangsManager.OnClickEquipTexiao");
+		Tile<EquipzhengliPref>(M.equipzhengliGrid, r => r.lab.text == "整军").OnClick();
+		Assert.Empty(Tiles<EquipPref>(M.equipgrid));
+		Tile<EquipzhengliPref>(M.equipzhengliGrid, r => r.lab.text == "御骑").OnClick();
 		// 玄铁弓 is for bows only, so the spearman is offered 八卦甲 alone.
 		Assert.Single(Tiles<EquipPref>(M.equipgrid)).OnClick();
 		Assert.Equal("八卦甲lv.0", EquipDescManager._instance.nameandlv.text);
