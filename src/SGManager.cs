@@ -1787,15 +1787,17 @@ public class SGManager : MonoBehaviour
 		int gjjiacheng3 = (gjjinfo3 <= 5 ? gjjinfo3 : (gjjinfo3 - 5) * 2 + 5) + (hezhiguanjian == 3 ? 5 : 0);
 		
 		int gjjinfo4 = int.Parse (jj [7]);
-		int gjjiacheng4 = (gjjinfo3 <= 5 ? gjjinfo3 : (gjjinfo3 - 5) * 2 + 5) + (hezhiguanjian == 3 ? 5 : 0);
+		int gjjiacheng4 = (gjjinfo4 <= 5 ? gjjinfo4 : (gjjinfo4 - 5) * 2 + 5) + (hezhiguanjian == 3 ? 5 : 0);
 		
 		// Below rank 4 the bonus from awakening and rank is divided back out, so grades compare
 		// the base stat. The multiply comes before both integer divisions to keep precision.
 		// Example: sp 1, bonus 0 divides 3342 * 10000 by 100 and then by 80, which gives 4177.
+		// The awakening bonus is the graded stat's own: tong for hp, shou for def, gong for str.
+		int gjjiacheng = type == "hp" ? gjjiacheng1 : (type == "def" ? gjjiacheng4 : gjjiacheng3);
 		if (sp <= 3) {
-			baseNum = baseNum * 10000 / (100 + gjjiacheng3) / (80 + (sp - 1) * 5);
+			baseNum = baseNum * 10000 / (100 + gjjiacheng) / (80 + (sp - 1) * 5);
 		} else {
-			baseNum = baseNum * 100 / (100 + gjjiacheng3);
+			baseNum = baseNum * 100 / (100 + gjjiacheng);
 		}
 		
 		if (type == "spd") {

@@ -111,6 +111,19 @@ public class GeneralsTests
 		Assert.DoesNotContain("Exception", h.log.ToString());
 	}
 
+	// A level-60 two-star general's hp 10400 and def 400 grade S, and A once their own awakening
+	// bonus of 11% is divided out: tong (the first value) for hp, shou (the fourth) for def.
+	[Theory]
+	[InlineData("=8==0==0==8", "A")]
+	[InlineData("=0==0==8==0", "S")]
+	public void GradeDividesOutTheStatsOwnAwakeningBonus(string juexinginfo, string grade)
+	{
+		using var h = new Harness();
+		var wj = new Wujiang($"w9_张飞_60_2_0_0_2500_400_10400_90_10_150_100_5_突击=1_连斩=1_坚守=1_咆哮=1_______0_0_0_0_0_0_0_0__{juexinginfo}_SR_0_0_枪_蜀_0");
+		Assert.Equal(grade, SGManager._instance.GetSLevel(wj, "hp", wj.hp, wj.level, wj.star));
+		Assert.Equal(grade, SGManager._instance.GetSLevel(wj, "def", wj.def, wj.level, wj.star));
+	}
+
 	// Soul gem rules. A record is id#type#pos#level#star#exp#xiyoudu#equipid#isqizhi#tx#chongzhunum#biangengpos#
 	// mpro#mpron#pro1#pro1n…#pro5#pro5n[#growth count and value of pro1…pro4].
 	static Jianghun Gem(int star, int level, int exp = 0, string xiyoudu = "王", string type = "白虎", string tx = "") =>
